@@ -1,0 +1,4 @@
+/// <summary>
+/// Returns true when an internet connection is reported.
+/// </summary>
+public delegate bool delegate_IsInternetConnected();

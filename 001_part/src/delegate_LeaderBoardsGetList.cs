@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback that requests the leaderboard list.
+/// </summary>
+public delegate void delegate_LeaderBoardsGetList();

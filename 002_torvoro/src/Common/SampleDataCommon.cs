@@ -1,0 +1,16 @@
+using System.ComponentModel;
+
+namespace Common
+{
+    [Windows.Foundation.Metadata.WebHostHidden]
+    public abstract class SampleDataCommon : INotifyPropertyChanged
+    {
+        public virtual event PropertyChangedEventHandler PropertyChanged;
+        protected virtual void OnPropertyChanged(string propertyName) {
+            // The event is null when no handler is subscribed, and invoking it then would throw.
+            if (PropertyChanged != null) {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+}
