@@ -9,19 +9,19 @@ public class AdminState : State
 {
 	private GameScene m_scene = null;
 	
-	public ImageButton m_exitButton;
+	public MenuButton m_exitButton;
 	public Slider m_money;
 	
-	public ImageButton m_winMissionButton;
+	public MenuButton m_winMissionButton;
 	
-	public ImageButton m_ToggleCoinItemButton;
-	public ImageButton m_ToggleMagnetItemButton;
-	public ImageButton m_ToggleInlflatedDuckItemButton;
-	public ImageButton m_ToggleBlackHoleItemButton;
+	public MenuButton m_ToggleCoinItemButton;
+	public MenuButton m_ToggleMagnetItemButton;
+	public MenuButton m_ToggleInlflatedDuckItemButton;
+	public MenuButton m_ToggleBlackHoleItemButton;
 	
-	public ImageButton m_resetButton;
+	public MenuButton m_resetButton;
 	
-	public ImageButton m_languageButton;
+	public MenuButton m_languageButton;
 	
 	private float slidersY;
 	
@@ -29,7 +29,7 @@ public class AdminState : State
 		m_scene = Main.m_gameScene;
 		Main.anySliderValueChanged = false;
 		
-		m_exitButton = new ImageButton(FrameData.get(SpriteFrame.GAME_CRAP), new Vector2(-Screen.width * 0.5f, -Screen.height * 0.5f), 2.0f, m_scene.m_uiEntityEngine, m_scene.m_uiSpriteEngine, FAlign.LEFT, FAlign.BOTTOM, false);
+		m_exitButton = new MenuButton(FrameData.get(SpriteFrame.GAME_CRAP), new Vector2(-Screen.width * 0.5f, -Screen.height * 0.5f), 2.0f, m_scene.m_uiEntityEngine, m_scene.m_uiSpriteEngine, FAlign.LEFT, FAlign.BOTTOM, false);
 		m_exitButton.setImageDimensions(new Vector2(16.0f, 16.0f));
 		m_exitButton.setTouchArea(new Vector2(16.0f, 16.0f) * Main.m_globalSizeScale);
 		m_exitButton.scaleTouchAreaBy(1.5f);
@@ -126,11 +126,11 @@ public class AdminState : State
 			// DeleteAll also erased the stored language, so the current one is written back to
 			// keep the interface language after a reset.
 			PlayerPrefs.SetInt("Language", (int)Strings.currentLanguage);
-			foreach(AchievementManager man in FindObjectsOfType(typeof(AchievementManager)))
+			foreach(AchievementManager man in UnityEngine.Object.FindObjectsOfType(typeof(AchievementManager)))
 			{
 				UnityEngine.Object.Destroy(man.gameObject);
 			}
-			foreach(LeaderBoardManager man in FindObjectsOfType(typeof(LeaderBoardManager)))
+			foreach(LeaderBoardManager man in UnityEngine.Object.FindObjectsOfType(typeof(LeaderBoardManager)))
 			{
 				UnityEngine.Object.Destroy(man.gameObject);
 			}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Rayman.ConsumableItemsConfiguration;
 using UnityEngine;
 public class BuyBoostsPanel : UiEntityBase
 {

@@ -30,6 +30,13 @@ public class ConsumableItemEffect
     {
         get { return m_value; }
     }
+
+    public virtual void Unity_Deserialize()
+    {
+        m_type = (ConsumableItemEffectType)SerializedStateReader.Instance.ReadInt32();
+        m_operand = (Operand)SerializedStateReader.Instance.ReadInt32();
+        m_value = SerializedStateReader.Instance.ReadSingle();
+    }
 };
 
 [Serializable]
@@ -83,5 +90,22 @@ public class ConsumableItemConf
         }
 
         return m_prize;
+    }
+
+    /// <summary>
+    /// Reads the fields in their declared order, the effects after their count.
+    /// </summary>
+    public virtual void Unity_Deserialize()
+    {
+        m_itemId = (ConsumableItemId)SerializedStateReader.Instance.ReadInt32();
+        int count = SerializedStateReader.Instance.ReadInt32();
+        m_effects = new List<ConsumableItemEffect>(count);
+        for (int index = 0; index < count; ++index)
+        {
+            ConsumableItemEffect effect = new ConsumableItemEffect();
+            effect.Unity_Deserialize();
+            m_effects.Add(effect);
+        }
+        m_prize = SerializedStateReader.Instance.ReadInt32();
     }
 };

@@ -161,6 +161,19 @@ public class FxDataBank : MonoBehaviour
 		return PlayFx(m_emptyJetPack, Main.m_gameScene.m_flyingRabbid.Jetpack.transform);		
 	}
 
+	public GameObject PlayExtraJetpackFx()
+	{
+		return PlayFx(m_upgradedJetpack, Main.m_gameScene.m_flyingRabbid.Jetpack.transform);
+	}
+
+	/// <summary>The jetpack's own flame, its "FX" child.</summary>
+	public GameObject PlayBoostPackFx()
+	{
+		GameObject fx = Main.m_gameScene.m_flyingRabbid.Jetpack.transform.FindChild("FX").gameObject;
+		ToolBox.setParticleSystemsActiveWithChildren(fx, true);
+		return fx;
+	}
+
 	public GameObject PlayCowHitFx()
 	{
 		return PlayFx(m_cowHit, (Vector3)Main.m_gameScene.m_flyingRabbid.m_pos);

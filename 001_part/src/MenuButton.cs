@@ -48,7 +48,7 @@ public class MenuButton:UiEntityBase
 	/// The button is created and registered with the entity engine straight away, so the engines
 	/// must be ready when it is constructed.
 	/// </summary>
-	public MenuButton(FFrame frame,Vector2 position,float scale,FEntityEngine entityEngine,FSpriteEngine spriteEngine,FAlign xAlign,FAlign yAlign,bool flipped){
+	public MenuButton(FFrame frame,Vector2 position,float scale,FEntityEngine entityEngine,FSpriteEngine spriteEngine,FAlign xAlign = FAlign.CENTER,FAlign yAlign = FAlign.CENTER,bool flipped = false){
 		initImageButton(frame,position,scale,entityEngine,spriteEngine,xAlign,yAlign,flipped);
 	}
 	
@@ -380,7 +380,7 @@ public class MenuButton:UiEntityBase
 	/// With showVisually on, the inactive frame is used if set. Otherwise the entity is tinted: 0.2
 	/// grey when inactive, 0.5 grey when active.
 	/// </summary>
-	public void setActive(bool setActive,bool showVisually)
+	public void setActive(bool setActive,bool showVisually = true)
 	{
 		if(showVisually)
 		{

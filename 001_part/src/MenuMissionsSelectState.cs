@@ -60,7 +60,7 @@ public class MenuMissionsSelectState : State
         // shop button
         m_shopButton = new MenuButton(FrameData.get(SpriteFrame.MENU1_SHOP_BUTTON), new Vector2(0, 72f) * Main.m_globalSizeScale + new Vector2(-Screen.width * 0.5f + 50f * Main.m_globalSizeScale, -Screen.height * 0.5f - 38f * Main.m_globalSizeScale), 0.45f, m_scene.m_uiEntityEngine, m_scene.m_uiSpriteEngine, FAlign.CENTER, FAlign.CENTER, false);
         // Read once on enter; in admin mode a locked mission still opens after the invalid sound.
-        m_adminMode = ((Main)FindObjectOfType(typeof(Main))).AdminMode;
+        m_adminMode = ((Main)UnityEngine.Object.FindObjectOfType(typeof(Main))).AdminMode;
     }
 
     public override void execute()

@@ -56,8 +56,8 @@ public class PaintSplotFX : UiEntityBase{
 
                 float xPos = UnityEngine.Random.Range(xRandRange.x, xRandRange.y);
                 Vector2 pos2 = new Vector2(xPos, UnityEngine.Random.Range(-dimensions.y*0.5f, dimensions.y*0.5f));
-                // Range(0,0) on ints always returns 0, so every blob uses the PAINT_BIG frame.
-                int spriteId = m_entityEngine.createEntitySprite(m_entityId, m_spriteEngine, pos2, FrameData.get((SpriteFrame)(SpriteFrame.PAINT_BIG+UnityEngine.Random.Range(0,0))));
+                // Range(0,0) on ints always returns 0, so every blob uses the PAINT_SPLOT_1 frame.
+                int spriteId = m_entityEngine.createEntitySprite(m_entityId, m_spriteEngine, pos2, FrameData.get((SpriteFrame)(SpriteFrame.PAINT_SPLOT_1+UnityEngine.Random.Range(0,0))));
                 
                 float heightScale = UnityEngine.Random.Range(dripHeightRange.x, dripHeightRange.y);
                 // Starts at zero scale so the tweens below grow it from nothing.

@@ -14,7 +14,7 @@ public class PauseState : State
 	FFontEngine m_fontEngine;
 	int m_pauseTextId;
 
-	ImageButton m_adminButton;
+	MenuButton m_adminButton;
 	MenuButton 	m_optionButton;
 	MenuButton 	m_exitButton;
 	MenuButton	m_resumeButton;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Mission button that carries the number of stars earned and a lock flag; locking is one-way,
 /// nothing clears it.
 /// </summary>
-public class SelectMissionButton : ImageButton
+public class SelectMissionButton : MenuButton
 {
     private int m_starsCount;
     private bool m_locked;

@@ -38,10 +38,10 @@ public class TitleScreenRabbid : IEntityLogic
                 TweenStyle.ease_in_out_back, startPos, m_pos, 0.2f, 0.15f);
         }
 
-        Vector2 pos = new Vector2(Screen.width / 2,
+        Vector2 buttonPos = new Vector2(Screen.width / 2,
                                    Screen.height / 2);
 
-        m_rabbidButton = new MenuButton(FrameData.get(SpriteFrame.EMPTY), pos, 1.0f, Main.m_menuScene.m_uiEntityEngine, Main.m_menuScene.m_uiSpriteEngine, FAlign.CENTER, FAlign.CENTER, false);
+        m_rabbidButton = new MenuButton(FrameData.get(SpriteFrame.EMPTY), buttonPos, 1.0f, Main.m_menuScene.m_uiEntityEngine, Main.m_menuScene.m_uiSpriteEngine, FAlign.CENTER, FAlign.CENTER, false);
         // The hidden button covers three quarters of the screen width and all its height, so
         // tapping almost anywhere makes the rabbid shout.
         m_rabbidButton.setTouchArea(new Vector2(Screen.width * 0.75f, Screen.height));

@@ -594,10 +594,10 @@ public static class UiNotifications {
 					
 					// The planet frame and the planet name are picked by offset from the first
 					// planet using val, the level id given at queue time.
-					int planetSpriteIndex = m_entityEngine.createEntitySprite(popupEntityId, planetSpriteEngine, popupTopPos + new Vector2(0, -50) * popupScale, FrameData.get(SpriteFrame.PLANET_01 + val + 2));
+					int planetSpriteIndex = m_entityEngine.createEntitySprite(popupEntityId, planetSpriteEngine, popupTopPos + new Vector2(0, -50) * popupScale, FrameData.get(SpriteFrame.SOLAR_SYSTEM_INGAME_ICON_1 + val));
 					planetSpriteEngine.setSpriteScale(planetSpriteIndex, popupScale);
 					
-					int stringId = m_fontEngine2.createDropShadowString((Strings.get(StringID.PLANET_01_POPUP + val)).ToUpper(), popupTopPos + new Vector2(4, -164) * popupScale, 1.1f * popupScale, Color.white, FAlign.CENTER, FAlign.CENTER);
+					int stringId = m_fontEngine2.createDropShadowString((Strings.get(StringID.SOLAR_SYSTEM_1 + val)).ToUpper(), popupTopPos + new Vector2(4, -164) * popupScale, 1.1f * popupScale, Color.white, FAlign.CENTER, FAlign.CENTER);
 					m_fontEngine2.rotateString(stringId, 5);
 					m_entityEngine.addEntitySprite(popupEntityId, stringId, m_fontEngine2.m_spriteEngine, false);
 					

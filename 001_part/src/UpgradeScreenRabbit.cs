@@ -20,7 +20,7 @@ public class UpgradeScreenRabbit : IEntityLogic
 
     private bool willScream;
 
-    private ImageButton m_rabbidRotButton;
+    private MenuButton m_rabbidRotButton;
     private int m_bwaCounter;
 
     private GameObject m_hatGameObject;
@@ -70,7 +70,7 @@ public class UpgradeScreenRabbit : IEntityLogic
             m_entityEngine.addMeshAnimationController(m_entityId, m_rabbidMesh);
         }
 
-        m_rabbidRotButton = new ImageButton(new FFrame(0, 0, 0, 0), new Vector2(0, 0), 1f, uiEntityEngine, null, FAlign.CENTER, FAlign.CENTER, false);
+        m_rabbidRotButton = new MenuButton(new FFrame(0, 0, 0, 0), new Vector2(0, 0), 1f, uiEntityEngine, Main.m_fontEngineSmall.m_spriteEngine, FAlign.CENTER, FAlign.CENTER, false);
         // An invisible full-screen button; tapping anywhere makes the rabbit shout.
         m_rabbidRotButton.setTouchArea(new Vector2(Screen.width, Screen.height));
         m_rabbidRotButton.setVisibility(false);

@@ -2,7 +2,6 @@ using System.ComponentModel;
 
 namespace Common
 {
-    [Windows.Foundation.Metadata.WebHostHidden]
     public abstract class SampleDataCommon : INotifyPropertyChanged
     {
         public virtual event PropertyChangedEventHandler PropertyChanged;

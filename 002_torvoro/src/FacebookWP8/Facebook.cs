@@ -113,7 +113,7 @@ namespace FacebookWP8
 
         private static void ExchangeAccessTokenCompleted(object sender, UploadStringCompletedEventArgs e)
         {
-            IEnumerable<KeyValuePair<String, String>> pairs = UriToolKits.ParseQueryString(e.Result);
+            IEnumerable<KeyValuePair<String, String>> pairs = UriToolKits.ParseQueryString("?" + e.Result); // the answer has no leading "?"
             String newAccessToken = KeyValuePairUtils.GetValue(pairs, "access_token");
             if (newAccessToken == null || newAccessToken.Equals(""))
             {

@@ -8,7 +8,6 @@ using UnityEngine;
 
 using LeaderboardsRuntimeComponent;
 using Windows.Foundation;
-using Windows.System.Profile;
 
 namespace Xboxlive
 {
@@ -501,8 +500,9 @@ namespace Xboxlive
         }
 
         /// <summary>
-        /// The three names map to coin, fly and time ids; DataFetchingID is the matching
-        /// LeaderBoardIDMap index used to refetch that one table. Unknown names submit nothing.
+        /// The three names map to time, coin and fly ids; DataFetchingID is the matching
+        /// LeaderBoardIDMap index (coin 0, fly 1, time 2) used to refetch that one table.
+        /// Unknown names submit nothing.
         /// </summary>
         public async Task<LeaderboardsRuntimeComponent.UserIdentityData> XBL_SubmitLeaderboardScore(string LeaderBoardID, long score)
         {
@@ -510,18 +510,18 @@ namespace Xboxlive
             if (LeaderBoardID.Equals("WITHOUT_FAILS_FLIGHT_TIME"))
             {
                 LeaderBoardArrayID = m_CPlayer.Get_ID_LB_TIME();
-                DataFetchingID = 0;
+                DataFetchingID = 2;
 
             }
             else if (LeaderBoardID.Equals("COLLECTED_COINS"))
             {
                 LeaderBoardArrayID = m_CPlayer.Get_ID_LB_COIN();
-                DataFetchingID = 1;
+                DataFetchingID = 0;
             }
             else if (LeaderBoardID.Equals("TRAVELLED_DISTANCE"))
             {
                 LeaderBoardArrayID = m_CPlayer.Get_ID_LB_FLY();
-                DataFetchingID = 2;
+                DataFetchingID = 1;
             }
             else return m_UserIdentityData;
             

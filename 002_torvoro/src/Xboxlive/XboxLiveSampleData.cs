@@ -10,7 +10,6 @@ namespace Xboxlive
         /// <summary>
         /// Base class for sample data in the Xbox LIVE SDK sample.
         /// </summary>
-        [Windows.Foundation.Metadata.WebHostHidden]
         public abstract class XboxLiveSampleData : INotifyPropertyChanged
         {
 

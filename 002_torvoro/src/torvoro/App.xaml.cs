@@ -136,7 +136,7 @@ string currencyCode = "$";
             {
                 MainPage.getInstance().Dispatcher.BeginInvoke(async () =>
                 {
-					System.Windows.MessageBox.Show(Strings.get(StringID.NETWORK_ERROR),Strings.get(StringID.INTERNET_CONNECTION_FAIL),MessageBoxButton.OK);
+					System.Windows.MessageBox.Show(Strings.get(StringID.WIN_CONNECTION_ERROR_MSG),Strings.get(StringID.WIN_CONNECTION_ERROR_TITLE),MessageBoxButton.OK);
 					return;
 					}); 
                  return;

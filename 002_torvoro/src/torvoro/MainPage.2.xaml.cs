@@ -24,7 +24,6 @@ using Windows.Storage;
 using Windows.Storage.Streams;
 using UnityPlayer;
 using WinRTBridge;
-using BridgeInterface;
 using Xboxlive;
 using LeaderboardsRuntimeComponent;
 using FlurryWP8SDK;
@@ -293,10 +292,12 @@ namespace torvoro
 
         public static void _delegate_XBoxLogIn()
         {
+            if (instance != null) instance.Dispatcher.BeginInvoke(() => { if (m_XBoxLive != null) m_XBoxLive.XBL_SignIn(); });
         }
 
         public static void _Delegate_LeaderBoardsGetList()
         {
+            if (instance != null) instance.Dispatcher.BeginInvoke(() => { if (m_XBoxLive != null) m_XBoxLive.XBL_GetLeaderboards(); });
         }
 
         public static void _Delegate_LeaderBoardsSubmitScore(string LeaderBoardID, Int64 Value)
@@ -313,6 +314,7 @@ namespace torvoro
 
         public static void _delegate_AchievementGetList()
         {
+            if (instance != null) instance.Dispatcher.BeginInvoke(() => { if (m_XBoxLive != null) m_XBoxLive.XBL_GetAchievements(); });
         }
 
         public static void _delegate_AchievementUnlock(xboxAchievementItem item)
@@ -351,6 +353,7 @@ namespace torvoro
 
         static void _delegate_ShowRateItPopup(bool needToShow)
         {
+            if (instance != null) instance.Dispatcher.BeginInvoke(() => instance.ShowRateItPopup(needToShow));
         }
 
         static Boolean _delegate_CheckForUpdate()
@@ -421,7 +424,7 @@ namespace torvoro
         {
             Dispatcher.BeginInvoke(() =>
             {
-                if (m_XBoxLive != null && m_XBoxLive.IsUpdateAvailable() && MessageBox.Show(Strings.get(StringID.BTN_INSTALL), Strings.get(StringID.BTN_UPDATE), MessageBoxButton.OKCancel) == MessageBoxResult.OK)
+                if (m_XBoxLive != null && m_XBoxLive.IsUpdateAvailable() && MessageBox.Show(Strings.get(StringID.WIN_UPDATE_AVAILABLE_MSG), Strings.get(StringID.WIN_UPDATE_AVAILABLE_TITLE), MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                 {
                     MarketplaceDetailTask details = new MarketplaceDetailTask();
                     details.Show();
@@ -484,7 +487,7 @@ namespace torvoro
                 if (isInternetConnected == false)
                 {
                    
-                        if (MessageBox.Show(Strings.get(StringID.NO_INTERNET_CONNECTION), Strings.get(StringID.BTN_NO_INTERNET_CONNECTION), MessageBoxButton.OK) == MessageBoxResult.OK)
+                        if (MessageBox.Show(Strings.get(StringID.WIN_CONNECTION_ERROR_XBOX_MSG), Strings.get(StringID.WIN_CONNECTION_ERROR_TITLE), MessageBoxButton.OK) == MessageBoxResult.OK)
                         {
                             popupOnScreen = false;
                         }                   
@@ -492,7 +495,7 @@ namespace torvoro
                 
                 else if (m_XBoxLive != null && m_XBoxLive.IsUpdateAvailable())
                 {
-                    if (MessageBox.Show(Strings.get(StringID.BTN_XBL_ERROR_NEED_UPDATE), Strings.get(StringID.BTN_UPDATE), MessageBoxButton.OKCancel) == MessageBoxResult.OK)
+                    if (MessageBox.Show(Strings.get(StringID.WIN_UPDATE_TO_SEE_ACHIEVEMENTS), Strings.get(StringID.WIN_UPDATE_AVAILABLE_TITLE), MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                     {
                         popupOnScreen = false;
                         MarketplaceDetailTask details = new MarketplaceDetailTask();
@@ -501,7 +504,7 @@ namespace torvoro
                 }
                 else if (Main.is_SignInSucessful == false)
                 {
-                    if (MessageBox.Show(Strings.get(StringID.BTN_CANTLOGIN_XBL), Strings.get(StringID.BTN_XBL_ERROR), MessageBoxButton.OK) == MessageBoxResult.OK)
+                    if (MessageBox.Show(Strings.get(StringID.WIN_LOGIN_ERROR_MSG), Strings.get(StringID.WIN_LOGIN_ERROR_TITLE), MessageBoxButton.OK) == MessageBoxResult.OK)
                     {
                         popupOnScreen = false;
                     }                   
@@ -529,7 +532,7 @@ namespace torvoro
             {
                 if (isInternetConnected == false)
                 {
-                        if (MessageBox.Show(Strings.get(StringID.NO_INTERNET_CONNECTION), Strings.get(StringID.BTN_NO_INTERNET_CONNECTION), MessageBoxButton.OK) == MessageBoxResult.OK)
+                        if (MessageBox.Show(Strings.get(StringID.WIN_CONNECTION_ERROR_XBOX_MSG), Strings.get(StringID.WIN_CONNECTION_ERROR_TITLE), MessageBoxButton.OK) == MessageBoxResult.OK)
                         {
                             popupOnScreen = false;
                         }
@@ -540,12 +543,12 @@ namespace torvoro
                 {
                     // When an update is needed, two prompts are shown one after the other. Only
                     // the second one clears the guard, and only if the user presses OK.
-                    if (MessageBox.Show(Strings.get(StringID.BTN_XBL_ERROR_NEED_UPDATE), Strings.get(StringID.BTN_UPDATE), MessageBoxButton.OKCancel) == MessageBoxResult.OK)
+                    if (MessageBox.Show(Strings.get(StringID.WIN_UPDATE_TO_SEE_LEADERBOARD), Strings.get(StringID.WIN_UPDATE_AVAILABLE_TITLE), MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                     {
                         MarketplaceDetailTask details = new MarketplaceDetailTask();
                         details.Show();
                     }
-                    if (MessageBox.Show(Strings.get(StringID.BTN_XBL_GET_LATEST_VERSION), Strings.get(StringID.BTN_UPDATE), MessageBoxButton.OKCancel) == MessageBoxResult.OK)
+                    if (MessageBox.Show(Strings.get(StringID.WIN_UPDATE_AVAILABLE_MSG), Strings.get(StringID.WIN_UPDATE_AVAILABLE_TITLE), MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                     {
                         popupOnScreen = false;
                         MarketplaceDetailTask details = new MarketplaceDetailTask();
@@ -554,7 +557,7 @@ namespace torvoro
                 }
                 else if (Main.is_SignInSucessful == false)
                 {
-                    if (MessageBox.Show(Strings.get(StringID.BTN_CANTLOGIN_XBL), Strings.get(StringID.BTN_XBL_ERROR), MessageBoxButton.OK) == MessageBoxResult.OK)
+                    if (MessageBox.Show(Strings.get(StringID.WIN_LOGIN_ERROR_MSG), Strings.get(StringID.WIN_LOGIN_ERROR_TITLE), MessageBoxButton.OK) == MessageBoxResult.OK)
                     {
                         popupOnScreen = false;
                     }      
@@ -574,7 +577,7 @@ namespace torvoro
             {
                 if (isInternetConnected == false)
                 {
-                    if (MessageBox.Show(Strings.get(StringID.NO_INTERNET_CONNECTION), Strings.get(StringID.BTN_NO_INTERNET_CONNECTION), MessageBoxButton.OK) == MessageBoxResult.OK)
+                    if (MessageBox.Show(Strings.get(StringID.WIN_CONNECTION_ERROR_XBOX_MSG), Strings.get(StringID.WIN_CONNECTION_ERROR_TITLE), MessageBoxButton.OK) == MessageBoxResult.OK)
                     {
                         popupOnScreen = false;
                     }
@@ -582,7 +585,7 @@ namespace torvoro
                 }
                 else if (Main.is_SignInSucessful == false)
                 {
-                    if (MessageBox.Show(Strings.get(StringID.BTN_CANTLOGIN_XBL), Strings.get(StringID.BTN_XBL_ERROR), MessageBoxButton.OK) == MessageBoxResult.OK)
+                    if (MessageBox.Show(Strings.get(StringID.WIN_LOGIN_ERROR_MSG), Strings.get(StringID.WIN_LOGIN_ERROR_TITLE), MessageBoxButton.OK) == MessageBoxResult.OK)
                     {
                         popupOnScreen = false;
                     }

@@ -14,6 +14,11 @@ using Microsoft.Phone.Info;
 
 namespace torvoro
 {
+    // First part of MainPage; the page's code is in MainPage.2.xaml.cs.
+    public partial class MainPage : PhoneApplicationPage
+    {
+    }
+
     public class LocalizedStrings
     {
         /// <summary>

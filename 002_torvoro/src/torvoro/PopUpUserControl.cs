@@ -26,7 +26,7 @@ namespace torvoro
             try
             {
                 // "Are you enjoying Rabbids Big Bang?" 
-                title = Strings.get(StringID.eSTR_ID_RATING_TITLE);
+                title = Strings.get(StringID.RP_TITLE);
             }
             catch (Exception e){
                 title = null;
@@ -42,7 +42,7 @@ namespace torvoro
             try
             {
                 // "Please bwaaah with 5 stars to keep the updates coming.\nThanks for your support!"
-                msg = Strings.get(StringID.eSTR_ID_RATING_MESSAJE);
+                msg = Strings.get(StringID.RP_TEXT_MSG);
             }
             catch (Exception e)
             {
@@ -56,7 +56,7 @@ namespace torvoro
             try
             {
                 // "Bwaaah It"
-                rate = Strings.get(StringID.eSTR_ID_RATING_BUTTON1);
+                rate = Strings.get(StringID.RP_ACTION_TEXT_1);
             }
             catch (Exception e)
             {
@@ -73,7 +73,7 @@ namespace torvoro
             try
             {
                // "Remind Me Later"
-               later = Strings.get(StringID.eSTR_ID_RATING_BUTTON2);
+               later = Strings.get(StringID.RP_ACTION_TEXT_2);
             }
             catch (Exception e)
             {
@@ -88,7 +88,7 @@ namespace torvoro
             try
             {
                 // "No Thanks"
-               noThanks = Strings.get(StringID.eSTR_ID_RATING_BUTTON3);
+               noThanks = Strings.get(StringID.RP_ACTION_TEXT_3);
             }
             catch (Exception e)
             {

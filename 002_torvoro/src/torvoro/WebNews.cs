@@ -17,7 +17,7 @@ namespace torvoro
             try
             {
                 // "Get More Games!" 
-                title = Strings.get(StringID.eSTR_ID_GET_MORE_GAMES);
+                title = Strings.get(StringID.WIN_GET_MORE_GAMES);
             }
             catch (Exception)
             {

@@ -43,6 +43,8 @@ namespace FacebookWP8
 
         private void postScreenShot()
         {
+            // The feed dialog posts the game link and picture; its redirect is read by WebBrowser_Navigated.
+            fbPost.Source = new Uri(FacebookClient.Instance.GetFeedDialogUrl());
         }
 
         private void WebBrowser_Navigated(object sender, NavigationEventArgs e)

@@ -1,0 +1,14 @@
+/// <summary>
+/// Kind of an entity, given to FEntityEngine.addEntity.
+/// </summary>
+public enum EntityType
+{
+	UiElement,
+	Coin,
+	GenericGameItem,
+	SurfaceItem,
+	Ufo,
+	BatterRabbid,
+	FlyerRabbid,
+	TitleScreenRabbid,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The kind of an InfoConsole message.
+/// </summary>
+public enum InfoConsoleCategory
+{
+	Achievements,
+	Debug,
+	Error,
+}

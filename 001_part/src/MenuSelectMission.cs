@@ -1,0 +1,70 @@
+using UnityEngine;
+
+/// <summary>
+/// Grid of mission buttons hanging from the panel's position, five to a row, each showing its
+/// mission number and the stars won.
+/// </summary>
+public class MenuSelectMission : UiEntityBase
+{
+	private const int MAX_BUTTONS = 15;
+	private const int COLUMNS = 5;
+	public Vector2 m_pos;
+	public float m_scale;
+	public FSpriteEngine m_spriteEngine;
+	public FFontEngine m_fontEngine;
+	public int m_buttonCount;
+	public SelectMissionButton[] m_buttons = new SelectMissionButton[MAX_BUTTONS];
+
+	public MenuSelectMission(Vector2 pos, int rows, FEntityEngine entityEngine, FSpriteEngine spriteEngine, FFontEngine fontEngine)
+	{
+		m_spriteEngine = spriteEngine;
+		m_entityEngine = entityEngine;
+		m_fontEngine = fontEngine;
+		m_scale = 0.5f;
+		m_pos = pos;
+		m_entityId = m_entityEngine.addEntity(EntityType.UiElement, m_pos);
+		if (m_entityId >= 0)
+		{
+			m_entityEngine.initEntityLogic(m_entityId, this);
+		}
+		m_buttonCount = 0;
+	}
+
+	/// <summary>The button goes to the next grid cell, offset by pos.</summary>
+	public SelectMissionButton addBasicButton(Vector2 pos, float scale, float buttonYScale, bool useBadge, int badgeNumber, SpriteFrame frame, int wonStars, bool unlocked)
+	{
+		FFrame buttonFrame = FrameData.get(frame);
+		float buttonScale = m_scale * scale;
+		Vector2 cell = new Vector2((m_buttonCount % COLUMNS) * buttonFrame.width, -(m_buttonCount / COLUMNS) * buttonFrame.height * buttonYScale) * 1.1f * buttonScale * Main.m_globalSizeScale;
+		SelectMissionButton button = new SelectMissionButton(buttonFrame, m_pos + cell + pos, buttonScale, m_entityEngine, m_spriteEngine, FAlign.CENTER, FAlign.CENTER, false, wonStars);
+		m_buttons[m_buttonCount] = button;
+		m_spriteEngine.scaleSpriteDimensions(button.spriteId, new Vector2(1, buttonYScale));
+		if (unlocked)
+		{
+			button.addText((m_buttonCount + 1).ToString(), new Vector2(0, 5) * Main.m_globalSizeScale, Main.m_globalSizeScale, m_fontEngine);
+		}
+		for (int i = 0; i < Missions.MaxWonStarsPerMission; i++)
+		{
+			SpriteFrame star = i < wonStars ? SpriteFrame.MISSON_BUTTON_STAR_ON : SpriteFrame.MISSON_BUTTON_STAR_OFF;
+			button.addImage(FrameData.get(star), new Vector2((i - 1) * 30f, -buttonFrame.height * buttonYScale * 0.3f) * Main.m_globalSizeScale);
+		}
+		if (useBadge && badgeNumber > 0)
+		{
+			int badgeImageId = button.addImage(FrameData.get(SpriteFrame.MENU_BADGE_ON), new Vector2(buttonFrame.width * 0.5f - 25, buttonFrame.height * 0.5f - 25) * Main.m_globalSizeScale);
+			m_spriteEngine.setSpriteOrder(badgeImageId, 200, false);
+		}
+		button.setOrder(100);
+		m_buttonCount++;
+		return button;
+	}
+
+	public override void destroy()
+	{
+		m_entityEngine.removeEntity(m_entityId);
+		for (int i = 0; i < m_buttonCount; i++)
+		{
+			m_buttons[i].destroy();
+			m_buttons[i] = null;
+		}
+	}
+}
