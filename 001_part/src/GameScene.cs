@@ -394,7 +394,8 @@ public class GameScene : IScene
 		((GameState)state_game).destroyHud();
 		stopBlackHole();
 		ItemManager.Instance.DeactivateAll();
-		Object.Destroy(GameChrono.gameObject);
+		// At once: the chrono draws with the engines destroyed below.
+		Object.DestroyImmediate(GameChrono.gameObject);
 		GameChrono = null;
 		Object.Destroy(m_sceneLight);
 		if (m_paintSplot != null)
