@@ -186,7 +186,8 @@ namespace UnityEngine
 			found = typeof(GameObject).Assembly.GetType("UnityEngine." + className);
 			if (found == null)
 			{
-				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				// The game's assemblies are those loaded beside this one (a test may load several copies).
+				foreach (Assembly a in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(GameObject).Assembly).Assemblies)
 				{
 					found = a.GetType(className);
 					if (found != null) break;

@@ -17,7 +17,7 @@ public static class Fresh
 	/// </summary>
 	public static bool Outside(object test, [CallerMemberName] string method = "")
 	{
-		if (AssemblyLoadContext.GetLoadContext(typeof(Fresh).Assembly) is Context) return false;
+		if (AssemblyLoadContext.GetLoadContext(typeof(Fresh).Assembly) != AssemblyLoadContext.Default) return false;
 		Context context = new Context(Path.GetDirectoryName(typeof(Fresh).Assembly.Location));
 		try
 		{

@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A run of the game started as the console player starts it, with a PlayerPrefs file of its own
+/// (give the same file to a second run to start where the first saved).
+/// </summary>
+public class GameRun
+{
+	public readonly Player Player;
+	public readonly string Prefs;
+
+	public GameRun(string prefs = null, bool admin = false, bool signedIn = false, string prices = null)
+	{
+		Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+		Player = new Player(800, 480, Prefs, prices, admin, signedIn);
+		Player.Wait(1);
+	}
+
+	public string State { get { return Player.StateName; } }
+	public string Scene { get { return Player.SceneName; } }
+
+	/// <summary>Runs frames until the state is current, failing after max frames.</summary>
+	public GameRun WaitFor(string state, int max = 400)
+	{
+		for (int i = 0; i < max && State != state; i++) Player.Wait(1);
+		Assert.Equal(state, State);
+		return this;
+	}
+
+	/// <summary>Taps the text or touch area of that name, failing if none is on screen.</summary>
+	public GameRun Tap(string name, int framesAfter = 15)
+	{
+		Assert.True(Player.TapText(name), name + " is not on screen");
+		Player.Wait(framesAfter);
+		return this;
+	}
+
+	public GameRun Back(int framesAfter = 15)
+	{
+		Player.Back();
+		Player.Wait(framesAfter);
+		return this;
+	}
+
+	public bool Shows(string text)
+	{
+		return Player.Texts().Exists(t => t.Key.Contains(text));
+	}
+
+	public bool HasTouch(string name)
+	{
+		return Player.TouchRects().Exists(r => r.Key == name);
+	}
+
+	public Rect TouchRect(string name)
+	{
+		return Player.TouchRects().Find(r => r.Key == name).Value;
+	}
+
+	/// <summary>True while a sound of that clip is alive in the sound engine.</summary>
+	public static bool Playing(HSound sound)
+	{
+		return Array.Exists(Main.m_soundEngine.m_sounds, s => s.alive && s.clip != null && s.clip.name == sound.ToString());
+	}
+
+	public GameRun ToMainMenu()
+	{
+		Player.Tap(400, 240);
+		return WaitFor("MainMenuState");
+	}
+
+	public GameRun ToStarMap()
+	{
+		ToMainMenu().Tap("MENU1_PLAY_BUTTON");
+		return WaitFor("SolarSystemsState");
+	}
+
+	/// <summary>The star map's system in the middle of the screen is opened.</summary>
+	public GameRun ToMissionSelect()
+	{
+		ToStarMap();
+		Player.Tap(400, 255);
+		return WaitFor("MenuMissionsSelectState");
+	}
+
+	/// <summary>Ends the run as closing the app does (Unity writes PlayerPrefs on quit).</summary>
+	public void Quit()
+	{
+		Player.Exit();
+	}
+}
