@@ -151,8 +151,12 @@ public class Player
 	{
 		StringBuilder sb = new StringBuilder();
 		sb.AppendFormat(CultureInfo.InvariantCulture, "== frame {0} scene {1} state {2}{3}\n", Time.frameCount, SceneName, StateName, Quit ? " (quit)" : "");
+		List<KeyValuePair<string, Vector2>> shown = new List<KeyValuePair<string, Vector2>>();
 		foreach (KeyValuePair<string, Vector2> t in Texts())
 		{
+			// A drop shadow draws the same text again a pixel or two away: it is listed once.
+			if (shown.Exists(o => o.Key == t.Key && (o.Value - t.Value).sqrMagnitude < 10f)) continue;
+			shown.Add(t);
 			if (t.Key.Trim().Length > 0) sb.AppendFormat(CultureInfo.InvariantCulture, "  text \"{0}\" at {1:F0} {2:F0}\n", t.Key.Replace("\n", "\\n"), t.Value.x, t.Value.y);
 		}
 		foreach (KeyValuePair<string, Rect> r in TouchRects())

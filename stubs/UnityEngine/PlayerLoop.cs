@@ -12,7 +12,7 @@ namespace UnityEngine
 	{
 		/// <summary>Where PlayerPrefs are kept (env UNITY_PLAYERPREFS, else PlayerPrefs.json here).</summary>
 		public static string PlayerPrefsPath = Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS") ?? "PlayerPrefs.json";
-		/// <summary>The folder Resources.Load reads (env UNITY_RESOURCES, else 001_part/Resources found upwards).</summary>
+		/// <summary>The folder Resources.Load reads (env UNITY_RESOURCES, else 001_part/Resources found upwards, else where it was built from).</summary>
 		public static string ResourcesPath = Environment.GetEnvironmentVariable("UNITY_RESOURCES") ?? FindResources();
 		public static float FrameTime = 1f / 30f;
 		/// <summary>Set by Application.Quit: the scripts get OnApplicationQuit, PlayerPrefs are written and the run ends after this frame.</summary>
@@ -135,6 +135,8 @@ namespace UnityEngine
 					if (Directory.Exists(candidate)) return candidate;
 				}
 			}
+			foreach (AssemblyMetadataAttribute a in typeof(PlayerLoop).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>())
+				if (a.Key == "ResourcesPath") return a.Value;
 			return "Resources";
 		}
 	}

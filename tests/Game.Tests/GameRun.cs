@@ -18,6 +18,7 @@ public class GameRun
 		Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
 		Player = new Player(800, 480, Prefs, prices, admin, signedIn);
 		Player.Wait(1);
+		Assert.True(PlayerLoop.Exceptions.Count == 0, string.Join("\n", PlayerLoop.Exceptions));
 	}
 
 	public string State { get { return Player.StateName; } }

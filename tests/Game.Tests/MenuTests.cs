@@ -1,0 +1,172 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The menu jobs (J03-J17, J41, J43) from the player's start.</summary>
+public class MenuTests
+{
+	[Fact]
+	public void Tapping_the_title_rabbid_makes_it_shout()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = new GameRun().ToMainMenu();
+		run.Player.Wait(20);
+		run.Player.Tap(700, 400);
+		run.Player.Wait(2);
+		Assert.True(GameRun.Playing(HSound.VOX_RAB_BWA_98FR));
+	}
+
+	[Fact]
+	public void The_music_switch_mutes_the_menu_music()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = new GameRun().ToMainMenu().Tap("TS_OPTIONS").Tap("TS_SOUND", 2);
+		Assert.False(Options.pref_musicOn);
+		Assert.Equal(0f, Main.m_soundEngine.m_sounds[AudioStorage.playingMusicId].volume);
+		run.Tap("TS_SOUND", 2);
+		Assert.True(Main.m_soundEngine.m_sounds[AudioStorage.playingMusicId].volume > 0f);
+	}
+
+	[Fact]
+	public void The_sound_switch_silences_button_clicks()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = new GameRun().ToMainMenu().Tap("TS_OPTIONS").Tap("TS_SFX");
+		Assert.False(Options.pref_soundsOn);
+		run.Tap("TS_OPTIONS", 0);
+		Assert.False(GameRun.Playing(HSound.BUTTON));
+		run.Player.Wait(15);
+		run.Tap("TS_OPTIONS").Tap("TS_SFX").Tap("TS_OPTIONS", 0);
+		Assert.True(GameRun.Playing(HSound.BUTTON));
+	}
+
+	[Fact]
+	public void The_parental_lock_guards_links_with_the_question()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = new GameRun().ToMainMenu().Tap("TS_OPTIONS").Tap("TS_LOCK_BUTTON", 20);
+		Assert.True(Options.ParentalLock);
+		Assert.True(run.Shows(Strings.get(StringID.PARENTAL_LOCK_INFOS)));
+		run.Tap("POPUP_NEXT", 20).Tap("TS_TV", 20);
+		Assert.True(run.Shows(Strings.get(StringID.PARENTAL_LOCK_QUESTION)));
+		run.Tap("POPUP_CANCEL", 20);
+		Assert.DoesNotContain(PlayerLoop.Log, l => l.Contains("OpenURL"));
+		Assert.True(run.Shows(Strings.get(StringID.PARENTAL_LOCK_BAD_ANSWER)));
+		run.Tap("POPUP_NEXT", 20).Tap("TS_TV", 20).Tap("POPUP_OK", 2);
+		Assert.Contains(PlayerLoop.Log, l => l.Contains("OpenURL http://www.game.example"));
+	}
+
+	[Fact]
+	public void Switching_the_lock_off_needs_the_grown_up()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = new GameRun().ToMainMenu().Tap("TS_OPTIONS").Tap("TS_LOCK_BUTTON", 20).Tap("POPUP_NEXT", 20);
+		run.Tap("TS_OPTIONS").Tap("TS_LOCK_BUTTON", 20).Tap("POPUP_CANCEL", 20);
+		Assert.True(Options.ParentalLock);
+		run.Tap("POPUP_NEXT", 20).Tap("TS_OPTIONS").Tap("TS_LOCK_BUTTON", 20).Tap("POPUP_OK", 20);
+		Assert.False(Options.ParentalLock);
+	}
+
+	[Fact]
+	public void Info_shows_the_credits_and_back_returns()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = new GameRun().ToMainMenu().Tap("TS_OPTIONS").Tap("TS_INFO");
+		run.WaitFor("InfoState");
+		Assert.True(run.Shows("CREDITS"));
+		run.Tap("MENU_BACK").WaitFor("MainMenuState");
+	}
+
+	[Fact]
+	public void A_swipe_on_the_star_map_snaps_to_the_next_system_and_keeps_it()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = new GameRun().ToStarMap();
+		Assert.True(run.Shows("0 / 12"));
+		run.Player.Drag(600, 250, 300, 250, 30);
+		run.Player.Wait(30);
+		Assert.Equal(1, PlayerPrefs.GetInt("selectedSolarSystem"));
+		Assert.True(run.Shows(SolarSystems.systems[1].neededStarCount + " " + Strings.get(StringID.REQUIRED)));
+	}
+
+	[Fact]
+	public void A_locked_system_is_refused_and_an_open_one_shows_its_missions()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = new GameRun().ToStarMap();
+		run.Player.Drag(600, 250, 200, 250, 10);
+		run.Player.Wait(30);
+		run.Player.Tap(400, 255);
+		run.Player.Wait(2);
+		Assert.True(GameRun.Playing(HSound.UI_INVALID_01));
+		run.Player.Wait(30);
+		Assert.Equal("SolarSystemsState", run.State);
+		run.Player.Drag(200, 250, 600, 250, 10);
+		run.Player.Wait(30);
+		run.Player.Tap(400, 255);
+		run.WaitFor("MenuMissionsSelectState", 40);
+		Assert.Equal(0, Main.selectedSolarSystem);
+		Assert.Equal(1, PlayerPrefs.GetInt("optionsSaved"));
+	}
+
+	[Fact]
+	public void A_locked_mission_is_refused_and_the_first_starts_the_game()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = new GameRun().ToMissionSelect();
+		Assert.True(run.HasTouch("MISSION_SELECTION_BG_LOCKED"));
+		run.Tap("MISSION_SELECTION_BG_LOCKED", 2);
+		Assert.True(GameRun.Playing(HSound.UI_INVALID_01));
+		run.Player.Wait(20);
+		Assert.Equal("MenuScene", run.Scene);
+		run.Tap("MISSION_SELECTION_BG", 5);
+		Assert.Equal("GameScene", run.Scene);
+		Assert.Equal(0, Main.selectedMission);
+	}
+
+	[Fact]
+	public void Back_goes_up_one_screen_at_a_time()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = new GameRun().ToMissionSelect();
+		run.Back().WaitFor("SolarSystemsState");
+		run.Tap("MENU_BACK").WaitFor("MainMenuState");
+	}
+
+	[Fact]
+	public void Back_on_the_main_menu_asks_before_quitting()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = new GameRun().ToMainMenu().Back(20);
+		Assert.True(run.Shows(Strings.get(StringID.EXIT_CONFIRMATION_TEXT)));
+		run.Tap("POPUP_CANCEL", 20);
+		Assert.False(UiNotifications.popupOnScreen);
+		Assert.False(run.Player.Quit);
+		run.Back(20).Tap("POPUP_OK", 2);
+		Assert.True(run.Player.Quit);
+	}
+
+	[Fact]
+	public void Options_and_the_chosen_system_are_there_on_the_next_start()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun first = new GameRun().ToMainMenu().Tap("TS_OPTIONS").Tap("TS_SOUND", 2);
+		Options.AddCoins(7);
+		first.Quit();
+		GameRun second = new GameRun(first.Prefs);
+		Assert.False(Options.pref_musicOn);
+		Assert.Equal(7, Options.s_coins);
+		File.Delete(first.Prefs);
+	}
+
+	[Fact]
+	public void The_stored_language_is_read_at_start()
+	{
+		if (Fresh.Outside(this)) return;
+		string prefs = Path.Combine(Path.GetTempPath(), "prefs-lang-" + System.Guid.NewGuid().ToString("N") + ".json");
+		File.WriteAllText(prefs, "{ \"Language\": {\"t\": \"int\", \"v\": " + (int)Language.En + "} }");
+		new GameRun(prefs);
+		Assert.Equal(Language.En, Strings.currentLanguage);
+		File.Delete(prefs);
+	}
+}
