@@ -22,9 +22,10 @@ public static class FrameData
 			// centred once it has dropped one height into the screen.
 			case SpriteFrame.POPUP_BACKGROUND:
 				return new FFrame(0, 0, 600, 640);
-			// The scroller cuts a 75 by 50 border off its bounds frame for the list's viewport.
+			// The scroller cuts a 75 by 50 border off its bounds frame for the list's viewport,
+			// wide enough to show the rows' first columns (rank at -190, icon at -175 units).
 			case SpriteFrame.SHOP_SCROLLER_BOUNDS:
-				return new FFrame(0, 0, 500, 560);
+				return new FFrame(0, 0, 600, 460);
 			default:
 				return new FFrame(0, 0, 64, 64);
 		}

@@ -391,6 +391,8 @@ public class GameScene : IScene
 	{
 		// The current state leaves first, while everything it uses still exists.
 		m_stateMachine.destroy();
+		// A hint waiting for an action of this scene (the launch) goes with it.
+		UiNotifications.removePopupNotificationOfType(PopupType.TextWhileActionNotCompleted);
 		((GameState)state_game).destroyHud();
 		stopBlackHole();
 		ItemManager.Instance.DeactivateAll();

@@ -7,7 +7,7 @@ using System;
 /// </summary>
 public class MenuPanelHoriz : UiEntityBase
 {
-	private const int MAX_BUTTONS = 6;
+	private const int MAX_BUTTONS = 15;
 	public Vector2 m_pos;
 	public float m_scale;
 	public FSpriteEngine m_spriteEngine;

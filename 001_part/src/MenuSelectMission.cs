@@ -4,30 +4,13 @@ using UnityEngine;
 /// Grid of mission buttons hanging from the panel's position, five to a row, each showing its
 /// mission number and the stars won.
 /// </summary>
-public class MenuSelectMission : UiEntityBase
+public class MenuSelectMission : MenuPanelHoriz
 {
-	private const int MAX_BUTTONS = 15;
 	private const int COLUMNS = 5;
-	public Vector2 m_pos;
-	public float m_scale;
-	public FSpriteEngine m_spriteEngine;
-	public FFontEngine m_fontEngine;
-	public int m_buttonCount;
-	public SelectMissionButton[] m_buttons = new SelectMissionButton[MAX_BUTTONS];
 
 	public MenuSelectMission(Vector2 pos, int rows, FEntityEngine entityEngine, FSpriteEngine spriteEngine, FFontEngine fontEngine)
+		: base(pos, rows, entityEngine, spriteEngine, fontEngine)
 	{
-		m_spriteEngine = spriteEngine;
-		m_entityEngine = entityEngine;
-		m_fontEngine = fontEngine;
-		m_scale = 0.5f;
-		m_pos = pos;
-		m_entityId = m_entityEngine.addEntity(EntityType.UiElement, m_pos);
-		if (m_entityId >= 0)
-		{
-			m_entityEngine.initEntityLogic(m_entityId, this);
-		}
-		m_buttonCount = 0;
 	}
 
 	/// <summary>The button goes to the next grid cell, offset by pos.</summary>
@@ -37,6 +20,7 @@ public class MenuSelectMission : UiEntityBase
 		float buttonScale = m_scale * scale;
 		Vector2 cell = new Vector2((m_buttonCount % COLUMNS) * buttonFrame.width, -(m_buttonCount / COLUMNS) * buttonFrame.height * buttonYScale) * 1.1f * buttonScale * Main.m_globalSizeScale;
 		SelectMissionButton button = new SelectMissionButton(buttonFrame, m_pos + cell + pos, buttonScale, m_entityEngine, m_spriteEngine, FAlign.CENTER, FAlign.CENTER, false, wonStars);
+		m_buttonOffset[m_buttonCount] = cell + pos;
 		m_buttons[m_buttonCount] = button;
 		m_spriteEngine.scaleSpriteDimensions(button.spriteId, new Vector2(1, buttonYScale));
 		if (unlocked)
@@ -56,15 +40,5 @@ public class MenuSelectMission : UiEntityBase
 		button.setOrder(100);
 		m_buttonCount++;
 		return button;
-	}
-
-	public override void destroy()
-	{
-		m_entityEngine.removeEntity(m_entityId);
-		for (int i = 0; i < m_buttonCount; i++)
-		{
-			m_buttons[i].destroy();
-			m_buttons[i] = null;
-		}
 	}
 }

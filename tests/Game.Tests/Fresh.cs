@@ -18,21 +18,32 @@ public static class Fresh
 	public static bool Outside(object test, [CallerMemberName] string method = "")
 	{
 		if (AssemblyLoadContext.GetLoadContext(typeof(Fresh).Assembly) != AssemblyLoadContext.Default) return false;
+		Run(test.GetType(), method);
+		return true;
+	}
+
+	/// <summary>
+	/// Runs a method of a test class (on a new instance unless static) in a new load context, as a
+	/// new start of the game, and returns what it returns.
+	/// </summary>
+	public static object Run(Type type, string method, params object[] args)
+	{
 		Context context = new Context(Path.GetDirectoryName(typeof(Fresh).Assembly.Location));
 		try
 		{
-			Type type = context.LoadFromAssemblyPath(typeof(Fresh).Assembly.Location).GetType(test.GetType().FullName);
-			type.GetMethod(method).Invoke(Activator.CreateInstance(type), null);
+			Type fresh = context.LoadFromAssemblyPath(typeof(Fresh).Assembly.Location).GetType(type.FullName);
+			MethodInfo m = fresh.GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
+			return m.Invoke(m.IsStatic ? null : Activator.CreateInstance(fresh), args);
 		}
 		catch (TargetInvocationException e)
 		{
 			ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+			return null;
 		}
 		finally
 		{
 			context.Unload();
 		}
-		return true;
 	}
 
 	class Context : AssemblyLoadContext

@@ -153,10 +153,15 @@ public class MenuTests
 		GameRun first = new GameRun().ToMainMenu().Tap("TS_OPTIONS").Tap("TS_SOUND", 2);
 		Options.AddCoins(7);
 		first.Quit();
-		GameRun second = new GameRun(first.Prefs);
-		Assert.False(Options.pref_musicOn);
-		Assert.Equal(7, Options.s_coins);
+		Assert.Equal("False 7", Fresh.Run(typeof(MenuTests), nameof(SavedOptions), first.Prefs));
 		File.Delete(first.Prefs);
+	}
+
+	/// <summary>Read in a new start of the game on the prefs file: music switch and coins.</summary>
+	private static string SavedOptions(string prefs)
+	{
+		new GameRun(prefs);
+		return Options.pref_musicOn + " " + Options.s_coins;
 	}
 
 	[Fact]
