@@ -205,7 +205,8 @@ public class FlyingRabbid : IEntityLogic
 				}
 				velocity *= 0.9f;
 				m_rigidbody.velocity = velocity;
-				m_rigidbody.position = planet.m_pos + normal * contactDistance;
+				// A hair inside, so that resting there is still touching at the next tick.
+				m_rigidbody.position = planet.m_pos + normal * (contactDistance - 0.5f);
 				m_pos = m_rigidbody.position;
 				if (planet != m_groundPlanet)
 				{

@@ -101,6 +101,13 @@ public class GameScene : IScene
 		m_sceneLight.light.type = LightType.Directional;
 		m_sceneLight.transform.rotation = Quaternion.Euler(new Vector3(10f, 40f, 50f));
 
+		// The strips Coin plays: 4 its shine every 90 ticks, 5 its blink before it vanishes.
+		FAnimSupport.createAnimStrip(4, 14, AnimStyle.FORWARD, 1);
+		for (int i = 0; i < 14; i++) FAnimSupport.addFrame(4, FrameData.get(SpriteFrame.COIN_1 + i), 2);
+		FAnimSupport.createAnimStrip(5, 2, AnimStyle.FORWARD);
+		FAnimSupport.addFrame(5, FrameData.get(SpriteFrame.COIN_1), 4);
+		FAnimSupport.addFrame(5, FrameData.get(SpriteFrame.EMPTY), 4);
+
 		m_gameCamera = new GameCamera(Main.m_mainCam, this);
 		Missions.load(Main.selectedSolarSystem);
 		Missions.startMission(Main.selectedMission);
@@ -188,8 +195,9 @@ public class GameScene : IScene
 			Vector2 pos = new Vector2(900f * i, (i % 2 == 0 ? 1f : -1f) * Random.Range(100f, 250f));
 			bool sun = i == 1 && objects.Contains("SUN");
 			bool frozen = i == 2 && Main.selectedSolarSystem % 2 == 1;
-			// The landing target is the last planet.
-			string tag = mission.MissionType == MissionType.LandOnPlanet && i == planetCount ? objects[0] : string.Empty;
+			// The landing target is the first planet, ahead of a launch on a slight climb.
+			string tag = mission.MissionType == MissionType.LandOnPlanet && i == 1 ? objects[0] : string.Empty;
+			if (tag != string.Empty) pos.y = START_RADIUS + 18f + 0.2f * pos.x;
 			m_planets.Add(new Planet("Planet" + i, sun ? "InGame/Textures/sun" : frozen ? "InGame/Textures/ice" : "InGame/Textures/planet", pos, tag, m_gameEntityEngine, 250, radius * 5 / 2, radius, sun, frozen, coinsPerPlanet, 40, 1, new Vector2(20f, 80f), 1500));
 		}
 

@@ -163,6 +163,8 @@ public class GameState : State
 		}
 		if (m_resetButton.wasReleased)
 		{
+			// The state is entered again and executed at once in this tick: one release, one try.
+			m_resetButton.wasReleased = false;
 			resetMission();
 			m_scene.m_stateMachine.changeState(m_scene.state_game, true);
 			return;

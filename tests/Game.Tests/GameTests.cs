@@ -1,0 +1,492 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game scene (J27-J39, J42): a mission played from the player's start, from the launch to the
+/// summary, and the rules the end of a mission rests on.
+/// </summary>
+public class GameTests
+{
+	[Fact]
+	public void A_swipe_from_the_batter_launches_the_rabbid_after_the_intro()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = Mission(new GameRun(), 0, 0);
+		run.Player.Wait(10);
+		Assert.True(run.Shows("COLLECT 3 COINS"));
+		Assert.True(Main.m_gameScene.MissionDescriptionBig.Shown);
+		Play(run);
+		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
+		// Far from the batter, then too short: no launch.
+		run.Player.Drag(700, 40, 790, 60, 8);
+		run.Player.Drag(380, 240, 400, 250, 8);
+		run.Player.Wait(5);
+		Assert.False(rabbid.m_hasBeenLaunched);
+		Launch(run);
+		Assert.True(rabbid.m_hasBeenLaunched);
+		run.Player.Wait(10);
+		Assert.True(rabbid.m_pos.x > 50f && rabbid.m_speed.x > 0f);
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
+	public void A_space_cannon_holds_the_rabbid_then_fires_it_along_its_barrel()
+	{
+		if (Fresh.Outside(this)) return;
+		// System 2, mission 4 (cows and a cannon): admin mode opens it.
+		GameRun run = Play(Mission(new GameRun(admin: true), 1, 3));
+		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
+		Launch(run);
+		Assert.True(Until(run, () => rabbid.m_rigidbody.GetComponent<HingeJoint>() != null, 60));
+		Assert.Equal(0f, Main.m_gameScene.m_gameEntityEngine.m_entities[rabbid.m_bodyEntId].visualData.scale);
+		run.Player.Wait(3);
+		Assert.Equal(Vector2.zero, rabbid.m_speed);
+		Assert.True(Until(run, () => rabbid.m_rigidbody.GetComponent<HingeJoint>() == null, 20));
+		Assert.True(GameRun.Playing(HSound.CANNON_FIRE));
+		// The cannon at 80 degrees fires 10 degrees above the horizontal, at 1000 x its power 0.6.
+		Vector2 velocity = rabbid.m_rigidbody.velocity;
+		Assert.Equal(10f, Mathf.Atan2(velocity.y, velocity.x) * Mathf.Rad2Deg, 1);
+		Assert.Equal(600f, velocity.magnitude, 0);
+		Assert.Equal(1f, Main.m_gameScene.m_gameEntityEngine.m_entities[rabbid.m_bodyEntId].visualData.scale);
+	}
+
+	[Fact]
+	public void Holding_the_boost_button_fires_the_jetpack_while_there_is_fuel()
+	{
+		if (Fresh.Outside(this)) return;
+		// Mission 4 (land on a planet) is not won on the way.
+		GameRun run = Play(Mission(new GameRun(admin: true), 0, 3));
+		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
+		Launch(run);
+		run.Player.Wait(10);
+		float fuel = rabbid.m_fuel;
+		float speed = rabbid.m_speed.magnitude;
+		Touch(new Vector2(600, 200), TouchPhase.Began);
+		for (int i = 0; i < 10; i++) Touch(new Vector2(600, 200), TouchPhase.Stationary);
+		Assert.True(rabbid.m_isBoosting);
+		Assert.True(rabbid.m_speed.magnitude > speed + 50f);
+		Assert.Equal(fuel - 10 * 0.2f, rabbid.m_fuel, 2);
+		Touch(new Vector2(600, 200), TouchPhase.Ended);
+		fuel = rabbid.m_fuel;
+		run.Player.Wait(10);
+		Assert.False(rabbid.m_isBoosting);
+		Assert.Equal(fuel, rabbid.m_fuel);
+
+		// As after a long boost: the tank runs dry under the finger and the refill button shows.
+		rabbid.m_fuel = 0.5f;
+		Touch(new Vector2(600, 200), TouchPhase.Began);
+		for (int i = 0; i < 10; i++) Touch(new Vector2(600, 200), TouchPhase.Stationary);
+		Assert.False(rabbid.m_isBoosting);
+		Assert.Equal(0f, rabbid.m_fuel);
+		Touch(new Vector2(600, 200), TouchPhase.Ended);
+		run.Player.Wait(2);
+		Assert.True(run.HasTouch("REFILL_ICON"));
+	}
+
+	[Fact]
+	public void Coins_picked_up_in_flight_go_to_the_saved_coins()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		GameScene scene = Main.m_gameScene;
+		// Waiting coins shine: their frames run through COIN_1 to COIN_14.
+		Assert.True(Until(run, () => scene.m_gameSpriteEngine.m_sprites.Any(s => s != null && s.frame.name == "COIN_8"), 100));
+		Assert.Equal(0, scene.m_collectedCoins);
+		Launch(run);
+		Assert.True(Until(run, () => scene.m_collectedCoins >= 2, 40));
+		Assert.Equal(scene.m_collectedCoins, Options.s_coins);
+		Assert.True(GameRun.Playing(HSound.COLLECT_COIN));
+	}
+
+	[Fact]
+	public void Cows_and_ufos_hit_on_the_way_are_counted()
+	{
+		if (Fresh.Outside(this)) return;
+		// Mission 2 of system 1: hit a cow.
+		GameRun run = Play(Mission(new GameRun(admin: true), 0, 1));
+		Launch(run);
+		run.Player.Hold(600, 200, 60);
+		Assert.Equal(1, Main.m_gameScene.m_cowHitCounter);
+		Assert.Equal(0, Main.m_gameScene.m_ufoHitCounter);
+		run.WaitFor("SummaryState").Player.Wait(20);
+		Assert.True(run.Shows("MISSION COMPLETE"));
+		// Mission 1 of system 2: hit a UFO.
+		TapNth(run, "PAUSE_BOX", 0);
+		run.WaitFor("MenuMissionsSelectState", 60).Back(30);
+		run.Player.Drag(600, 250, 300, 250, 30);
+		run.Player.Wait(30);
+		run.Player.Tap(400, 255);
+		Play(Pick(run.WaitFor("MenuMissionsSelectState"), 0));
+		Assert.Equal(0, Main.m_gameScene.m_cowHitCounter);
+		Launch(run);
+		run.Player.Hold(600, 200, 30);
+		Assert.Equal(1, Main.m_gameScene.m_ufoHitCounter);
+		run.WaitFor("SummaryState").Player.Wait(20);
+		Assert.True(run.Shows("MISSION COMPLETE"));
+	}
+
+	[Fact]
+	public void The_hud_shows_the_time_stars_distance_fuel_and_progress()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		GameScene scene = Main.m_gameScene;
+		FSprite fuel = scene.m_uiSpriteEngine.m_sprites.First(s => s != null && s.frame.name == "FUEL_FILL");
+		float fullWidth = fuel.width;
+		// A steep launch: one coin on the way, a long flight.
+		run.Player.Drag(380, 240, 431, 99, 8);
+		Assert.True(Until(run, () => scene.m_collectedCoins == 1, 60));
+		run.Player.Wait(2);
+		Assert.True(run.Shows("COLLECT 3 COINS 1/3"));
+		Assert.True(run.Shows(ToolBox.getTimeStringFromSeconds(Timer.TimerValue)));
+		Assert.True(run.Shows(((int)Mathf.Ceil(scene.m_travelledDistance)).ToString("0000000")));
+		Assert.Equal(0, LostChronoStars(scene));
+		run.Player.Hold(600, 200, 10);
+		Assert.True(fuel.width < fullWidth);
+		// Three stars until the first time objective (8 s), two after it.
+		Assert.True(Until(run, () => Timer.TimerValue >= 7.9f, 300));
+		Assert.Equal(0, LostChronoStars(scene));
+		run.Player.Wait(4);
+		Assert.Equal(1, LostChronoStars(scene));
+	}
+
+	[Fact]
+	public void A_tutorial_hint_stays_until_its_action_is_done()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		run.Player.Wait(60);
+		Assert.True(run.Shows("Throw your rabbid"));
+		run.Player.Drag(380, 240, 431, 99, 8);
+		run.Player.Wait(15);
+		Assert.False(run.Shows("Throw your rabbid"));
+		Assert.True(run.Shows("Touch the screen to fire the jetpack"));
+		run.Player.Wait(30);
+		Assert.True(run.Shows("Touch the screen to fire the jetpack"));
+		run.Player.Tap(600, 200);
+		run.Player.Wait(15);
+		Assert.False(run.Shows("Touch the screen to fire the jetpack"));
+		Assert.Equal("GameState", run.State);
+	}
+
+	[Fact]
+	public void Pause_resumes_retries_and_goes_back_to_the_map()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
+		run.Player.Drag(380, 240, 431, 99, 8);
+		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
+		Assert.False(run.Shows("Admin menu"));
+		Vector2 pos = rabbid.m_pos;
+		float time = Timer.TimerValue;
+		run.Player.Wait(10);
+		Assert.Equal(pos, rabbid.m_pos);
+		Assert.Equal(time, Timer.TimerValue);
+		// The back key resumes, as the top button does.
+		run.Back(5).WaitFor("GameState");
+		Assert.NotEqual(pos, rabbid.m_pos);
+		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
+		TapNth(run, "PAUSE_BOX", 0);
+		run.WaitFor("GameState", 20);
+		// Retry: a new try of the mission, not launched yet.
+		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
+		run.Tap("MENU_BACK", 20).WaitFor("GameState");
+		Assert.False(Main.m_gameScene.m_flyingRabbid.m_hasBeenLaunched);
+		Assert.Equal(0f, Timer.TimerValue);
+		Assert.Equal(2, FlurryWin8.TryID);
+		// The retry button of the game screen is one more try.
+		run.Tap("SYMBOL_RETRY", 20).WaitFor("GameState");
+		Assert.Equal(3, FlurryWin8.TryID);
+		// Back to the map.
+		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
+		TapNth(run, "PAUSE_BOX", 1);
+		run.WaitFor("MenuMissionsSelectState", 30);
+		Assert.Equal("MenuScene", run.Scene);
+	}
+
+	[Fact]
+	public void A_won_mission_ends_in_the_summary_with_its_coins_and_stars_saved()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		Launch(run);
+		run.WaitFor("SolarSystemUnlockState", 90).WaitFor("SummaryState", 90).Player.Wait(20);
+		Assert.True(run.Shows("MISSION COMPLETE"));
+		// 3 coins picked up and 5 + 10 + 15 for the three stars.
+		Assert.Equal(3, Main.m_gameScene.m_collectedCoins);
+		Assert.Equal(33, Options.s_coins);
+		run.Player.Wait(90);
+		Assert.True(run.Shows("+ 30"));
+		// The coin counter counts the reward up to the saved coins.
+		Assert.True(Until(run, () => run.Shows("33"), 60));
+		TapNth(run, "PAUSE_BOX", 0);
+		run.WaitFor("MenuMissionsSelectState", 60);
+		run.Player.Wait(20);
+		Assert.Equal(3, StarsOnMissionList());
+		Assert.Equal(2, run.Player.TouchRects().Count(r => r.Key == "MISSION_SELECTION_BG"));
+		run.Back(30).WaitFor("SolarSystemsState");
+		Assert.True(run.Shows("3 / 12"));
+	}
+
+	[Fact]
+	public void A_landing_mission_is_won_by_resting_on_its_planet()
+	{
+		if (Fresh.Outside(this)) return;
+		// Mission 4 of system 1, land on Luna: admin mode opens it.
+		GameRun run = Play(Mission(new GameRun(admin: true), 0, 3));
+		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
+		// A launch on a slight climb heads for the target planet.
+		run.Player.Drag(380, 240, 525, 279, 8);
+		Assert.True(Until(run, () => rabbid.m_groundPlanet != null && rabbid.m_groundPlanet.m_missionTag == "PLANET_LUNA", 150));
+		// It stays on the surface until a second on the ground wins the mission.
+		run.Player.Wait(20);
+		Assert.True(rabbid.m_isOnGround);
+		Assert.Equal("GameState", run.State);
+		run.WaitFor("SolarSystemUnlockState", 90);
+		Assert.True(Main.m_gameScene.m_lastMissionSucceeded);
+		Assert.Equal(3, Missions.GetWonStars(0, 3));
+	}
+
+	[Fact]
+	public void Reaching_the_stars_of_the_next_system_unlocks_it_with_a_popup()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		Launch(run);
+		run.WaitFor("SummaryState", 200);
+		Assert.Equal(0, PlayerPrefs.GetInt("SolarSystemUnlocked1"));
+		// Next: mission 2, whose three stars make the 6 that system 2 needs.
+		TapNth(run, "MENU_BACK", 1);
+		Play(run.WaitFor("GameIntroState", 20));
+		Launch(run);
+		run.Player.Hold(600, 200, 60);
+		run.WaitFor("SolarSystemUnlockState", 30);
+		Assert.True(Until(run, () => UiNotifications.popupOnScreen, 30));
+		Assert.Equal(PopupType.LevelUnlock, UiNotifications.getCurrentPoup().type);
+		Assert.Equal(1, PlayerPrefs.GetInt("SolarSystemUnlocked1"));
+		run.Player.Wait(60);
+		Assert.Equal("SolarSystemUnlockState", run.State);
+		run.Back(5);
+		run.WaitFor("SummaryState", 90);
+		Assert.Equal(6, Options.stat_starCount);
+	}
+
+	[Fact]
+	public void After_the_last_mission_of_the_last_system_the_menu_opens_on_the_credits()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = Play(Mission(new GameRun(admin: true), 11, 3));
+		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
+		run.Tap("ADMIN MENU", 20).WaitFor("AdminState");
+		run.Tap("Win", 5);
+		run.WaitFor("SummaryState", 120);
+		Assert.True(Main.CameFromGameEnd);
+		run.WaitFor("InfoState", 300);
+		Assert.Equal("MenuScene", run.Scene);
+	}
+
+	[Fact]
+	public void The_admin_panel_sets_the_coins_wins_and_cycles_the_language()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = Play(Mission(new GameRun(admin: true), 0, 0));
+		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
+		run.Tap("ADMIN MENU", 20).WaitFor("AdminState");
+		Language language = Strings.currentLanguage;
+		run.Tap("Language: French", 5);
+		Assert.NotEqual(language, Strings.currentLanguage);
+		Assert.Equal((int)Strings.currentLanguage, PlayerPrefs.GetInt("Language"));
+		// The coins slider, to its right end; leaving the panel reloads the mission.
+		Rect slider = run.Player.TouchRects().Where(r => r.Key == "GAME_CRAP").Select(r => r.Value).OrderByDescending(r => r.width).First();
+		run.Player.Drag(slider.center.x, slider.center.y, slider.xMax - 2, slider.center.y, 10);
+		run.Player.Wait(2);
+		Assert.True(run.Shows("10000/10000"));
+		TapNth(run, "GAME_CRAP", 1);
+		run.WaitFor("GameIntroState", 20);
+		Assert.Equal(10000, Options.s_coins);
+		// Win: the mission ends as won.
+		Play(run).Tap("PAUSE_BOX", 20).WaitFor("PauseState");
+		run.Tap("ADMIN MENU", 20).WaitFor("AdminState");
+		run.Tap("Win", 5);
+		run.WaitFor("SummaryState", 120);
+		Assert.True(Main.m_gameScene.m_lastMissionSucceeded);
+	}
+
+	[Fact]
+	public void A_window_narrower_than_tall_pauses_the_game_until_it_is_wide_again()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
+		run.Player.Drag(380, 240, 431, 99, 8);
+		run.Player.Resize(400, 480);
+		run.Player.Wait(2);
+		Assert.Equal("WRT_SmallGamePauseState", run.State);
+		Assert.True(run.Shows("Go full screen to play."));
+		Vector2 pos = rabbid.m_pos;
+		run.Player.Wait(10);
+		Assert.Equal(pos, rabbid.m_pos);
+		run.Player.Resize(800, 480);
+		run.Player.Wait(2);
+		Assert.Equal("GameState", run.State);
+		Assert.False(run.Shows("Go full screen to play."));
+		run.Player.Wait(5);
+		Assert.NotEqual(pos, rabbid.m_pos);
+	}
+
+	[Fact]
+	public void Progress_is_there_again_in_the_next_run()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun first = Play(Mission(new GameRun(), 0, 0));
+		Launch(first);
+		first.WaitFor("SummaryState", 200);
+		first.Quit();
+		Assert.Equal("3 / 12, 33 coins, 3 stars, 2 open", Fresh.Run(typeof(GameTests), nameof(SavedProgress), first.Prefs));
+		File.Delete(first.Prefs);
+	}
+
+	/// <summary>Read in a new start of the game on the prefs file: the star map, coins and the mission list.</summary>
+	private static string SavedProgress(string prefs)
+	{
+		GameRun run = new GameRun(prefs).ToStarMap();
+		run.Player.Wait(20);
+		string starMap = run.Shows("3 / 12") ? "3 / 12" : "?";
+		run.Player.Tap(400, 255);
+		run.WaitFor("MenuMissionsSelectState").Player.Wait(20);
+		return starMap + ", " + Options.s_coins + " coins, " + StarsOnMissionList() + " stars, " + run.Player.TouchRects().Count(r => r.Key == "MISSION_SELECTION_BG") + " open";
+	}
+
+	[Fact]
+	public void Stars_come_from_the_time_objectives()
+	{
+		if (Fresh.Outside(this)) return;
+		new GameRun().ToMissionSelect();
+		// Mission 1 of system 1: objectives 8 s and 15 s.
+		Assert.Equal(3, Missions.getStarsForTime(0, 7.9f));
+		Assert.Equal(2, Missions.getStarsForTime(0, 8f));
+		Assert.Equal(2, Missions.getStarsForTime(0, 14.9f));
+		Assert.Equal(1, Missions.getStarsForTime(0, 15f));
+		Assert.Equal(1, Missions.getStarsForTime(0, 40f));
+	}
+
+	[Fact]
+	public void A_failed_mission_gives_no_stars_and_unlocks_nothing()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		// Hit to the left, away from the coins: lost in space.
+		run.Player.Drag(380, 240, 200, 260, 8);
+		run.WaitFor("SummaryState", 400).Player.Wait(20);
+		Assert.False(Main.m_gameScene.m_lastMissionSucceeded);
+		Assert.True(run.Shows("MISSION FAILED"));
+		Assert.Equal(0, Missions.GetWonStars(0, 0));
+		Assert.Equal(0, Options.stat_starCount);
+		Assert.Equal(0, Options.s_coins);
+		TapNth(run, "PAUSE_BOX", 0);
+		run.WaitFor("MenuMissionsSelectState", 60).Player.Wait(20);
+		Assert.Equal(0, StarsOnMissionList());
+		Assert.Equal(1, run.Player.TouchRects().Count(r => r.Key == "MISSION_SELECTION_BG"));
+	}
+
+	[Fact]
+	public void Reward_coins_are_paid_for_new_stars_only()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		Launch(run);
+		run.WaitFor("SummaryState", 200);
+		Assert.Equal(3 + 30, Options.s_coins);
+		// Retry and win again with the same three stars: only the coins picked up.
+		TapNth(run, "MENU_BACK", 0);
+		run.WaitFor("GameState", 20);
+		Launch(run);
+		run.WaitFor("SummaryState", 200);
+		Assert.True(Main.m_gameScene.m_lastMissionSucceeded);
+		Assert.Equal(0, Main.m_gameScene.m_missionCoinsEarned);
+		Assert.Equal(33 + 3, Options.s_coins);
+		run.Player.Wait(90);
+		Assert.False(run.Shows("+ "));
+		// A third star added to two pays the third star's reward; with none new, nothing.
+		GameState game = (GameState)Main.m_gameScene.state_game;
+		Assert.Equal(15, game.GetEarnedCoins(3, 1));
+		Assert.Equal(25, game.GetEarnedCoins(3, 2));
+		Assert.Equal(0, game.GetEarnedCoins(3, 0));
+	}
+
+	// ---------------------------------------------------------------- helpers
+
+	/// <summary>The mission of that system (counted from 0) is picked from the star map.</summary>
+	static GameRun Mission(GameRun run, int system, int mission)
+	{
+		run.ToStarMap();
+		for (int i = 0; i < system; i++)
+		{
+			run.Player.Drag(600, 250, 300, 250, 30);
+			run.Player.Wait(30);
+		}
+		run.Player.Tap(400, 255);
+		return Pick(run.WaitFor("MenuMissionsSelectState"), mission);
+	}
+
+	static GameRun Pick(GameRun run, int mission)
+	{
+		run.Player.Wait(20);
+		Rect button = run.Player.TouchRects().Where(r => r.Key.StartsWith("MISSION_SELECTION_BG")).Select(r => r.Value).OrderBy(r => r.x).ElementAt(mission);
+		run.Player.Tap(button.center.x, button.center.y);
+		return run.WaitFor("GameIntroState", 30);
+	}
+
+	/// <summary>From the intro to the play, closing the launch picture that the first mission shows.</summary>
+	static GameRun Play(GameRun run)
+	{
+		for (int i = 0; i < 150 && run.State != "GameState"; i++)
+		{
+			if (run.State == "TutorialImageState" && UiNotifications.popupOnScreen) run.Player.Tap(400, 240);
+			else run.Player.Wait(1);
+		}
+		return run.WaitFor("GameState", 20);
+	}
+
+	/// <summary>A swipe from the batter up and to the right.</summary>
+	static void Launch(GameRun run)
+	{
+		run.Player.Drag(380, 240, 600, 260, 8);
+	}
+
+	static bool Until(GameRun run, Func<bool> done, int frames)
+	{
+		for (int i = 0; i < frames && !done(); i++) run.Player.Wait(1);
+		return done();
+	}
+
+	/// <summary>One frame with the finger at that point in that phase.</summary>
+	static void Touch(Vector2 pos, TouchPhase phase)
+	{
+		PlayerLoop.SetInput(new[] { new Touch { fingerId = 0, position = pos, phase = phase, tapCount = 1, deltaTime = PlayerLoop.FrameTime } }, null, 0f);
+		PlayerLoop.RunFrame();
+	}
+
+	/// <summary>Taps the touch area of that name that is the nth from the top of the screen.</summary>
+	static void TapNth(GameRun run, string name, int n)
+	{
+		Rect rect = run.Player.TouchRects().Where(r => r.Key == name).Select(r => r.Value).OrderByDescending(r => r.yMax).ElementAt(n);
+		run.Player.Tap(rect.center.x, rect.center.y);
+		run.Player.Wait(15);
+	}
+
+	static int StarsOnMissionList()
+	{
+		return Main.m_menuScene.m_uiSpriteEngine3.m_sprites.Count(s => s != null && s.frame.name == "MISSON_BUTTON_STAR_ON");
+	}
+
+	/// <summary>The chrono's stars turned off as the time objectives pass.</summary>
+	static int LostChronoStars(GameScene scene)
+	{
+		return scene.m_uiSpriteEngine.m_sprites.Count(s => s != null && s.visible && s.frame.name == "MENU1_MISSION_COMPLETE_RABBID_STAR_OFF");
+	}
+}
