@@ -8,7 +8,8 @@ using UnityEngine;
 /// <summary>
 /// Does the Unity player's part and no more: creates the GameObject with Main, runs frames at a
 /// fixed 1/30 s and feeds them the script's input. After each command it describes the screen:
-/// scene and state, the texts with their screen positions, and each touchable rectangle.
+/// scene and state, the texts with their screen positions, each touchable rectangle and the
+/// sounds playing.
 /// </summary>
 public class Player
 {
@@ -162,6 +163,10 @@ public class Player
 		foreach (KeyValuePair<string, Rect> r in TouchRects())
 		{
 			sb.AppendFormat(CultureInfo.InvariantCulture, "  touch {0} x {1:F0}..{2:F0} y {3:F0}..{4:F0}\n", r.Key, r.Value.xMin, r.Value.xMax, r.Value.yMin, r.Value.yMax);
+		}
+		foreach (FSound s in global::Main.m_soundEngine.m_sounds)
+		{
+			if (s.alive) sb.AppendFormat("  sound {0}{1}\n", s.clip == null ? "?" : s.clip.name, s.volume == 0f ? " (muted)" : "");
 		}
 		return sb.ToString();
 	}
