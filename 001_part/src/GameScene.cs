@@ -195,9 +195,10 @@ public class GameScene : IScene
 			Vector2 pos = new Vector2(900f * i, (i % 2 == 0 ? 1f : -1f) * Random.Range(100f, 250f));
 			bool sun = i == 1 && objects.Contains("SUN");
 			bool frozen = i == 2 && Main.selectedSolarSystem % 2 == 1;
-			// The landing target is the first planet, ahead of a launch on a slight climb.
+			// The landing target is the first planet, ahead of a launch on a slight climb; so is a sun,
+			// which the rabbid must pass to catch fire.
 			string tag = mission.MissionType == MissionType.LandOnPlanet && i == 1 ? objects[0] : string.Empty;
-			if (tag != string.Empty) pos.y = START_RADIUS + 18f + 0.2f * pos.x;
+			if (tag != string.Empty || sun) pos.y = START_RADIUS + 18f + 0.2f * pos.x;
 			m_planets.Add(new Planet("Planet" + i, sun ? "InGame/Textures/sun" : frozen ? "InGame/Textures/ice" : "InGame/Textures/planet", pos, tag, m_gameEntityEngine, 250, radius * 5 / 2, radius, sun, frozen, coinsPerPlanet, 40, 1, new Vector2(20f, 80f), 1500));
 		}
 
@@ -302,6 +303,7 @@ public class GameScene : IScene
 	{
 		m_isPaused = true;
 		m_flyingRabbid.m_rigidbody.isKinematic = true;
+		GameState.stopFlightTrackers();
 	}
 
 	/// <summary>Gives the music back the volume the pause took from it.</summary>

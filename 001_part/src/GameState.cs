@@ -35,6 +35,8 @@ public class GameState : State
 	private bool m_swiping;
 	private Vector2 m_swipeStart;
 	private Vector2 m_lastPos;
+	/// <summary>Top speed of the app session, for the Speed tracking; kept over the missions.</summary>
+	private float m_topSpeed;
 	/// <summary>Ticks left before the end of the mission goes on to the unlock step, -1 while playing.</summary>
 	private int m_endTimer = -1;
 
@@ -202,10 +204,41 @@ public class GameState : State
 		}
 
 		Timer.TimerValue += Main.LOGIC_TICK;
-		m_scene.m_travelledDistance += Vector2.Distance(rabbid.m_pos, m_lastPos);
+		float step = Vector2.Distance(rabbid.m_pos, m_lastPos);
+		m_scene.m_travelledDistance += step;
 		m_lastPos = rabbid.m_pos;
 		updateBoost(rabbid);
+		trackFlight(rabbid, step);
 		judgeMission(rabbid);
+	}
+
+	/// <summary>
+	/// The achievement trackings of a tick of flight: its timers run while the flight is played
+	/// (stopFlightTrackers stops them), the no-boost timer starting again from each boost; the
+	/// distance in the DistanceMeter's unit and the session's top speed.
+	/// </summary>
+	private void trackFlight(FlyingRabbid rabbid, float step)
+	{
+		AchievementManager achievements = AchievementManager.Instance;
+		achievements.StartTimerTracker(AchievementManager.TrackingField.FlightWithoutFailingDuration, false, false);
+		achievements.StartTimerTracker(AchievementManager.TrackingField.FlightWithoutBoostDuration, false, rabbid.m_isBoosting);
+		if (rabbid.m_burning) achievements.StartTimerTracker(AchievementManager.TrackingField.BurnDuration, false, false);
+		else achievements.StopTimerTracker(AchievementManager.TrackingField.BurnDuration);
+		achievements.IncrementTrackingField(AchievementManager.TrackingField.TravelledMile, step);
+		if (rabbid.m_speed.magnitude > m_topSpeed)
+		{
+			m_topSpeed = rabbid.m_speed.magnitude;
+			// The session entry only: HIGH_SPEED reads it, and a lifetime top would be overwritten.
+			achievements.TrackField(AchievementManager.TrackingField.Speed, m_topSpeed, true);
+		}
+	}
+
+	/// <summary>The flight's timers stop with the game (GameScene.pauseGame) and when this state is left.</summary>
+	public static void stopFlightTrackers()
+	{
+		AchievementManager.Instance.StopTimerTracker(AchievementManager.TrackingField.FlightWithoutFailingDuration);
+		AchievementManager.Instance.StopTimerTracker(AchievementManager.TrackingField.FlightWithoutBoostDuration);
+		AchievementManager.Instance.StopTimerTracker(AchievementManager.TrackingField.BurnDuration);
 	}
 
 	private Vector2 getBatterScreenPosition()
@@ -297,6 +330,7 @@ public class GameState : State
 				Options.SpendCoins(price);
 				rabbid.m_fuel = m_startFuel;
 				m_refillCount++;
+				AchievementManager.Instance.IncrementTrackingField(AchievementManager.TrackingField.RefilledFuelCount);
 				FlurryWin8.numRefuel++;
 			}
 			else
@@ -334,6 +368,11 @@ public class GameState : State
 			|| Planet.nearestPlanet < 0
 			|| Vector2.Distance(rabbid.m_pos, m_scene.m_planets[Planet.nearestPlanet].m_pos) - m_scene.m_planets[Planet.nearestPlanet].m_planetRadius > LOST_IN_SPACE_DISTANCE)
 		{
+			// Come to rest on a planet that is not the goal: a crash.
+			if (rabbid.m_groundTime >= flying.NeededGroundTimeToLoose)
+			{
+				AchievementManager.Instance.IncrementTrackingField(AchievementManager.TrackingField.CrashedCount);
+			}
 			endMission(false);
 		}
 	}
@@ -365,6 +404,10 @@ public class GameState : State
 				Main.CameFromGameEnd = true;
 			}
 		}
+		else
+		{
+			AchievementManager.Instance.ResetTimerTracker(AchievementManager.TrackingField.FlightWithoutFailingDuration);
+		}
 		Options.stat_totalAirmiles += (int)m_scene.m_travelledDistance;
 		Options.save();
 
@@ -375,6 +418,7 @@ public class GameState : State
 
 	public override void exit()
 	{
+		stopFlightTrackers();
 		setHudVisible(false);
 		m_boostButton.hide(true, true);
 		m_scene.m_flyingRabbid.setBoosting(false);

@@ -93,6 +93,15 @@ public static class Missions
 		s_didCompleteMission = true;
 		s_isRunComplete = true;
 		Options.save();
+		// The system's progress for the achievements: its stars and its missions won.
+		int systemStars = 0, wonMissions = 0;
+		for (int i = 0; i < missionCount; i++)
+		{
+			systemStars += GetWonStars(s_solarSystemId, i);
+			wonMissions += GetWonStars(s_solarSystemId, i) > 0 ? 1 : 0;
+		}
+		AchievementManager.Instance.TrackField(AchievementManager.TrackingField.CollectedStarsInSolarSystem1 + s_solarSystemId, systemStars);
+		AchievementManager.Instance.TrackField(AchievementManager.TrackingField.FinishedLevelCountInSolarSystem1 + s_solarSystemId, wonMissions);
 	}
 
 	/// <summary>Three stars under the first time objective, two under the second, one after.</summary>

@@ -107,13 +107,14 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void A_mission_that_only_equals_the_stored_best_submits_nothing()
+	public void A_coin_total_that_only_equals_the_stored_best_is_not_submitted()
 	{
 		if (Fresh.Outside(this)) return;
 		GameRun run = new GameRun(WritePrefs("\"LeaderBoard_Windows_2\": {\"t\": \"string\", \"v\": \"3\"}"));
 		FlyFirstMission(run);
 		Assert.Equal(3, Main.m_gameScene.m_collectedCoins);
-		Assert.DoesNotContain(HostServices.Calls, c => c.StartsWith("LeaderBoardsSubmitScore"));
+		// Only the coins board: the flight's distance is a new best of its own.
+		Assert.DoesNotContain(HostServices.Calls, c => c.StartsWith("LeaderBoardsSubmitScore COLLECTED_COINS"));
 		Assert.Equal("3", PlayerPrefs.GetString("LeaderBoard_Windows_2"));
 	}
 

@@ -1,0 +1,105 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game scene's flights feeding the achievement trackings and, through them, the leaderboards
+/// (J19, J22), and a hit-while-burning mission won by play.
+/// </summary>
+public class TrackingTests
+{
+	[Fact]
+	public void A_won_mission_submits_its_flight_time_and_distance_as_new_bests()
+	{
+		if (Fresh.Outside(this)) return;
+		// Mission 4 of system 1, land on Luna: admin mode opens it.
+		GameRun run = Play(Mission(new GameRun(admin: true), 0, 3));
+		Land(run);
+		GameScene scene = Main.m_gameScene;
+		Assert.True(scene.m_lastMissionSucceeded);
+		Assert.Contains("LeaderBoardsSubmitScore TRAVELLED_DISTANCE " + (long)scene.m_travelledDistance, HostServices.Calls);
+		Assert.InRange(Submitted("WITHOUT_FAILS_FLIGHT_TIME"), (long)Timer.TimerValue - 1, (long)Timer.TimerValue);
+		Assert.Equal(((long)scene.m_travelledDistance).ToString(), PlayerPrefs.GetString("LeaderBoard_Windows_3"));
+	}
+
+	[Fact]
+	public void A_failed_mission_resets_the_flight_time_without_failing()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = Play(Mission(new GameRun(admin: true), 0, 3));
+		// Hit to the left: lost in space after a long flight, a best of its own.
+		run.Player.Drag(380, 240, 200, 260, 8);
+		run.WaitFor("SummaryState", 400);
+		Assert.False(Main.m_gameScene.m_lastMissionSucceeded);
+		long failed = Submitted("WITHOUT_FAILS_FLIGHT_TIME");
+		// Retry and win: the flight time counts again from zero, under the failed flight's best.
+		TapNth(run, "MENU_BACK", 0);
+		run.WaitFor("GameState", 20);
+		Land(run);
+		Assert.True(Main.m_gameScene.m_lastMissionSucceeded);
+		Assert.Equal(failed, Submitted("WITHOUT_FAILS_FLIGHT_TIME"));
+	}
+
+	[Fact]
+	public void A_hit_while_burning_mission_is_won_by_passing_the_sun_before_the_target()
+	{
+		if (Fresh.Outside(this)) return;
+		// Mission 4 of system 6, hit a UFO while burning: admin mode opens it. The sun lies on the
+		// launch line and the UFO past it.
+		GameRun run = Play(Mission(new GameRun(admin: true), 5, 3));
+		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
+		run.Player.Wait(5);
+		run.Player.Drag(380, 240, 510, 270, 8);
+		for (int i = 0; i < 150 && !rabbid.m_burning; i++) run.Player.Wait(1);
+		Assert.True(rabbid.m_burning);
+		Assert.Equal(0, Main.m_gameScene.m_ufoHitCounter);
+		run.WaitFor("SummaryState", 300).Player.Wait(20);
+		Assert.Equal(1, Main.m_gameScene.m_ufoHitCounter);
+		Assert.True(run.Shows("MISSION COMPLETE"));
+	}
+
+	// ---------------------------------------------------------------- helpers
+
+	/// <summary>The last score sent to the host for that board.</summary>
+	static long Submitted(string board)
+	{
+		string call = HostServices.Calls.Last(c => c.StartsWith("LeaderBoardsSubmitScore " + board + " "));
+		return long.Parse(call.Substring(call.LastIndexOf(' ') + 1));
+	}
+
+	/// <summary>The mission of that system (counted from 0) is picked from the star map.</summary>
+	static GameRun Mission(GameRun run, int system, int mission)
+	{
+		run.ToStarMap();
+		for (int i = 0; i < system; i++)
+		{
+			run.Player.Drag(600, 250, 300, 250, 30);
+			run.Player.Wait(30);
+		}
+		run.Player.Tap(400, 255);
+		run.WaitFor("MenuMissionsSelectState").Player.Wait(20);
+		Rect button = run.Player.TouchRects().Where(r => r.Key.StartsWith("MISSION_SELECTION_BG")).Select(r => r.Value).OrderBy(r => r.x).ElementAt(mission);
+		run.Player.Tap(button.center.x, button.center.y);
+		return run.WaitFor("GameIntroState", 30);
+	}
+
+	static GameRun Play(GameRun run)
+	{
+		return run.WaitFor("GameState", 150);
+	}
+
+	/// <summary>A launch on a slight climb to the landing target, resting on it up to the summary.</summary>
+	static void Land(GameRun run)
+	{
+		run.Player.Drag(380, 240, 525, 279, 8);
+		run.WaitFor("SummaryState", 300);
+	}
+
+	/// <summary>Taps the touch area of that name that is the nth from the top of the screen.</summary>
+	static void TapNth(GameRun run, string name, int n)
+	{
+		Rect rect = run.Player.TouchRects().Where(r => r.Key == name).Select(r => r.Value).OrderByDescending(r => r.yMax).ElementAt(n);
+		run.Player.Tap(rect.center.x, rect.center.y);
+		run.Player.Wait(15);
+	}
+}
