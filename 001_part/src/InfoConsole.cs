@@ -1,17 +1,12 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The log of builds without debugging: each message is kept with its category and printed.
+/// The log of builds without debugging: each message is printed with its category.
 /// </summary>
 public static class InfoConsole
 {
-	public static readonly List<string> messages = new List<string>();
-
 	public static void Log(string message, InfoConsoleCategory category)
 	{
-		string line = "[" + category.ToString() + "] " + message;
-		messages.Add(line);
-		Debug.Log(line);
+		Debug.Log("[" + category.ToString() + "] " + message);
 	}
 }

@@ -13,7 +13,6 @@ namespace SimpleJSON
 		public virtual JSONNode this[string aKey] { get { return new JSONLazyCreator(); } set { } }
 		public virtual JSONNode this[int aIndex] { get { return new JSONLazyCreator(); } set { } }
 		public virtual string Value { get { return ""; } set { } }
-		public virtual int Count { get { return 0; } }
 		public virtual int AsInt
 		{
 			get { int v; return int.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : (int)AsFloat; }
@@ -127,11 +126,6 @@ namespace SimpleJSON
 		}
 	}
 
-	public static class JSON
-	{
-		public static JSONNode Parse(string aJSON) { return JSONNode.Parse(aJSON); }
-	}
-
 	public class JSONClass : JSONNode
 	{
 		readonly Dictionary<string, JSONNode> m_dict = new Dictionary<string, JSONNode>();
@@ -140,7 +134,6 @@ namespace SimpleJSON
 			get { JSONNode n; return m_dict.TryGetValue(aKey, out n) ? n : new JSONLazyCreator(); }
 			set { m_dict[aKey] = value; }
 		}
-		public override int Count { get { return m_dict.Count; } }
 	}
 
 	public class JSONArray : JSONNode
@@ -151,7 +144,6 @@ namespace SimpleJSON
 			get { return aIndex >= 0 && aIndex < m_list.Count ? m_list[aIndex] : new JSONLazyCreator(); }
 			set { if (aIndex >= 0 && aIndex < m_list.Count) m_list[aIndex] = value; else m_list.Add(value); }
 		}
-		public override int Count { get { return m_list.Count; } }
 		public void Add(JSONNode aItem) { m_list.Add(aItem); }
 	}
 

@@ -68,7 +68,6 @@ namespace UnityEngine
 			}
 			return found.ToArray();
 		}
-		public static void DontDestroyOnLoad(Object target) { }
 	}
 
 	public sealed class GameObject : Object
@@ -105,7 +104,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		/// <summary>Unity 4's AddComponent by class name: engine types first, then the game's.</summary>
 		public Component AddComponent(string className)
@@ -233,7 +231,6 @@ namespace UnityEngine
 			get { return m_enabled; }
 			set { m_enabled = value; }
 		}
-		public bool isActiveAndEnabled { get { return m_enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -253,17 +250,6 @@ namespace UnityEngine
 			MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			return StartCoroutine((IEnumerator)m.Invoke(this, null));
 		}
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in m_coroutines.ToArray())
-				if (c.m_methodName == methodName) c.m_finished = true;
-		}
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in m_coroutines) c.m_finished = true;
-			m_coroutines.Clear();
-		}
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -292,7 +278,6 @@ namespace UnityEngine
 			set { m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value); } }
 		public Vector3 up
 		{
 			get { return rotation * Vector3.up; }
@@ -316,8 +301,6 @@ namespace UnityEngine
 			if (worldPositionStays) { position = pos; rotation = rot; }
 		}
 		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
-		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
 		/// <summary>Finds a child by name; a path like "a/b" descends.</summary>
 		public Transform Find(string name)
 		{

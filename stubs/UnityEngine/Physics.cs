@@ -153,7 +153,6 @@ namespace UnityEngine
 		public Vector3 origin;
 		public Vector3 direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
 	}
 
 	public struct RaycastHit
@@ -168,7 +167,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger;
 		public PhysicMaterial material;
-		public Rigidbody attachedRigidbody { get { return rigidbody; } }
 
 		/// <summary>Casts in the collider's local space, where each shape is simple.</summary>
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)

@@ -149,13 +149,10 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		readonly Stack<System.Collections.IEnumerator> m_stack = new Stack<System.Collections.IEnumerator>();
 		readonly MonoBehaviour m_owner;
-		internal readonly string m_methodName;
 		internal bool m_finished;
 		float m_waitUntil;
 		object m_waitFor;
@@ -165,9 +162,6 @@ namespace UnityEngine
 		{
 			m_owner = owner;
 			m_stack.Push(routine);
-			string typeName = routine.GetType().Name;
-			int close = typeName.IndexOf('>');
-			m_methodName = typeName.StartsWith("<") && close > 1 ? typeName.Substring(1, close - 1) : typeName;
 		}
 
 		/// <summary>Runs the routine up to its next yield, once what it waits for is over.</summary>

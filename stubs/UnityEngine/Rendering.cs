@@ -47,7 +47,6 @@ namespace UnityEngine
 			get { return m_aspect > 0 ? m_aspect : pixelWidth / pixelHeight; }
 			set { m_aspect = value; }
 		}
-		public void ResetAspect() { m_aspect = -1f; }
 
 		/// <summary>Half the view's height at a distance z in front of the camera.</summary>
 		float HalfHeight(float z)
@@ -106,7 +105,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> m_properties = new Dictionary<string, object>();
 		public Shader shader { get; set; }
-		public int renderQueue { get; set; }
 		Material() { }
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source)
@@ -123,7 +121,6 @@ namespace UnityEngine
 		public float GetFloat(string propertyName) { object v; return m_properties.TryGetValue(propertyName, out v) ? (float)v : 0f; }
 		public void SetTexture(string propertyName, Texture texture) { m_properties[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { object v; return m_properties.TryGetValue(propertyName, out v) ? (Texture)v : null; }
-		public bool HasProperty(string propertyName) { return m_properties.ContainsKey(propertyName); }
 	}
 
 	public class Texture : Object

@@ -29,20 +29,15 @@ namespace UnityEngine
 		static Touch[] s_touches = new Touch[0];
 		static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
 		static float s_scroll;
-		static bool s_mouseHeld, s_mouseDown, s_mouseUp;
+		static bool s_mouseDown, s_mouseUp;
 		static Vector3 s_mousePosition;
 
-		public static bool multiTouchEnabled { get; set; }
 		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
-		public static int touchCount { get { return s_touches.Length; } }
-		public static Touch GetTouch(int index) { return s_touches[index]; }
 		public static Vector3 mousePosition { get { return s_mousePosition; } }
-		public static bool GetMouseButton(int button) { return button == 0 && s_mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_mouseUp; }
 		public static float GetAxis(string axisName) { return axisName == "Mouse ScrollWheel" ? s_scroll : 0f; }
 		public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return s_keysDown.Contains(key); }
 
 		/// <summary>The first touch also works the mouse, as Unity does on a touch screen.</summary>
 		internal static void SetFrame(Touch[] touches, KeyCode[] keysDown, float scroll)
@@ -58,9 +53,7 @@ namespace UnityEngine
 				s_mousePosition = t.position;
 				s_mouseDown = t.phase == TouchPhase.Began;
 				s_mouseUp = t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled;
-				s_mouseHeld = !s_mouseUp;
 			}
-			else s_mouseHeld = false;
 		}
 
 		internal static void EndFrame()
@@ -148,7 +141,6 @@ namespace UnityEngine
 		}
 
 		public static void DeleteAll() { Prefs.Clear(); }
-		public static void DeleteKey(string key) { Prefs.Remove(key); }
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return Prefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
@@ -165,7 +157,6 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Write("Log", message); }
-		public static void LogWarning(object message) { Write("Warning", message); }
 		public static void LogError(object message) { Write("Error", message); }
 		static void Write(string kind, object message)
 		{
@@ -232,7 +223,6 @@ namespace UnityEngine.Serialization
 		internal readonly Queue<object> m_values = new Queue<object>();
 		public static SerializedStateWriter Instance { get { return s_instance; } }
 		public void WriteSingle(float value) { m_values.Enqueue(value); }
-		public void WriteInt32(int value) { m_values.Enqueue(value); }
 	}
 
 	/// <summary>Reads back, in order, what the writer wrote.</summary>
