@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -86,6 +87,48 @@ public class GameRun
 		ToStarMap();
 		Player.Tap(400, 255);
 		return WaitFor("MenuMissionsSelectState");
+	}
+
+	/// <summary>The mission of that system (counted from 0) picked from the star map, up to its intro.</summary>
+	public GameRun ToMission(int system, int mission)
+	{
+		ToStarMap();
+		for (int i = 0; i < system; i++)
+		{
+			Player.Drag(600, 250, 300, 250, 30);
+			Player.Wait(30);
+		}
+		Player.Tap(400, 255);
+		return WaitFor("MenuMissionsSelectState").Pick(mission);
+	}
+
+	/// <summary>The nth mission button of the mission list, from the left, up to its intro.</summary>
+	public GameRun Pick(int mission)
+	{
+		Player.Wait(20);
+		Rect button = Player.TouchRects().Where(r => r.Key.StartsWith("MISSION_SELECTION_BG")).Select(r => r.Value).OrderBy(r => r.x).ElementAt(mission);
+		Player.Tap(button.center.x, button.center.y);
+		return WaitFor("GameIntroState", 30);
+	}
+
+	/// <summary>From the intro to the play, closing the launch picture that the first mission shows.</summary>
+	public GameRun ToPlay()
+	{
+		for (int i = 0; i < 150 && State != "GameState"; i++)
+		{
+			if (State == "TutorialImageState" && UiNotifications.popupOnScreen) Player.Tap(400, 240);
+			else Player.Wait(1);
+		}
+		return WaitFor("GameState", 20);
+	}
+
+	/// <summary>Taps the touch area of that name that is the nth from the top of the screen.</summary>
+	public GameRun TapNth(string name, int n)
+	{
+		Rect rect = Player.TouchRects().Where(r => r.Key == name).Select(r => r.Value).OrderByDescending(r => r.yMax).ElementAt(n);
+		Player.Tap(rect.center.x, rect.center.y);
+		Player.Wait(15);
+		return this;
 	}
 
 	/// <summary>Ends the run as closing the app does (Unity writes PlayerPrefs on quit).</summary>

@@ -14,11 +14,11 @@ public class GameTests
 	public void A_swipe_from_the_batter_launches_the_rabbid_after_the_intro()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = Mission(new GameRun(), 0, 0);
+		GameRun run = new GameRun().ToMission(0, 0);
 		run.Player.Wait(10);
 		Assert.True(run.Shows("COLLECT 3 COINS"));
 		Assert.True(Main.m_gameScene.MissionDescriptionBig.Shown);
-		Play(run);
+		run.ToPlay();
 		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
 		// Far from the batter, then too short: no launch.
 		run.Player.Drag(700, 40, 790, 60, 8);
@@ -37,7 +37,7 @@ public class GameTests
 	{
 		if (Fresh.Outside(this)) return;
 		// System 2, mission 4 (cows and a cannon): admin mode opens it.
-		GameRun run = Play(Mission(new GameRun(admin: true), 1, 3));
+		GameRun run = new GameRun(admin: true).ToMission(1, 3).ToPlay();
 		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
 		Launch(run);
 		Assert.True(Until(run, () => rabbid.m_rigidbody.GetComponent<HingeJoint>() != null, 60));
@@ -58,7 +58,7 @@ public class GameTests
 	{
 		if (Fresh.Outside(this)) return;
 		// Mission 4 (land on a planet) is not won on the way.
-		GameRun run = Play(Mission(new GameRun(admin: true), 0, 3));
+		GameRun run = new GameRun(admin: true).ToMission(0, 3).ToPlay();
 		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
 		Launch(run);
 		run.Player.Wait(10);
@@ -90,7 +90,7 @@ public class GameTests
 	public void Coins_picked_up_in_flight_go_to_the_saved_coins()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		GameRun run = new GameRun().ToMission(0, 0).ToPlay();
 		GameScene scene = Main.m_gameScene;
 		// Waiting coins shine: their frames run through COIN_1 to COIN_14.
 		Assert.True(Until(run, () => scene.m_gameSpriteEngine.m_sprites.Any(s => s != null && s.frame.name == "COIN_8"), 100));
@@ -106,7 +106,7 @@ public class GameTests
 	{
 		if (Fresh.Outside(this)) return;
 		// Mission 2 of system 1: hit a cow.
-		GameRun run = Play(Mission(new GameRun(admin: true), 0, 1));
+		GameRun run = new GameRun(admin: true).ToMission(0, 1).ToPlay();
 		Launch(run);
 		run.Player.Hold(600, 200, 60);
 		Assert.Equal(1, Main.m_gameScene.m_cowHitCounter);
@@ -114,12 +114,12 @@ public class GameTests
 		run.WaitFor("SummaryState").Player.Wait(20);
 		Assert.True(run.Shows("MISSION COMPLETE"));
 		// Mission 1 of system 2: hit a UFO.
-		TapNth(run, "PAUSE_BOX", 0);
+		run.TapNth("PAUSE_BOX", 0);
 		run.WaitFor("MenuMissionsSelectState", 60).Back(30);
 		run.Player.Drag(600, 250, 300, 250, 30);
 		run.Player.Wait(30);
 		run.Player.Tap(400, 255);
-		Play(Pick(run.WaitFor("MenuMissionsSelectState"), 0));
+		run.WaitFor("MenuMissionsSelectState").Pick(0).ToPlay();
 		Assert.Equal(0, Main.m_gameScene.m_cowHitCounter);
 		Launch(run);
 		run.Player.Hold(600, 200, 30);
@@ -132,7 +132,7 @@ public class GameTests
 	public void The_hud_shows_the_time_stars_distance_fuel_and_progress()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		GameRun run = new GameRun().ToMission(0, 0).ToPlay();
 		GameScene scene = Main.m_gameScene;
 		FSprite fuel = scene.m_uiSpriteEngine.m_sprites.First(s => s != null && s.frame.name == "FUEL_FILL");
 		float fullWidth = fuel.width;
@@ -157,7 +157,7 @@ public class GameTests
 	public void A_tutorial_hint_stays_until_its_action_is_done()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		GameRun run = new GameRun().ToMission(0, 0).ToPlay();
 		run.Player.Wait(60);
 		Assert.True(run.Shows("Throw your rabbid"));
 		run.Player.Drag(380, 240, 431, 99, 8);
@@ -176,7 +176,7 @@ public class GameTests
 	public void Pause_resumes_retries_and_goes_back_to_the_map()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		GameRun run = new GameRun().ToMission(0, 0).ToPlay();
 		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
 		run.Player.Drag(380, 240, 431, 99, 8);
 		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
@@ -190,7 +190,7 @@ public class GameTests
 		run.Back(5).WaitFor("GameState");
 		Assert.NotEqual(pos, rabbid.m_pos);
 		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
-		TapNth(run, "PAUSE_BOX", 0);
+		run.TapNth("PAUSE_BOX", 0);
 		run.WaitFor("GameState", 20);
 		// Retry: a new try of the mission, not launched yet.
 		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
@@ -203,7 +203,7 @@ public class GameTests
 		Assert.Equal(3, FlurryWin8.TryID);
 		// Back to the map.
 		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
-		TapNth(run, "PAUSE_BOX", 1);
+		run.TapNth("PAUSE_BOX", 1);
 		run.WaitFor("MenuMissionsSelectState", 30);
 		Assert.Equal("MenuScene", run.Scene);
 	}
@@ -212,7 +212,7 @@ public class GameTests
 	public void A_won_mission_ends_in_the_summary_with_its_coins_and_stars_saved()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		GameRun run = new GameRun().ToMission(0, 0).ToPlay();
 		Launch(run);
 		run.WaitFor("SolarSystemUnlockState", 90).WaitFor("SummaryState", 90).Player.Wait(20);
 		Assert.True(run.Shows("MISSION COMPLETE"));
@@ -223,7 +223,7 @@ public class GameTests
 		Assert.True(run.Shows("+ 30"));
 		// The coin counter counts the reward up to the saved coins.
 		Assert.True(Until(run, () => run.Shows("33"), 60));
-		TapNth(run, "PAUSE_BOX", 0);
+		run.TapNth("PAUSE_BOX", 0);
 		run.WaitFor("MenuMissionsSelectState", 60);
 		run.Player.Wait(20);
 		Assert.Equal(3, StarsOnMissionList());
@@ -237,7 +237,7 @@ public class GameTests
 	{
 		if (Fresh.Outside(this)) return;
 		// Mission 4 of system 1, land on Luna: admin mode opens it.
-		GameRun run = Play(Mission(new GameRun(admin: true), 0, 3));
+		GameRun run = new GameRun(admin: true).ToMission(0, 3).ToPlay();
 		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
 		// A launch on a slight climb heads for the target planet.
 		run.Player.Drag(380, 240, 525, 279, 8);
@@ -255,13 +255,13 @@ public class GameTests
 	public void Reaching_the_stars_of_the_next_system_unlocks_it_with_a_popup()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		GameRun run = new GameRun().ToMission(0, 0).ToPlay();
 		Launch(run);
 		run.WaitFor("SummaryState", 200);
 		Assert.Equal(0, PlayerPrefs.GetInt("SolarSystemUnlocked1"));
 		// Next: mission 2, whose three stars make the 6 that system 2 needs.
-		TapNth(run, "MENU_BACK", 1);
-		Play(run.WaitFor("GameIntroState", 20));
+		run.TapNth("MENU_BACK", 1);
+		run.WaitFor("GameIntroState", 20).ToPlay();
 		Launch(run);
 		run.Player.Hold(600, 200, 60);
 		run.WaitFor("SolarSystemUnlockState", 30);
@@ -279,7 +279,7 @@ public class GameTests
 	public void After_the_last_mission_of_the_last_system_the_menu_opens_on_the_credits()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = Play(Mission(new GameRun(admin: true), 11, 3));
+		GameRun run = new GameRun(admin: true).ToMission(11, 3).ToPlay();
 		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
 		run.Tap("ADMIN MENU", 20).WaitFor("AdminState");
 		run.Tap("Win", 5);
@@ -293,7 +293,7 @@ public class GameTests
 	public void The_admin_panel_sets_the_coins_wins_and_cycles_the_language()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = Play(Mission(new GameRun(admin: true), 0, 0));
+		GameRun run = new GameRun(admin: true).ToMission(0, 0).ToPlay();
 		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
 		run.Tap("ADMIN MENU", 20).WaitFor("AdminState");
 		Language language = Strings.currentLanguage;
@@ -305,11 +305,11 @@ public class GameTests
 		run.Player.Drag(slider.center.x, slider.center.y, slider.xMax - 2, slider.center.y, 10);
 		run.Player.Wait(2);
 		Assert.True(run.Shows("10000/10000"));
-		TapNth(run, "GAME_CRAP", 1);
+		run.TapNth("GAME_CRAP", 1);
 		run.WaitFor("GameIntroState", 20);
 		Assert.Equal(10000, Options.s_coins);
 		// Win: the mission ends as won.
-		Play(run).Tap("PAUSE_BOX", 20).WaitFor("PauseState");
+		run.ToPlay().Tap("PAUSE_BOX", 20).WaitFor("PauseState");
 		run.Tap("ADMIN MENU", 20).WaitFor("AdminState");
 		run.Tap("Win", 5);
 		run.WaitFor("SummaryState", 120);
@@ -320,7 +320,7 @@ public class GameTests
 	public void A_window_narrower_than_tall_pauses_the_game_until_it_is_wide_again()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		GameRun run = new GameRun().ToMission(0, 0).ToPlay();
 		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
 		run.Player.Drag(380, 240, 431, 99, 8);
 		run.Player.Resize(400, 480);
@@ -342,7 +342,7 @@ public class GameTests
 	public void Progress_is_there_again_in_the_next_run()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun first = Play(Mission(new GameRun(), 0, 0));
+		GameRun first = new GameRun().ToMission(0, 0).ToPlay();
 		Launch(first);
 		first.WaitFor("SummaryState", 200);
 		first.Quit();
@@ -378,7 +378,7 @@ public class GameTests
 	public void A_failed_mission_gives_no_stars_and_unlocks_nothing()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		GameRun run = new GameRun().ToMission(0, 0).ToPlay();
 		// Hit to the left, away from the coins: lost in space.
 		run.Player.Drag(380, 240, 200, 260, 8);
 		run.WaitFor("SummaryState", 400).Player.Wait(20);
@@ -387,7 +387,7 @@ public class GameTests
 		Assert.Equal(0, Missions.GetWonStars(0, 0));
 		Assert.Equal(0, Options.stat_starCount);
 		Assert.Equal(0, Options.s_coins);
-		TapNth(run, "PAUSE_BOX", 0);
+		run.TapNth("PAUSE_BOX", 0);
 		run.WaitFor("MenuMissionsSelectState", 60).Player.Wait(20);
 		Assert.Equal(0, StarsOnMissionList());
 		Assert.Equal(1, run.Player.TouchRects().Count(r => r.Key == "MISSION_SELECTION_BG"));
@@ -397,12 +397,12 @@ public class GameTests
 	public void Reward_coins_are_paid_for_new_stars_only()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = Play(Mission(new GameRun(), 0, 0));
+		GameRun run = new GameRun().ToMission(0, 0).ToPlay();
 		Launch(run);
 		run.WaitFor("SummaryState", 200);
 		Assert.Equal(3 + 30, Options.s_coins);
 		// Retry and win again with the same three stars: only the coins picked up.
-		TapNth(run, "MENU_BACK", 0);
+		run.TapNth("MENU_BACK", 0);
 		run.WaitFor("GameState", 20);
 		Launch(run);
 		run.WaitFor("SummaryState", 200);
@@ -419,38 +419,6 @@ public class GameTests
 	}
 
 	// ---------------------------------------------------------------- helpers
-
-	/// <summary>The mission of that system (counted from 0) is picked from the star map.</summary>
-	static GameRun Mission(GameRun run, int system, int mission)
-	{
-		run.ToStarMap();
-		for (int i = 0; i < system; i++)
-		{
-			run.Player.Drag(600, 250, 300, 250, 30);
-			run.Player.Wait(30);
-		}
-		run.Player.Tap(400, 255);
-		return Pick(run.WaitFor("MenuMissionsSelectState"), mission);
-	}
-
-	static GameRun Pick(GameRun run, int mission)
-	{
-		run.Player.Wait(20);
-		Rect button = run.Player.TouchRects().Where(r => r.Key.StartsWith("MISSION_SELECTION_BG")).Select(r => r.Value).OrderBy(r => r.x).ElementAt(mission);
-		run.Player.Tap(button.center.x, button.center.y);
-		return run.WaitFor("GameIntroState", 30);
-	}
-
-	/// <summary>From the intro to the play, closing the launch picture that the first mission shows.</summary>
-	static GameRun Play(GameRun run)
-	{
-		for (int i = 0; i < 150 && run.State != "GameState"; i++)
-		{
-			if (run.State == "TutorialImageState" && UiNotifications.popupOnScreen) run.Player.Tap(400, 240);
-			else run.Player.Wait(1);
-		}
-		return run.WaitFor("GameState", 20);
-	}
 
 	/// <summary>A swipe from the batter up and to the right.</summary>
 	static void Launch(GameRun run)
@@ -469,14 +437,6 @@ public class GameTests
 	{
 		PlayerLoop.SetInput(new[] { new Touch { fingerId = 0, position = pos, phase = phase, tapCount = 1, deltaTime = PlayerLoop.FrameTime } }, null, 0f);
 		PlayerLoop.RunFrame();
-	}
-
-	/// <summary>Taps the touch area of that name that is the nth from the top of the screen.</summary>
-	static void TapNth(GameRun run, string name, int n)
-	{
-		Rect rect = run.Player.TouchRects().Where(r => r.Key == name).Select(r => r.Value).OrderByDescending(r => r.yMax).ElementAt(n);
-		run.Player.Tap(rect.center.x, rect.center.y);
-		run.Player.Wait(15);
 	}
 
 	static int StarsOnMissionList()

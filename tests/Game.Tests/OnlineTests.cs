@@ -203,12 +203,7 @@ public class OnlineTests
 	/// <summary>The first system's first mission, launched flat to the right through its line of 3 coins, up to the summary.</summary>
 	private static void FlyFirstMission(GameRun run)
 	{
-		run.ToMissionSelect().Tap("1").WaitFor("GameIntroState");
-		run.Player.Tap(400, 240);
-		run.WaitFor("TutorialImageState", 10);
-		run.Player.Wait(10);
-		run.Player.Tap(400, 240);
-		run.WaitFor("GameState", 30);
+		run.ToMission(0, 0).ToPlay();
 		run.Player.Drag(400, 240, 700, 240, 5);
 		run.WaitFor("SummaryState", 150);
 	}

@@ -153,9 +153,7 @@ public class ShopTests
 
 	private static GameRun ToMissionFromSelect(GameRun run)
 	{
-		run.Tap("1", 5).WaitFor("TutorialImageState", 300);
-		run.Player.Tap(400, 240);
-		return run.WaitFor("GameState", 30);
+		return run.Pick(0).ToPlay();
 	}
 
 	/// <summary>The coin packs as the host lists them once the store listing is loaded.</summary>

@@ -13,7 +13,7 @@ public class TrackingTests
 	{
 		if (Fresh.Outside(this)) return;
 		// Mission 4 of system 1, land on Luna: admin mode opens it.
-		GameRun run = Play(Mission(new GameRun(admin: true), 0, 3));
+		GameRun run = new GameRun(admin: true).ToMission(0, 3).ToPlay();
 		Land(run);
 		GameScene scene = Main.m_gameScene;
 		Assert.True(scene.m_lastMissionSucceeded);
@@ -26,14 +26,14 @@ public class TrackingTests
 	public void A_failed_mission_resets_the_flight_time_without_failing()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = Play(Mission(new GameRun(admin: true), 0, 3));
+		GameRun run = new GameRun(admin: true).ToMission(0, 3).ToPlay();
 		// Hit to the left: lost in space after a long flight, a best of its own.
 		run.Player.Drag(380, 240, 200, 260, 8);
 		run.WaitFor("SummaryState", 400);
 		Assert.False(Main.m_gameScene.m_lastMissionSucceeded);
 		long failed = Submitted("WITHOUT_FAILS_FLIGHT_TIME");
 		// Retry and win: the flight time counts again from zero, under the failed flight's best.
-		TapNth(run, "MENU_BACK", 0);
+		run.TapNth("MENU_BACK", 0);
 		run.WaitFor("GameState", 20);
 		Land(run);
 		Assert.True(Main.m_gameScene.m_lastMissionSucceeded);
@@ -46,7 +46,7 @@ public class TrackingTests
 		if (Fresh.Outside(this)) return;
 		// Mission 4 of system 6, hit a UFO while burning: admin mode opens it. The sun lies on the
 		// launch line and the UFO past it.
-		GameRun run = Play(Mission(new GameRun(admin: true), 5, 3));
+		GameRun run = new GameRun(admin: true).ToMission(5, 3).ToPlay();
 		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
 		run.Player.Wait(5);
 		run.Player.Drag(380, 240, 510, 270, 8);
@@ -67,39 +67,10 @@ public class TrackingTests
 		return long.Parse(call.Substring(call.LastIndexOf(' ') + 1));
 	}
 
-	/// <summary>The mission of that system (counted from 0) is picked from the star map.</summary>
-	static GameRun Mission(GameRun run, int system, int mission)
-	{
-		run.ToStarMap();
-		for (int i = 0; i < system; i++)
-		{
-			run.Player.Drag(600, 250, 300, 250, 30);
-			run.Player.Wait(30);
-		}
-		run.Player.Tap(400, 255);
-		run.WaitFor("MenuMissionsSelectState").Player.Wait(20);
-		Rect button = run.Player.TouchRects().Where(r => r.Key.StartsWith("MISSION_SELECTION_BG")).Select(r => r.Value).OrderBy(r => r.x).ElementAt(mission);
-		run.Player.Tap(button.center.x, button.center.y);
-		return run.WaitFor("GameIntroState", 30);
-	}
-
-	static GameRun Play(GameRun run)
-	{
-		return run.WaitFor("GameState", 150);
-	}
-
 	/// <summary>A launch on a slight climb to the landing target, resting on it up to the summary.</summary>
 	static void Land(GameRun run)
 	{
 		run.Player.Drag(380, 240, 525, 279, 8);
 		run.WaitFor("SummaryState", 300);
-	}
-
-	/// <summary>Taps the touch area of that name that is the nth from the top of the screen.</summary>
-	static void TapNth(GameRun run, string name, int n)
-	{
-		Rect rect = run.Player.TouchRects().Where(r => r.Key == name).Select(r => r.Value).OrderByDescending(r => r.yMax).ElementAt(n);
-		run.Player.Tap(rect.center.x, rect.center.y);
-		run.Player.Wait(15);
 	}
 }
