@@ -222,6 +222,8 @@ public class GameScene : IScene
 			{
 				int gap = slot % planetCount;
 				Vector2 pos = new Vector2(900f * gap + 450f + Random.Range(-100f, 100f), START_RADIUS + 100f + Random.Range(-150f, 150f) + 60f * (slot / planetCount));
+				// Targets to hit while burning wait past the sun, on the launch line.
+				if (mission.MissionType == MissionType.HitObjectsWhileBurning && item == objects[0]) pos = new Vector2(1300f + 500f * n, START_RADIUS + 18f + 0.2f * (1300f + 500f * n));
 				switch (item)
 				{
 					case "COW":

@@ -49,7 +49,7 @@ public class TrackingTests
 		GameRun run = new GameRun(admin: true).ToMission(5, 3).ToPlay();
 		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
 		run.Player.Wait(5);
-		run.Player.Drag(380, 240, 510, 270, 8);
+		run.Player.Drag(380, 240, 470, 280, 8);
 		for (int i = 0; i < 150 && !rabbid.m_burning; i++) run.Player.Wait(1);
 		Assert.True(rabbid.m_burning);
 		Assert.Equal(0, Main.m_gameScene.m_ufoHitCounter);
