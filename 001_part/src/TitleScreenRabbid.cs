@@ -90,6 +90,7 @@ public class TitleScreenRabbid : IEntityLogic
     public void destroy()
     {
         m_entityEngine.removeEntity(m_entityId);
+        m_rabbidButton.destroy();
     }
 
     public void handleTouch(TouchEventType eventType, bool touchStartedFromInside, int touchId)

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -131,6 +132,8 @@ public class MenuTests
 		GameRun run = new GameRun().ToMissionSelect();
 		run.Back().WaitFor("SolarSystemsState");
 		run.Tap("MENU_BACK").WaitFor("MainMenuState");
+		// The flying rabbid's and the title rabbid's touch areas, none left from the first visit.
+		Assert.Equal(2, run.Player.TouchRects().Count(r => r.Key == "EMPTY"));
 	}
 
 	[Fact]
