@@ -9,6 +9,8 @@ public class FSound
 	public bool alive;
 	public AudioClip clip;
 	public float volume;
+	/// <summary>The volume it was started with, which a pause that muted it gives back.</summary>
+	public float startVolume;
 	public bool loop;
 	public string tag;
 	public float startTime;

@@ -47,6 +47,7 @@ public class FSoundEngine
 				sound.alive = true;
 				sound.clip = clip;
 				sound.volume = volume;
+				sound.startVolume = volume;
 				sound.loop = loop;
 				sound.tag = tag;
 				sound.startTime = Time.time;

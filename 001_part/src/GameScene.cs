@@ -308,12 +308,20 @@ public class GameScene : IScene
 		GameState.stopFlightTrackers();
 	}
 
-	/// <summary>Gives the music back the volume the pause took from it.</summary>
+	/// <summary>Gives the music and the live sounds back the volume the pause took from them.</summary>
 	public void resumeGame()
 	{
 		m_isPaused = false;
 		m_flyingRabbid.m_rigidbody.isKinematic = !m_flyingRabbid.m_hasBeenLaunched;
 		AudioStorage.setMusicVolume(1f);
+		for (int i = 0; i < Main.m_soundEngine.m_maxTotalSounds; i++)
+		{
+			FSound sound = Main.m_soundEngine.m_sounds[i];
+			if (sound.alive && i != AudioStorage.playingMusicId)
+			{
+				Main.m_soundEngine.setSoundVolume(i, sound.startVolume);
+			}
+		}
 	}
 
 	/// <summary>Dims the game under the interface, as a mission ends.</summary>

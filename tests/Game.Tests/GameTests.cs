@@ -179,6 +179,7 @@ public class GameTests
 		GameRun run = new GameRun().ToMission(0, 0).ToPlay();
 		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
 		run.Player.Drag(380, 240, 431, 99, 8);
+		int loop = Main.m_soundEngine.playSound(AudioStorage.get(HSound.CANNON_LOOP), 0.7f, true);
 		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
 		Assert.False(run.Shows("Admin menu"));
 		Vector2 pos = rabbid.m_pos;
@@ -186,9 +187,13 @@ public class GameTests
 		run.Player.Wait(10);
 		Assert.Equal(pos, rabbid.m_pos);
 		Assert.Equal(time, Timer.TimerValue);
-		// The back key resumes, as the top button does.
+		Assert.Equal(0f, Main.m_soundEngine.m_sounds[loop].volume);
+		Assert.Equal(0f, Main.m_soundEngine.m_sounds[AudioStorage.playingMusicId].volume);
+		// The back key resumes, as the top button does, with the sounds as loud as before.
 		run.Back(5).WaitFor("GameState");
 		Assert.NotEqual(pos, rabbid.m_pos);
+		Assert.Equal(0.7f, Main.m_soundEngine.m_sounds[loop].volume);
+		Assert.True(Main.m_soundEngine.m_sounds[AudioStorage.playingMusicId].volume > 0f);
 		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
 		run.TapNth("PAUSE_BOX", 0);
 		run.WaitFor("GameState", 20);
