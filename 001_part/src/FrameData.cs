@@ -14,8 +14,15 @@ public static class FrameData
 
 	private static FFrame sheetFrame(SpriteFrame frame)
 	{
+		// The boost panel lays out 91-wide items, five a row, on its background.
+		if (frame.ToString().StartsWith("IGS_ITEM_"))
+		{
+			return new FFrame(0, 0, 91, 91);
+		}
 		switch (frame)
 		{
+			case SpriteFrame.IGS_BACKGROUND:
+				return new FFrame(0, 0, 500, 400);
 			case SpriteFrame.EMPTY:
 				return new FFrame(0, 0, 0, 0);
 			// The popup panel is the layout's full 320-unit height at half scale, so it ends
