@@ -13,9 +13,6 @@ using UnityEngine;
 /// </summary>
 public class Player
 {
-	public global::Main main;
-	public readonly StringBuilder Output = new StringBuilder();
-
 	/// <param name="prefsPath">Where PlayerPrefs are kept, so a second run sees what the first saved.</param>
 	/// <param name="pricesUrl">Address of the remote price list (http:// or file://), or null.</param>
 	public Player(int width, int height, string prefsPath, string pricesUrl, bool admin, bool signedIn)
@@ -24,7 +21,7 @@ public class Player
 		PlayerLoop.PlayerPrefsPath = prefsPath;
 		HostServices.Install(signedIn, "Player1");
 		GameObject go = new GameObject("Main");
-		main = go.AddComponent<global::Main>();
+		global::Main main = go.AddComponent<global::Main>();
 		main.AdminMode = admin;
 		main.PrizesInformationsUrl = pricesUrl ?? "";
 	}
@@ -181,7 +178,7 @@ public class Player
 		{
 			case "wait": Wait((int)f(1)); break;
 			case "tap":
-				if (words.Count == 2) { if (!TapText(words[1])) Output.Append("nothing named \"" + words[1] + "\" on screen\n"); }
+				if (words.Count == 2) { if (!TapText(words[1])) Console.WriteLine("nothing named \"" + words[1] + "\" on screen"); }
 				else Tap(f(1), f(2));
 				break;
 			case "drag": Drag(f(1), f(2), f(3), f(4), (int)f(5)); break;
@@ -240,8 +237,6 @@ public class Player
 			if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
 			Console.WriteLine("> " + line.Trim());
 			if (!player.Run(line)) Console.WriteLine("unknown command: " + line);
-			Console.Write(player.Output.ToString());
-			player.Output.Clear();
 			Console.Write(player.Describe());
 		}
 		if (!player.Quit) player.Exit();

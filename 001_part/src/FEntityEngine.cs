@@ -4,8 +4,9 @@ using UnityEngine;
 /// <summary>
 /// A fixed table of entities seen by one camera on one layer. An entity has a position, rotation,
 /// physical scale and visual data, sprites that follow it, optional logic and touch rectangle,
-/// tweens, a GameObject and a Unity physics body. update() runs the logic, then delivers this
-/// frame's touches, then the tweens, then moves the GameObjects.
+/// tweens, a GameObject and a Unity physics body. update() moves the entities with bodies to their
+/// bodies, runs the logic, then delivers this frame's touches, then the tweens, then moves the
+/// GameObjects.
 /// </summary>
 public class FEntityEngine
 {

@@ -28,7 +28,6 @@ public class FSprite
 	public int animLoops;
 	public Vector3 globalPos;
 	public float globalScale;
-	public Vector3 globalRotation;
 	public Color globalColor;
 	public bool globalVisible;
 }

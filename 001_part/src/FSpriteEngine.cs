@@ -39,12 +39,9 @@ public class FSpriteEngine
 		{
 			if (m_sprites[i] == null)
 			{
-				FSprite sprite = new FSprite();
-				sprite.position = position;
-				setFrame(sprite, frame);
-				sprite.width = frame.width;
-				sprite.height = frame.height;
-				m_sprites[i] = sprite;
+				m_sprites[i] = new FSprite();
+				m_sprites[i].position = position;
+				setSpriteFrameAndDimensions(i, frame);
 				return i;
 			}
 		}
@@ -337,7 +334,6 @@ public class FSpriteEngine
 			getBase(sprite, out pos, out scale, out rot, out color, out visible);
 			sprite.globalPos = pos + Quaternion.Euler(0, 0, rot.z) * (sprite.position * scale);
 			sprite.globalScale = scale * sprite.scale;
-			sprite.globalRotation = rot + sprite.rotation;
 			sprite.globalColor = color * sprite.color;
 			sprite.globalVisible = visible && sprite.visible;
 		}

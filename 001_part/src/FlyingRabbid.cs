@@ -30,10 +30,11 @@ public class FlyingRabbid : IEntityLogic
 	public float m_groundTime;
 	public Planet m_groundPlanet;
 	public bool m_isBoosting;
+	/// <summary>The jetpack's flame: its own "FX" child, or the upgraded one of a jetpack boost.</summary>
+	public GameObject m_jetpackFx;
 
 	private GameScene m_scene;
 	private FEntityEngine m_entityEngine;
-	private GameObject m_jetpackFx;
 	private GameObject m_fireFx;
 	private Vector2 m_launchDirection;
 	private float m_launchTime;
@@ -147,7 +148,7 @@ public class FlyingRabbid : IEntityLogic
 				if (planet.m_isFrozen) targetTemperature = -1f;
 			}
 		}
-		// Half a degree per second towards the temperature of the place.
+		// 0.5 a second towards the temperature of the place.
 		m_temperature += Mathf.Clamp(targetTemperature - m_temperature, -0.5f * Main.LOGIC_TICK, 0.5f * Main.LOGIC_TICK);
 		m_burning = m_temperature > 0.5f;
 		ToolBox.setParticleSystemsActiveWithChildren(m_fireFx, m_burning);

@@ -161,17 +161,21 @@ public class FxDataBank : MonoBehaviour
 		return PlayFx(m_emptyJetPack, Main.m_gameScene.m_flyingRabbid.Jetpack.transform);		
 	}
 
+	/// <summary>With a jetpack boost the flame is the upgraded one (FlyingRabbid.useUpgradedJetpackFx).</summary>
 	public GameObject PlayExtraJetpackFx()
 	{
-		return PlayFx(m_upgradedJetpack, Main.m_gameScene.m_flyingRabbid.Jetpack.transform);
+		return PlayBoostPackFx();
 	}
 
-	/// <summary>The jetpack's own flame, its "FX" child.</summary>
+	/// <summary>
+	/// The rabbid's jetpack flame, lit as a boost starts and put out by FlyingRabbid as it ends; an
+	/// empty jetpack only sputters (GameState).
+	/// </summary>
 	public GameObject PlayBoostPackFx()
 	{
-		GameObject fx = Main.m_gameScene.m_flyingRabbid.Jetpack.transform.FindChild("FX").gameObject;
-		ToolBox.setParticleSystemsActiveWithChildren(fx, true);
-		return fx;
+		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
+		ToolBox.setParticleSystemsActiveWithChildren(rabbid.m_jetpackFx, rabbid.m_fuel > 0f);
+		return rabbid.m_jetpackFx;
 	}
 
 	public GameObject PlayCowHitFx()

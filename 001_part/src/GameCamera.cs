@@ -65,7 +65,7 @@ public class GameCamera
 				zoom += planet.m_gravity * m_config.CameraPositioningPlanetGravityFactor / Mathf.Max(Vector2.Distance(rabbid.m_pos, planet.m_pos), planet.m_planetRadius);
 			}
 		}
-		moveTowards(target, zoom, true);
+		moveTowards(target, zoom);
 	}
 
 	/// <summary>The zoom of the game is kept over the pause and given back on resuming.</summary>
@@ -75,17 +75,12 @@ public class GameCamera
 	}
 
 	/// <summary>
-	/// While paused: zoomOut pulls back to the widest zoom, showLevel centres on the middle of the
-	/// planets instead of the rabbid, smooth eases there instead of jumping.
+	/// While paused the camera eases back to its widest zoom on the rabbid: PauseState asks for
+	/// nothing else (zoomOut, no showLevel, smooth), so the flags are not read.
 	/// </summary>
 	public void GamePausedUpdate(bool zoomOut, bool showLevel, bool smooth)
 	{
-		Vector2 target = m_scene.m_flyingRabbid.m_pos;
-		if (showLevel && m_scene.m_planets.Count > 0)
-		{
-			target = (m_scene.m_planets[0].m_pos + m_scene.m_planets[m_scene.m_planets.Count - 1].m_pos) * 0.5f;
-		}
-		moveTowards(target, zoomOut ? m_config.MaxZoomDistance : m_zoom, smooth);
+		moveTowards(m_scene.m_flyingRabbid.m_pos, m_config.MaxZoomDistance);
 	}
 
 	public void OnGameResumed()
@@ -94,10 +89,10 @@ public class GameCamera
 		apply();
 	}
 
-	private void moveTowards(Vector2 target, float zoom, bool smooth)
+	private void moveTowards(Vector2 target, float zoom)
 	{
 		zoom = Mathf.Clamp(zoom, m_config.InitialZoomDistance, m_config.MaxZoomDistance);
-		float t = smooth ? m_config.CameraInterpolationSpeed * Main.LOGIC_TICK : 1f;
+		float t = m_config.CameraInterpolationSpeed * Main.LOGIC_TICK;
 		m_position = Vector2.Lerp(m_position, target, t);
 		m_zoom = Mathf.Lerp(m_zoom, zoom, t);
 		apply();

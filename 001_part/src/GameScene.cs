@@ -109,8 +109,6 @@ public class GameScene : IScene
 		FAnimSupport.addFrame(5, FrameData.get(SpriteFrame.EMPTY), 4);
 
 		m_gameCamera = new GameCamera(Main.m_mainCam, this);
-		Missions.load(Main.selectedSolarSystem);
-		Missions.startMission(Main.selectedMission);
 		// The chrono's Awake reads the engines above.
 		GameChrono = ((GameObject)Object.Instantiate(ResourcesDataBank.Instance.ChronoPrefab)).GetComponent<Chrono>();
 		MissionDescriptionBig = new MissionDisplayBig(new Vector2(0f, 40f * Main.m_globalSizeScale), m_uiEntityEngine, m_uiSpriteEngine, Main.m_fontEngineBig);
@@ -308,7 +306,7 @@ public class GameScene : IScene
 		GameState.stopFlightTrackers();
 	}
 
-	/// <summary>Gives the music and the live sounds back the volume the pause took from them.</summary>
+	/// <summary>Gives the music and the live sounds back the volume the pause took from them, as the switches allow.</summary>
 	public void resumeGame()
 	{
 		m_isPaused = false;
@@ -319,7 +317,7 @@ public class GameScene : IScene
 			FSound sound = Main.m_soundEngine.m_sounds[i];
 			if (sound.alive && i != AudioStorage.playingMusicId)
 			{
-				Main.m_soundEngine.setSoundVolume(i, sound.startVolume);
+				Main.m_soundEngine.setSoundVolume(i, Options.pref_soundsOn ? sound.startVolume : 0f);
 			}
 		}
 	}

@@ -89,11 +89,6 @@ public class GameState : State
 		m_freezeMeter.destroy();
 		m_scene.m_uiSpriteEngine.removeSprite(m_fuelBackSpriteId);
 		m_scene.m_uiSpriteEngine.removeSprite(m_fuelFillSpriteId);
-		if (m_swipeHelper != null)
-		{
-			m_swipeHelper.destroy();
-			m_swipeHelper = null;
-		}
 	}
 
 	/// <summary>A new run of the mission: called by GameScene.restart once the level is built.</summary>

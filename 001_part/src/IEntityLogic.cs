@@ -7,6 +7,5 @@ public interface IEntityLogic
 {
 	void init();
 	void update();
-	void destroy();
 	void handleTouch(TouchEventType eventType, bool touchStartedFromInside, int touchId);
 }

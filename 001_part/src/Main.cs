@@ -93,7 +93,6 @@ public class Main : MonoBehaviour
 		m_realGlobalScale = m_globalSizeScale;
 
 		GameObject mainCamObject = new GameObject("Main Camera");
-		mainCamObject.tag = "MainCamera";
 		m_mainCam = mainCamObject.AddComponent<Camera>();
 		m_mainCam.cullingMask = ~(1 << 8);
 		m_mainCamTransform = mainCamObject.transform;

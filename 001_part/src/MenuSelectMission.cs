@@ -13,7 +13,7 @@ public class MenuSelectMission : MenuPanelHoriz
 	{
 	}
 
-	/// <summary>The button goes to the next grid cell, offset by pos.</summary>
+	/// <summary>The button goes to the next grid cell, offset by pos. The one caller never asks for a badge.</summary>
 	public SelectMissionButton addBasicButton(Vector2 pos, float scale, float buttonYScale, bool useBadge, int badgeNumber, SpriteFrame frame, int wonStars, bool unlocked)
 	{
 		FFrame buttonFrame = FrameData.get(frame);
@@ -31,11 +31,6 @@ public class MenuSelectMission : MenuPanelHoriz
 		{
 			SpriteFrame star = i < wonStars ? SpriteFrame.MISSON_BUTTON_STAR_ON : SpriteFrame.MISSON_BUTTON_STAR_OFF;
 			button.addImage(FrameData.get(star), new Vector2((i - 1) * 30f, -buttonFrame.height * buttonYScale * 0.3f) * Main.m_globalSizeScale);
-		}
-		if (useBadge && badgeNumber > 0)
-		{
-			int badgeImageId = button.addImage(FrameData.get(SpriteFrame.MENU_BADGE_ON), new Vector2(buttonFrame.width * 0.5f - 25, buttonFrame.height * 0.5f - 25) * Main.m_globalSizeScale);
-			m_spriteEngine.setSpriteOrder(badgeImageId, 200, false);
 		}
 		button.setOrder(100);
 		m_buttonCount++;

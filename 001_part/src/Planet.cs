@@ -12,7 +12,6 @@ public class Planet : IEntityLogic
 	public static int nearestPlanet = -1;
 
 	public int m_entityId;
-	public string m_name;
 	public string m_missionTag;
 	public Vector2 m_pos;
 	public float m_planetRadius;
@@ -33,7 +32,6 @@ public class Planet : IEntityLogic
 
 	public Planet(string name, string textureName, Vector2 pos, string missionTag, FEntityEngine entityEngine, int gravity, int gravityReach, int radius, bool isSun, bool isFrozen, int coinCount, int coinHeight, int spinSpeed, Vector2 gasTanksMinMax, int lodDistance)
 	{
-		m_name = name;
 		m_missionTag = missionTag;
 		m_pos = pos;
 		m_entityEngine = entityEngine;

@@ -1,5 +1,7 @@
 /// <summary>
-/// What the player answered to the rate-this-game popup; NOTSHOWN until it has been asked.
+/// What the player answered to the rate-this-game popup; NOTSHOWN until it has been asked. The game
+/// stops asking at DONE or NEVER; the host stores NEVER from its Rate button and RATED from its
+/// Never button, so RATED is DONE.
 /// </summary>
 public enum RateItPopupStatus
 {
@@ -7,5 +9,5 @@ public enum RateItPopupStatus
 	DONE,
 	NEVER,
 	LATER,
-	RATED,
+	RATED = DONE,
 }

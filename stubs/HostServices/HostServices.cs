@@ -21,7 +21,7 @@ public static class HostServices
 	static readonly Dictionary<string, long>[] s_scores = { new Dictionary<string, long>(), new Dictionary<string, long>(), new Dictionary<string, long>() };
 
 	/// <summary>
-	/// Does what the host does before Unity starts: sets every delegate the host sets, loads the
+	/// Does what the host does before Unity starts: sets the delegates the game calls, loads the
 	/// offline achievement list and signs in (a local player named gamertag when signedIn says so).
 	/// Internet is always available here.
 	/// </summary>
@@ -39,10 +39,7 @@ public static class HostServices
 		Main.Delegate_FlurrySession = FlurrySession;
 		Main.Delegate_FlurryEvent = FlurryEvent;
 		Main.Delegate_IsInternetConnected = delegate { return true; };
-		Main.Delegate_RefrashLiveTile = delegate { Record("RefrashLiveTile"); };
-		Main.Delegate_XBoxLogIn = SignIn;
 		Main.Delegate_LeaderBoardsSubmitScore = SubmitScore;
-		Main.Delegate_LeaderBoardsGetList = delegate { GetLeaderboards(-1); };
 		Main.Delegate_AchievementGetList = GetAchievements;
 		Main.Delegate_AchievementUnlock = UnlockAchievement;
 		Main.Delegate_WebNews = delegate(bool show) { Record("WebNews " + show); };
@@ -53,8 +50,6 @@ public static class HostServices
 		Main.Delegate_LeaderboardBtnClick = delegate { Main.is_LeaderboardDataAvailable = ButtonClick("LeaderboardBtnClick"); };
 		Main.Delegate_AchievementBtnClick = delegate { Main.is_AchievementDataAvailable = ButtonClick("AchievementBtnClick"); };
 		Main.Delegate_GamerTagBtnClick = delegate { if (ButtonClick("GamerTagBtnClick")) SendProfile(); };
-		// The host's message boxes are printed lines here, so none is ever left on screen.
-		Main.Delegate_IsSystemPopupOnScreen = delegate { return false; };
 		Main.Delegate_buyIAPProduct = delegate(string item) { Record("buyIAPProduct " + item + " (unpaid, nothing credited)"); };
 		// The Version of the host's WMAppManifest.xml.
 		Main.appVersion = "1.0.0.0";

@@ -10,19 +10,19 @@ namespace SimpleJSON
 {
 	public class JSONNode
 	{
-		public virtual JSONNode this[string aKey] { get { return new JSONLazyCreator(); } set { } }
-		public virtual JSONNode this[int aIndex] { get { return new JSONLazyCreator(); } set { } }
-		public virtual string Value { get { return ""; } set { } }
-		public virtual int AsInt
+		public virtual JSONNode this[string aKey] { get { return new JSONLazyCreator(); } }
+		public virtual JSONNode this[int aIndex] { get { return new JSONLazyCreator(); } }
+		public virtual string Value { get { return ""; } }
+		/// <summary>The number, a decimal one cut to its whole part; 0 when it is not a number.</summary>
+		public int AsInt
 		{
-			get { int v; return int.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : (int)AsFloat; }
-			set { Value = value.ToString(CultureInfo.InvariantCulture); }
+			get
+			{
+				int i; float f;
+				if (int.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return i;
+				return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? (int)f : 0;
+			}
 		}
-		public virtual float AsFloat
-		{
-			get { float v; return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0f; }
-		}
-		public override string ToString() { return Value; }
 
 		public static bool operator ==(JSONNode a, object b)
 		{
@@ -65,7 +65,7 @@ namespace SimpleJSON
 					string key = ParseString(s, ref i);
 					SkipSpace(s, ref i);
 					Expect(s, ref i, ':');
-					obj[key] = ParseValue(s, ref i);
+					obj.Add(key, ParseValue(s, ref i));
 					SkipSpace(s, ref i);
 					if (s[i] == ',') { i++; continue; }
 					Expect(s, ref i, '}');
@@ -132,8 +132,8 @@ namespace SimpleJSON
 		public override JSONNode this[string aKey]
 		{
 			get { JSONNode n; return m_dict.TryGetValue(aKey, out n) ? n : new JSONLazyCreator(); }
-			set { m_dict[aKey] = value; }
 		}
+		public void Add(string aKey, JSONNode aItem) { m_dict[aKey] = aItem; }
 	}
 
 	public class JSONArray : JSONNode
@@ -142,7 +142,6 @@ namespace SimpleJSON
 		public override JSONNode this[int aIndex]
 		{
 			get { return aIndex >= 0 && aIndex < m_list.Count ? m_list[aIndex] : new JSONLazyCreator(); }
-			set { if (aIndex >= 0 && aIndex < m_list.Count) m_list[aIndex] = value; else m_list.Add(value); }
 		}
 		public void Add(JSONNode aItem) { m_list.Add(aItem); }
 	}
@@ -150,9 +149,9 @@ namespace SimpleJSON
 	/// <summary>A string, number or boolean value.</summary>
 	public class JSONData : JSONNode
 	{
-		string m_data;
+		readonly string m_data;
 		public JSONData(string aData) { m_data = aData; }
-		public override string Value { get { return m_data; } set { m_data = value; } }
+		public override string Value { get { return m_data; } }
 	}
 
 	/// <summary>What a missing key or index reads as: empty, and equal to null.</summary>

@@ -20,16 +20,14 @@ namespace UnityEngine
 	/// Values follow the field's type: numbers, strings, enum names, [x, y(, z(, w))] for vectors and
 	/// colours, arrays for lists, objects for serializable classes, and a Resources path for a
 	/// reference to another asset (a shader by its name). ".png": a texture of the image's size.
-	/// ".txt", ".json", ".bytes", ".xml": a TextAsset. ".wav", ".ogg": an AudioClip (length from a WAV header).
+	/// ".txt": a TextAsset. ".wav": an AudioClip (length from its header).
 	/// </summary>
 	public static class Resources
 	{
 		internal static bool s_loadingAsset;
 		static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
-		static readonly string[] s_order = { ".prefab", ".asset", ".png", ".jpg", ".txt", ".json", ".bytes", ".xml", ".wav", ".ogg" };
+		static readonly string[] s_order = { ".prefab", ".asset", ".png", ".txt", ".wav" };
 
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-		public static Object Load(string path, Type type) { return Load(path); }
 		public static Object Load(string path)
 		{
 			if (string.IsNullOrEmpty(path)) return null;
@@ -84,19 +82,17 @@ namespace UnityEngine
 						return asset;
 					}
 				case ".png":
-				case ".jpg":
 					Texture2D tex = new Texture2D(2, 2);
 					tex.LoadImage(File.ReadAllBytes(file));
 					return tex;
 				case ".wav":
-				case ".ogg":
 					return new AudioClip { length = WavLength(File.ReadAllBytes(file)) };
 				default:
 					return new TextAsset(File.ReadAllText(file));
 			}
 		}
 
-		/// <summary>A WAV file's play time: its data chunk's size over the header's bytes per second (0 for other files).</summary>
+		/// <summary>A WAV file's play time: its data chunk's size over the header's bytes per second.</summary>
 		static float WavLength(byte[] b)
 		{
 			if (b.Length < 44 || b[0] != 'R' || b[8] != 'W') return 0f;
@@ -300,7 +296,6 @@ namespace UnityEngine
 		{
 			GameObject dst = new GameObject(src.name, false);
 			dst.layer = src.layer;
-			dst.tag = src.tag;
 			dst.SetActive(src.activeSelf);
 			map[src] = dst;
 			map[src.transform] = dst.transform;

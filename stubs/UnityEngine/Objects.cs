@@ -91,7 +91,6 @@ namespace UnityEngine
 		public Transform transform { get { return (Transform)m_components[0]; } }
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
-		public string tag { get; set; }
 		public bool activeSelf { get { return m_active; } }
 		public bool activeInHierarchy
 		{
@@ -102,8 +101,6 @@ namespace UnityEngine
 		public Light light { get { return GetComponent<Light>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		/// <summary>Unity 4's AddComponent by class name: engine types first, then the game's.</summary>
 		public Component AddComponent(string className)
@@ -135,17 +132,10 @@ namespace UnityEngine
 				if (!c.m_destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public Component GetComponent(string type) { return GetComponent(TypeByName(type)); }
 		public T[] GetComponents<T>() where T : Component
 		{
 			return m_components.FindAll(c => !c.m_destroyed && c is T).ConvertAll(c => (T)c).ToArray();
 		}
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : null;
-		}
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
 		{
 			List<T> found = new List<T>();
@@ -157,11 +147,6 @@ namespace UnityEngine
 			if (!includeInactive && !m_active) return;
 			found.AddRange(GetComponents<T>());
 			foreach (Transform child in transform.m_children) child.gameObject.CollectInChildren(found, includeInactive);
-		}
-
-		public static GameObject Find(string name)
-		{
-			return s_scene.Find(go => !go.m_destroyed && go.activeInHierarchy && go.name == name);
 		}
 
 		internal override void DestroyNow()
@@ -201,17 +186,10 @@ namespace UnityEngine
 		internal GameObject m_gameObject;
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject.transform; } }
-		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 		public Rigidbody rigidbody { get { return m_gameObject.rigidbody; } }
-		public Collider collider { get { return m_gameObject.collider; } }
-		public Renderer renderer { get { return m_gameObject.renderer; } }
-		public Camera camera { get { return m_gameObject.camera; } }
 		/// <summary>Engine components' own start-up (a particle system that plays on awake).</summary>
 		internal virtual void OnEngineAwake() { }
 		public T GetComponent<T>() where T : Component { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() where T : Component { return m_gameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return m_gameObject.GetComponentsInChildren<T>(); }
 		internal override void DestroyNow()
 		{
 			if (m_destroyed) return;
@@ -252,7 +230,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Vector3 m_localPosition;
 		internal Quaternion m_localRotation = Quaternion.identity;
@@ -277,14 +255,7 @@ namespace UnityEngine
 			get { return m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation; }
 			set { m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
-			set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
-		}
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Transform parent
 		{
@@ -300,9 +271,8 @@ namespace UnityEngine
 			if (newParent != null) newParent.m_children.Add(this);
 			if (worldPositionStays) { position = pos; rotation = rot; }
 		}
-		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
 		/// <summary>Finds a child by name; a path like "a/b" descends.</summary>
-		public Transform Find(string name)
+		public Transform FindChild(string name)
 		{
 			Transform current = this;
 			foreach (string part in name.Split('/'))
@@ -312,8 +282,6 @@ namespace UnityEngine
 			}
 			return current;
 		}
-		public Transform FindChild(string name) { return Find(name); }
-		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -326,7 +294,6 @@ namespace UnityEngine
 
 		/// <summary>Rotates in local space, as Unity's default Space.Self.</summary>
 		public void Rotate(Vector3 eulerAngles) { m_localRotation = m_localRotation * Quaternion.Euler(eulerAngles); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 axis, float angle) { m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis); }
 		/// <summary>Moves along the local axes, as Unity's default Space.Self.</summary>
 		public void Translate(Vector3 translation) { position = position + rotation * translation; }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: rigid bodies that integrate forces, impulses and velocity each
-// physics step, hinge joints that hold a body at its anchor, colliders that answer raycasts.
+// physics step, hinge joints that hold a body at its anchor, sphere colliders that answer raycasts.
 // No collisions are detected and no contact or trigger message is sent.
 using System;
 using System.Collections.Generic;
@@ -51,21 +51,18 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public float mass = 1f;
-		public float drag;
-		public float angularDrag = 0.05f;
 		public bool useGravity = true;
 		public bool isKinematic;
-		public bool freezeRotation;
 		public float maxAngularVelocity = 7f;
 		public CollisionDetectionMode collisionDetectionMode;
 		public RigidbodyConstraints constraints;
 		Vector3 m_force, m_torque;
+		const float AngularDrag = 0.05f;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (isKinematic) return;
@@ -83,28 +80,20 @@ namespace UnityEngine
 			AddForce(force, mode);
 			Vector3 torque = Vector3.Cross(position - this.position, force);
 			if (mode == ForceMode.Force || mode == ForceMode.Acceleration) m_torque += torque;
-			else AddTorque(torque, ForceMode.Impulse);
-		}
-		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
-		public void AddTorque(Vector3 torque, ForceMode mode)
-		{
-			if (isKinematic) return;
-			if (mode == ForceMode.Force || mode == ForceMode.Acceleration) m_torque += torque;
-			else angularVelocity += mode == ForceMode.Impulse ? torque / mass : torque;
+			else if (!isKinematic) angularVelocity += torque / mass;
 		}
 
 		internal void Step(float dt)
 		{
 			if (isKinematic) { m_force = m_torque = Vector3.zero; return; }
 			velocity += (m_force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
-			velocity *= 1f / (1f + drag * dt);
 			angularVelocity += m_torque / mass * dt;
-			angularVelocity *= 1f / (1f + angularDrag * dt);
+			angularVelocity *= 1f / (1f + AngularDrag * dt);
 			if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
 			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0;
-			if (freezeRotation || (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation) angularVelocity = Vector3.zero;
+			if ((constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation) angularVelocity = Vector3.zero;
 			position = position + velocity * dt;
 			float angle = angularVelocity.magnitude * dt * Mathf.Rad2Deg;
 			if (angle > 0) rotation = Quaternion.AngleAxis(angle, angularVelocity) * rotation;
@@ -159,30 +148,28 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
-		public float distance { get; set; }
 	}
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public bool isTrigger;
 		public PhysicMaterial material;
 
-		/// <summary>Casts in the collider's local space, where each shape is simple.</summary>
+		/// <summary>Casts in the collider's local space, where a sphere is simple; only spheres are hit.</summary>
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit();
 			Vector3 o = transform.InverseTransformPoint(ray.origin);
 			Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
 			float len = d.magnitude;
-			if (!enabled || len < 1e-9f) return false;
+			if (len < 1e-9f) return false;
 			float t;
 			Vector3 localNormal;
 			if (!LocalRaycast(o, d / len, out t, out localNormal)) return false;
 			Vector3 point = transform.TransformPoint(o + d / len * t);
 			float worldDistance = (point - ray.origin).magnitude;
 			if (worldDistance > distance) return false;
-			hitInfo = new RaycastHit { point = point, normal = transform.TransformDirection(localNormal).normalized, distance = worldDistance };
+			hitInfo = new RaycastHit { point = point, normal = transform.TransformDirection(localNormal).normalized };
 			return true;
 		}
 		internal virtual bool LocalRaycast(Vector3 o, Vector3 d, out float t, out Vector3 normal)
@@ -194,43 +181,15 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
-		internal override bool LocalRaycast(Vector3 o, Vector3 d, out float t, out Vector3 normal)
-		{
-			float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
-			normal = Vector3.zero;
-			float[] oo = { o.x - center.x, o.y - center.y, o.z - center.z }, dd = { d.x, d.y, d.z }, half = { size.x / 2, size.y / 2, size.z / 2 };
-			int axisHit = 0;
-			float sign = 1;
-			for (int i = 0; i < 3; i++)
-			{
-				if (Math.Abs(dd[i]) < 1e-9f)
-				{
-					if (oo[i] < -half[i] || oo[i] > half[i]) { t = 0; return false; }
-					continue;
-				}
-				float t1 = (-half[i] - oo[i]) / dd[i], t2 = (half[i] - oo[i]) / dd[i];
-				float s = -1;
-				if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; s = 1; }
-				if (t1 > tMin) { tMin = t1; axisHit = i; sign = s; }
-				if (t2 < tMax) tMax = t2;
-			}
-			t = tMin;
-			if (tMin > tMax || tMax < 0 || tMin < 0) return false;
-			normal = axisHit == 0 ? new Vector3(sign, 0, 0) : axisHit == 1 ? new Vector3(0, sign, 0) : new Vector3(0, 0, sign);
-			return true;
-		}
 	}
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f;
 		internal override bool LocalRaycast(Vector3 o, Vector3 d, out float t, out Vector3 normal)
 		{
-			Vector3 oc = o - center;
-			float b = Vector3.Dot(oc, d), c = oc.sqrMagnitude - radius * radius;
+			float b = Vector3.Dot(o, d), c = o.sqrMagnitude - radius * radius;
 			float disc = b * b - c;
 			normal = Vector3.zero;
 			t = 0;
@@ -238,7 +197,7 @@ namespace UnityEngine
 			float sq = (float)Math.Sqrt(disc);
 			t = -b - sq;
 			if (t < 0) return false;
-			normal = (oc + d * t).normalized;
+			normal = (o + d * t).normalized;
 			return true;
 		}
 	}

@@ -3,17 +3,17 @@
 // scripts' Awake, Start, FixedUpdate, Update, coroutines, LateUpdate, OnGUI and OnDestroy in Unity's order.
 using System;
 using System.Collections.Generic;
-using System.IO;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
 {
 	public static class PlayerLoop
 	{
-		/// <summary>Where PlayerPrefs are kept (env UNITY_PLAYERPREFS, else PlayerPrefs.json here).</summary>
-		public static string PlayerPrefsPath = Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS") ?? "PlayerPrefs.json";
-		/// <summary>The folder Resources.Load reads (env UNITY_RESOURCES, else 001_part/Resources found upwards, else where it was built from).</summary>
-		public static string ResourcesPath = Environment.GetEnvironmentVariable("UNITY_RESOURCES") ?? FindResources();
+		/// <summary>Where PlayerPrefs are kept.</summary>
+		public static string PlayerPrefsPath = "PlayerPrefs.json";
+		/// <summary>The folder Resources.Load reads: the 001_part/Resources this was built from.</summary>
+		internal static readonly string ResourcesPath = typeof(PlayerLoop).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "ResourcesPath").Value;
 		public static float FrameTime = 1f / 30f;
 		/// <summary>Set by Application.Quit: the scripts get OnApplicationQuit, PlayerPrefs are written and the run ends after this frame.</summary>
 		public static bool QuitRequested;
@@ -124,21 +124,6 @@ namespace UnityEngine
 				Debug.LogError(inner.ToString());
 			}
 		}
-
-		static string FindResources()
-		{
-			foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
-			{
-				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
-				{
-					string candidate = Path.Combine(d.FullName, "001_part", "Resources");
-					if (Directory.Exists(candidate)) return candidate;
-				}
-			}
-			foreach (AssemblyMetadataAttribute a in typeof(PlayerLoop).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>())
-				if (a.Key == "ResourcesPath") return a.Value;
-			return "Resources";
-		}
 	}
 
 	public class YieldInstruction { }
@@ -188,9 +173,5 @@ namespace UnityEngine
 		}
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-	}
+	public class AsyncOperation : YieldInstruction { }
 }

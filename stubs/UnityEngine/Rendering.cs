@@ -2,7 +2,6 @@
 // text assets, renderers, particle systems, sound clips and immediate-mode GUI. Nothing is drawn.
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -24,16 +23,6 @@ namespace UnityEngine
 		/// <summary>Normalized viewport rectangle.</summary>
 		public Rect rect = new Rect(0, 0, 1, 1);
 		float m_aspect = -1f;
-
-		public static Camera main
-		{
-			get
-			{
-				foreach (Object o in FindObjectsOfType(typeof(Camera)))
-					if (((Camera)o).tag == "MainCamera") return (Camera)o;
-				return null;
-			}
-		}
 
 		public Rect pixelRect
 		{
@@ -118,7 +107,6 @@ namespace UnityEngine
 		public void SetColor(string propertyName, Color color) { m_properties[propertyName] = color; }
 		public Color GetColor(string propertyName) { object v; return m_properties.TryGetValue(propertyName, out v) ? (Color)v : Color.white; }
 		public void SetFloat(string propertyName, float value) { m_properties[propertyName] = value; }
-		public float GetFloat(string propertyName) { object v; return m_properties.TryGetValue(propertyName, out v) ? (float)v : 0f; }
 		public void SetTexture(string propertyName, Texture texture) { m_properties[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { object v; return m_properties.TryGetValue(propertyName, out v) ? (Texture)v : null; }
 	}
@@ -140,7 +128,6 @@ namespace UnityEngine
 			height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
 			return true;
 		}
-		public void Apply() { }
 	}
 
 	public class TextAsset : Object
@@ -149,7 +136,6 @@ namespace UnityEngine
 		TextAsset() { }
 		public TextAsset(string text) { m_text = text; }
 		public string text { get { return m_text; } }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_text ?? ""); } }
 	}
 
 	public sealed class AudioClip : Object
@@ -171,12 +157,11 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	/// <summary>Keeps only whether the effect is playing: for its duration, or until stopped if it loops.</summary>
+	/// <summary>Keeps only whether the effect is playing, from its awakening or Play: for its duration, or until stopped if it loops.</summary>
 	public sealed class ParticleSystem : Component
 	{
 		public float duration = 5f;
 		public bool loop = true;
-		public bool playOnAwake = true;
 		public bool enableEmission = true;
 		float m_startTime = -1f;
 		bool m_stopped = true;
@@ -187,10 +172,9 @@ namespace UnityEngine
 		}
 		public void Play() { m_startTime = Time.time; m_stopped = false; }
 		public void Stop() { m_stopped = true; }
-		public void Clear() { }
 		internal override void OnEngineAwake()
 		{
-			if (playOnAwake && m_startTime < 0) Play();
+			if (m_startTime < 0) Play();
 		}
 	}
 

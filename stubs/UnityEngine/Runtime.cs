@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 namespace UnityEngine
 {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+	public enum KeyCode { Escape = 27 }
 
 	public struct Touch
 	{
@@ -68,12 +68,10 @@ namespace UnityEngine
 		static int s_frameCount;
 		public static float time { get { return s_time; } }
 		public static float deltaTime { get { return s_deltaTime; } }
-		public static float fixedDeltaTime { get; set; }
-		public static float timeScale { get; set; }
+		public static float fixedDeltaTime { get { return 0.02f; } }
 		/// <summary>The run's own clock, so that a run is the same each time.</summary>
 		public static float realtimeSinceStartup { get { return s_time; } }
 		public static int frameCount { get { return s_frameCount; } }
-		static Time() { fixedDeltaTime = 0.02f; timeScale = 1f; }
 		internal static void Advance(float dt)
 		{
 			s_frameCount++;
@@ -168,7 +166,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static bool isPlaying { get { return true; } }
 		/// <summary>Ends the run after the current frame (see PlayerLoop.QuitRequested).</summary>
 		public static void Quit() { PlayerLoop.QuitRequested = true; }
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }

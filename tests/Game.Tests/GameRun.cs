@@ -69,6 +69,13 @@ public class GameRun
 		return Array.Exists(Main.m_soundEngine.m_sounds, s => s.alive && s.clip != null && s.clip.name == sound.ToString());
 	}
 
+	/// <summary>The last score sent to the host for that leaderboard.</summary>
+	public static long Submitted(string board)
+	{
+		string call = HostServices.Calls.Last(c => c.StartsWith("LeaderBoardsSubmitScore " + board + " "));
+		return long.Parse(call.Substring(call.LastIndexOf(' ') + 1));
+	}
+
 	public GameRun ToMainMenu()
 	{
 		Player.Tap(400, 240);

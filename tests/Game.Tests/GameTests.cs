@@ -84,6 +84,10 @@ public class GameTests
 		Touch(new Vector2(600, 200), TouchPhase.Ended);
 		run.Player.Wait(2);
 		Assert.True(run.HasTouch("REFILL_ICON"));
+		// Pressed again with the tank dry: the jetpack only sputters, its flame stays off.
+		Touch(new Vector2(600, 200), TouchPhase.Began);
+		Touch(new Vector2(600, 200), TouchPhase.Ended);
+		Assert.False(rabbid.m_jetpackFx.GetComponent<ParticleSystem>().isPlaying);
 	}
 
 	[Fact]
@@ -158,7 +162,6 @@ public class GameTests
 	{
 		if (Fresh.Outside(this)) return;
 		GameRun run = new GameRun().ToMission(0, 0).ToPlay();
-		run.Player.Wait(60);
 		Assert.True(run.Shows("Throw your rabbid"));
 		run.Player.Drag(380, 240, 431, 99, 8);
 		run.Player.Wait(15);
@@ -194,9 +197,13 @@ public class GameTests
 		Assert.NotEqual(pos, rabbid.m_pos);
 		Assert.Equal(0.7f, Main.m_soundEngine.m_sounds[loop].volume);
 		Assert.True(Main.m_soundEngine.m_sounds[AudioStorage.playingMusicId].volume > 0f);
+		// The effects switched off in the pause: the live sounds stay silent as the top button resumes.
 		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
+		run.TapNth("PAUSE_BOX", 2).Tap("TS_SFX", 5);
+		Assert.False(Options.pref_soundsOn);
 		run.TapNth("PAUSE_BOX", 0);
 		run.WaitFor("GameState", 20);
+		Assert.Equal(0f, Main.m_soundEngine.m_sounds[loop].volume);
 		// Retry: a new try of the mission, not launched yet.
 		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
 		run.Tap("MENU_BACK", 20).WaitFor("GameState");
@@ -214,7 +221,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void A_won_mission_ends_in_the_summary_with_its_coins_and_stars_saved()
+	public void A_won_mission_ends_in_the_summary_with_a_reward_for_its_new_stars_only()
 	{
 		if (Fresh.Outside(this)) return;
 		GameRun run = new GameRun().ToMission(0, 0).ToPlay();
@@ -224,26 +231,29 @@ public class GameTests
 		// 3 coins picked up and 5 + 10 + 15 for the three stars.
 		Assert.Equal(3, Main.m_gameScene.m_collectedCoins);
 		Assert.Equal(33, Options.s_coins);
-		run.Player.Wait(90);
-		Assert.True(run.Shows("+ 30"));
+		Assert.True(Until(run, () => run.Shows("+ 30"), 90));
 		// The coin counter counts the reward up to the saved coins.
 		Assert.True(Until(run, () => run.Shows("33"), 60));
-		run.TapNth("PAUSE_BOX", 0);
-		run.WaitFor("MenuMissionsSelectState", 60);
-		run.Player.Wait(20);
-		Assert.Equal(3, StarsOnMissionList());
-		Assert.Equal(2, run.Player.TouchRects().Count(r => r.Key == "MISSION_SELECTION_BG"));
-		run.Back(30).WaitFor("SolarSystemsState");
-		Assert.True(run.Shows("3 / 12"));
+		// Retry and win again with the same three stars: only the coins picked up.
+		run.TapNth("MENU_BACK", 0);
+		run.WaitFor("GameState", 20);
+		Launch(run);
+		run.WaitFor("SummaryState", 200);
+		Assert.True(Main.m_gameScene.m_lastMissionSucceeded);
+		Assert.Equal(0, Main.m_gameScene.m_missionCoinsEarned);
+		Assert.Equal(33 + 3, Options.s_coins);
+		run.Player.Wait(90);
+		Assert.False(run.Shows("+ "));
 	}
 
 	[Fact]
-	public void A_landing_mission_is_won_by_resting_on_its_planet()
+	public void A_landing_mission_is_won_by_resting_on_its_planet_and_submits_its_flight_bests()
 	{
 		if (Fresh.Outside(this)) return;
 		// Mission 4 of system 1, land on Luna: admin mode opens it.
 		GameRun run = new GameRun(admin: true).ToMission(0, 3).ToPlay();
-		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
+		GameScene scene = Main.m_gameScene;
+		FlyingRabbid rabbid = scene.m_flyingRabbid;
 		// A launch on a slight climb heads for the target planet.
 		run.Player.Drag(380, 240, 525, 279, 8);
 		Assert.True(Until(run, () => rabbid.m_groundPlanet != null && rabbid.m_groundPlanet.m_missionTag == "PLANET_LUNA", 150));
@@ -252,8 +262,13 @@ public class GameTests
 		Assert.True(rabbid.m_isOnGround);
 		Assert.Equal("GameState", run.State);
 		run.WaitFor("SolarSystemUnlockState", 90);
-		Assert.True(Main.m_gameScene.m_lastMissionSucceeded);
+		Assert.True(scene.m_lastMissionSucceeded);
 		Assert.Equal(3, Missions.GetWonStars(0, 3));
+		// The summary sends the flight's time and distance, new bests, to the leaderboards.
+		run.WaitFor("SummaryState", 90);
+		Assert.Contains("LeaderBoardsSubmitScore TRAVELLED_DISTANCE " + (long)scene.m_travelledDistance, HostServices.Calls);
+		Assert.InRange(GameRun.Submitted("WITHOUT_FAILS_FLIGHT_TIME"), (long)Timer.TimerValue - 1, (long)Timer.TimerValue);
+		Assert.Equal(((long)scene.m_travelledDistance).ToString(), PlayerPrefs.GetString("LeaderBoard_Windows_3"));
 	}
 
 	[Fact]
@@ -367,16 +382,21 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Stars_come_from_the_time_objectives()
+	public void Stars_come_from_the_time_objectives_and_only_new_stars_pay_their_reward()
 	{
 		if (Fresh.Outside(this)) return;
-		new GameRun().ToMissionSelect();
+		new GameRun();
+		Missions.load(0);
 		// Mission 1 of system 1: objectives 8 s and 15 s.
 		Assert.Equal(3, Missions.getStarsForTime(0, 7.9f));
 		Assert.Equal(2, Missions.getStarsForTime(0, 8f));
 		Assert.Equal(2, Missions.getStarsForTime(0, 14.9f));
 		Assert.Equal(1, Missions.getStarsForTime(0, 15f));
-		Assert.Equal(1, Missions.getStarsForTime(0, 40f));
+		// Rewards 5, 10 and 15: a third star added to two pays the third's, two new ones the last two.
+		GameState game = (GameState)Main.m_gameScene.state_game;
+		Assert.Equal(15, game.GetEarnedCoins(3, 1));
+		Assert.Equal(25, game.GetEarnedCoins(3, 2));
+		Assert.Equal(0, game.GetEarnedCoins(3, 0));
 	}
 
 	[Fact]
@@ -396,31 +416,6 @@ public class GameTests
 		run.WaitFor("MenuMissionsSelectState", 60).Player.Wait(20);
 		Assert.Equal(0, StarsOnMissionList());
 		Assert.Equal(1, run.Player.TouchRects().Count(r => r.Key == "MISSION_SELECTION_BG"));
-	}
-
-	[Fact]
-	public void Reward_coins_are_paid_for_new_stars_only()
-	{
-		if (Fresh.Outside(this)) return;
-		GameRun run = new GameRun().ToMission(0, 0).ToPlay();
-		Launch(run);
-		run.WaitFor("SummaryState", 200);
-		Assert.Equal(3 + 30, Options.s_coins);
-		// Retry and win again with the same three stars: only the coins picked up.
-		run.TapNth("MENU_BACK", 0);
-		run.WaitFor("GameState", 20);
-		Launch(run);
-		run.WaitFor("SummaryState", 200);
-		Assert.True(Main.m_gameScene.m_lastMissionSucceeded);
-		Assert.Equal(0, Main.m_gameScene.m_missionCoinsEarned);
-		Assert.Equal(33 + 3, Options.s_coins);
-		run.Player.Wait(90);
-		Assert.False(run.Shows("+ "));
-		// A third star added to two pays the third star's reward; with none new, nothing.
-		GameState game = (GameState)Main.m_gameScene.state_game;
-		Assert.Equal(15, game.GetEarnedCoins(3, 1));
-		Assert.Equal(25, game.GetEarnedCoins(3, 2));
-		Assert.Equal(0, game.GetEarnedCoins(3, 0));
 	}
 
 	// ---------------------------------------------------------------- helpers

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The menu jobs (J03-J17, J41, J43) from the player's start.</summary>
+/// <summary>The menu jobs (J03-J17, J41, J43, J44) from the player's start.</summary>
 public class MenuTests
 {
 	[Fact]
@@ -137,20 +137,28 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Back_on_the_main_menu_asks_before_quitting()
+	public void Back_on_the_main_menu_asks_before_quitting_and_quitting_ends_the_analytics_session()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = new GameRun().ToMainMenu().Back(20);
+		GameRun run = new GameRun();
+		// J44: the splash started the session.
+		int start = HostServices.Calls.IndexOf("FlurryStartSession YOUR_FLURRY_API_KEY");
+		Assert.True(start >= 0);
+		Assert.True(HostServices.Calls.FindIndex(c => c.StartsWith("FlurryEvent 1_START_SESSION")) > start);
+		run.ToMainMenu().Back(20);
 		Assert.True(run.Shows(Strings.get(StringID.EXIT_CONFIRMATION_TEXT)));
 		run.Tap("POPUP_CANCEL", 20);
 		Assert.False(UiNotifications.popupOnScreen);
 		Assert.False(run.Player.Quit);
 		run.Back(20).Tap("POPUP_OK", 2);
 		Assert.True(run.Player.Quit);
+		int stop = HostServices.Calls.FindIndex(c => c.StartsWith("FlurryEvent 2_STOP_SESSION"));
+		Assert.True(stop >= 0);
+		Assert.Equal("FlurryEndSession YOUR_FLURRY_API_KEY", HostServices.Calls[stop + 1]);
 	}
 
 	[Fact]
-	public void Options_and_the_chosen_system_are_there_on_the_next_start()
+	public void Options_and_coins_are_there_on_the_next_start()
 	{
 		if (Fresh.Outside(this)) return;
 		GameRun first = new GameRun().ToMainMenu().Tap("TS_OPTIONS").Tap("TS_SOUND", 2);

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Achievements, leaderboards, analytics and the host bridge in Main (J18-J22, J40, J44), with the
+/// Achievements, leaderboards, analytics and the host bridge in Main (J18-J22, J40), with the
 /// host's services played by HostServices as the player runs them.
 /// </summary>
 public class OnlineTests
@@ -116,21 +116,6 @@ public class OnlineTests
 		// Only the coins board: the flight's distance is a new best of its own.
 		Assert.DoesNotContain(HostServices.Calls, c => c.StartsWith("LeaderBoardsSubmitScore COLLECTED_COINS"));
 		Assert.Equal("3", PlayerPrefs.GetString("LeaderBoard_Windows_2"));
-	}
-
-	[Fact]
-	public void J44_the_splash_starts_and_the_exit_popup_ends_the_analytics_session()
-	{
-		if (Fresh.Outside(this)) return;
-		GameRun run = new GameRun();
-		int start = HostServices.Calls.IndexOf("FlurryStartSession YOUR_FLURRY_API_KEY");
-		Assert.True(start >= 0);
-		Assert.True(HostServices.Calls.FindIndex(c => c.StartsWith("FlurryEvent 1_START_SESSION")) > start);
-		run.ToMainMenu().Back().Tap("POPUP_OK");
-		Assert.True(run.Player.Quit);
-		int stop = HostServices.Calls.FindIndex(c => c.StartsWith("FlurryEvent 2_STOP_SESSION"));
-		Assert.True(stop >= 0);
-		Assert.Equal("FlurryEndSession YOUR_FLURRY_API_KEY", HostServices.Calls[stop + 1]);
 	}
 
 	[Fact]

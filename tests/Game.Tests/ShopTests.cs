@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The shop and purchases (J23-J26) and the rules they rest on.</summary>
+/// <summary>The shop and purchases (J23-J26), in the menu and in a mission, and the rules they rest on.</summary>
 public class ShopTests
 {
 	[Fact]
@@ -93,9 +93,30 @@ public class ShopTests
 		Assert.True(ItemManager.Instance.isActive(ConsumableItemId.BOOST_ROCKET1));
 		Assert.True(ItemManager.Instance.IsEffectActive(ConsumableItemEffectType.JetpackPower));
 		Assert.False(((GameState)Main.m_gameScene.state_game).m_boostPanel.IsShown);
+		// Held, the boosted jetpack burns fuel; let go, its flames go out.
+		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
+		run.Player.Drag(380, 240, 600, 260, 8);
+		run.Player.Hold(600, 200, 10);
+		run.Player.Wait(2);
+		Assert.True(rabbid.m_fuel < Options.getPlayerFuel());
+		Assert.DoesNotContain(rabbid.Jetpack.GetComponentsInChildren<ParticleSystem>(true), p => p.isPlaying);
 
 		run.Tap("SYMBOL_RETRY", 30);
 		Assert.False(ItemManager.Instance.IsEffectActive(ConsumableItemEffectType.JetpackPower));
+		Assert.Empty(PlayerLoop.Exceptions);
+	}
+
+	[Fact]
+	public void After_a_failed_mission_the_summary_opens_the_shop_and_back_returns_to_it()
+	{
+		if (Fresh.Outside(this)) return;
+		// System 2 has the in-game shop: admin mode opens it. Hit to the left: lost in space.
+		GameRun run = new GameRun(admin: true).ToMission(1, 0).ToPlay();
+		run.Player.Drag(380, 240, 200, 260, 8);
+		run.WaitFor("SummaryState", 400).Player.Wait(30);
+		run.Tap("MENU1_SHOP_BUTTON", 30).WaitFor("InGameGearState");
+		Assert.True(run.Shows("Level 1 / 50"));
+		run.Back(30).WaitFor("SummaryState");
 		Assert.Empty(PlayerLoop.Exceptions);
 	}
 

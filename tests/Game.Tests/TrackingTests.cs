@@ -1,27 +1,13 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The game scene's flights feeding the achievement trackings and, through them, the leaderboards
-/// (J19, J22), and a hit-while-burning mission won by play.
+/// (J19, J22; a won flight's bests are sent in GameTests' landing), and a hit-while-burning mission
+/// won by play.
 /// </summary>
 public class TrackingTests
 {
-	[Fact]
-	public void A_won_mission_submits_its_flight_time_and_distance_as_new_bests()
-	{
-		if (Fresh.Outside(this)) return;
-		// Mission 4 of system 1, land on Luna: admin mode opens it.
-		GameRun run = new GameRun(admin: true).ToMission(0, 3).ToPlay();
-		Land(run);
-		GameScene scene = Main.m_gameScene;
-		Assert.True(scene.m_lastMissionSucceeded);
-		Assert.Contains("LeaderBoardsSubmitScore TRAVELLED_DISTANCE " + (long)scene.m_travelledDistance, HostServices.Calls);
-		Assert.InRange(Submitted("WITHOUT_FAILS_FLIGHT_TIME"), (long)Timer.TimerValue - 1, (long)Timer.TimerValue);
-		Assert.Equal(((long)scene.m_travelledDistance).ToString(), PlayerPrefs.GetString("LeaderBoard_Windows_3"));
-	}
-
 	[Fact]
 	public void A_failed_mission_resets_the_flight_time_without_failing()
 	{
@@ -31,13 +17,13 @@ public class TrackingTests
 		run.Player.Drag(380, 240, 200, 260, 8);
 		run.WaitFor("SummaryState", 400);
 		Assert.False(Main.m_gameScene.m_lastMissionSucceeded);
-		long failed = Submitted("WITHOUT_FAILS_FLIGHT_TIME");
+		long failed = GameRun.Submitted("WITHOUT_FAILS_FLIGHT_TIME");
 		// Retry and win: the flight time counts again from zero, under the failed flight's best.
 		run.TapNth("MENU_BACK", 0);
 		run.WaitFor("GameState", 20);
 		Land(run);
 		Assert.True(Main.m_gameScene.m_lastMissionSucceeded);
-		Assert.Equal(failed, Submitted("WITHOUT_FAILS_FLIGHT_TIME"));
+		Assert.Equal(failed, GameRun.Submitted("WITHOUT_FAILS_FLIGHT_TIME"));
 	}
 
 	[Fact]
@@ -59,13 +45,6 @@ public class TrackingTests
 	}
 
 	// ---------------------------------------------------------------- helpers
-
-	/// <summary>The last score sent to the host for that board.</summary>
-	static long Submitted(string board)
-	{
-		string call = HostServices.Calls.Last(c => c.StartsWith("LeaderBoardsSubmitScore " + board + " "));
-		return long.Parse(call.Substring(call.LastIndexOf(' ') + 1));
-	}
 
 	/// <summary>A launch on a slight climb to the landing target, resting on it up to the summary.</summary>
 	static void Land(GameRun run)
