@@ -200,6 +200,8 @@ public class Main : MonoBehaviour
 		else if (!small && machine.getCurrentState() == smallState && !machine.isWaitingForStateChange())
 		{
 			machine.revertToPreviousState();
+			// The menu's pause muted the music; the game's gives it back when the game resumes.
+			AudioStorage.setMusicVolume(1f);
 		}
 	}
 

@@ -176,6 +176,19 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void A_window_narrower_than_tall_pauses_the_menu_and_its_music()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun run = new GameRun().ToMainMenu();
+		run.Player.Resize(400, 480);
+		run.WaitFor("WRT_SmallMenuPauseState", 5);
+		Assert.Equal(0f, Main.m_soundEngine.m_sounds[AudioStorage.playingMusicId].volume);
+		run.Player.Resize(800, 480);
+		run.WaitFor("MainMenuState", 5);
+		Assert.True(Main.m_soundEngine.m_sounds[AudioStorage.playingMusicId].volume > 0f);
+	}
+
+	[Fact]
 	public void The_stored_language_is_read_at_start()
 	{
 		if (Fresh.Outside(this)) return;
