@@ -12,7 +12,7 @@ using Xunit;
 public class OnlineTests
 {
 	[Fact]
-	public void J19_cow_hits_reaching_the_goal_unlock_the_achievement_and_send_it_to_the_host()
+	public void Cow_hits_reaching_the_goal_unlock_the_achievement_and_send_it_to_the_host()
 	{
 		if (Fresh.Outside(this)) return;
 		GameRun run = new GameRun(signedIn: true).ToMainMenu();
@@ -45,7 +45,7 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void J18_the_achievements_screen_lists_a_saved_unlock_first_once_signed_in()
+	public void The_achievements_screen_lists_a_saved_unlock_first_once_signed_in()
 	{
 		if (Fresh.Outside(this)) return;
 		// A previous run unlocked the UFO achievement (key E) before the player signed in.
@@ -74,7 +74,7 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void J21_the_leaderboards_screen_shows_the_host_rows_and_switches_tabs()
+	public void The_leaderboards_screen_shows_the_host_rows_and_switches_tabs()
 	{
 		if (Fresh.Outside(this)) return;
 		// The stored best of 120 coins is sent at sign-in and comes back ranked.
@@ -96,7 +96,7 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void J22_a_won_mission_with_a_new_coin_best_submits_it()
+	public void A_won_mission_with_a_new_coin_best_submits_it()
 	{
 		if (Fresh.Outside(this)) return;
 		GameRun run = new GameRun(signedIn: true);
@@ -119,7 +119,7 @@ public class OnlineTests
 	}
 
 	[Fact]
-	public void J40_a_won_mission_asks_for_a_rating_once_when_the_second_system_has_a_star()
+	public void A_won_mission_asks_for_a_rating_once_when_the_second_system_has_a_star()
 	{
 		if (Fresh.Outside(this)) return;
 		// The gate is Missions.GetWonStars(1, 0): the second system's first mission. The first
