@@ -40,7 +40,7 @@ namespace torvoro
         private static XBoxLive m_XBoxLive=null;
         bool _unityStartedLoading;
         static MainPage instance;
-        private Popup popup;
+        private System.Windows.Controls.Primitives.Popup popup;
         public bool isRatePopupOpen = false;
         // XBL 
         static bool popupOnScreen = false;
@@ -643,7 +643,7 @@ namespace torvoro
                         try
                         {
                             FTouchManager.isInputAvailable = false;
-                            popup = new Popup();
+                            popup = new System.Windows.Controls.Primitives.Popup();
                             popup.Height = 320;
                             popup.Width = 480;
                             popup.VerticalAlignment = VerticalAlignment.Center;
