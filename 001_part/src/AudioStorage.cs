@@ -12,6 +12,8 @@ public static class AudioStorage
 
 	private static FSound s_music;
 	private static float s_musicVolume;
+	// The scale last given to setMusicVolume, kept for the music started next.
+	private static float s_volumeScale = 1f;
 
 	private static bool s_hasNextMusic;
 	private static HSound s_nextMusic;
@@ -29,7 +31,7 @@ public static class AudioStorage
 	{
 		removeMusic();
 		s_musicVolume = volume;
-		playingMusicId = Main.m_soundEngine.startSound(get(music), Options.pref_musicOn ? volume : 0f, loop, tag);
+		playingMusicId = Main.m_soundEngine.startSound(get(music), Options.pref_musicOn ? volume * s_volumeScale : 0f, loop, tag);
 		s_music = playingMusicId >= 0 ? Main.m_soundEngine.m_sounds[playingMusicId] : null;
 	}
 
@@ -56,9 +58,10 @@ public static class AudioStorage
 		removeMusic();
 	}
 
-	/// <summary>Scales the music's own volume (0 silences it); kept silent while the music option is off.</summary>
+	/// <summary>Scales the music's own volume (0 silences it), and the next music's; kept silent while the music option is off.</summary>
 	public static void setMusicVolume(float volume)
 	{
+		s_volumeScale = volume;
 		if (s_music != null && s_music.alive)
 		{
 			s_music.volume = Options.pref_musicOn ? s_musicVolume * volume : 0f;

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// Parental gate: while the lock (Options.ParentalLock) is on, links for adults first ask the
@@ -79,6 +80,12 @@ public class ParentalLockManager
 	{
 		Options.ParentalLock = on;
 		Options.save();
+		// The main menu's lock row shows the new state at once, as MainMenuState.enter draws it.
+		TitleScreenSubmenu.TitleScreenSubmenuButton row = ((MainMenuState)Main.m_menuScene.state_mainMenu).ParentalLockToggleButton;
+		if (row != null)
+		{
+			row.setState(on, FrameData.get(SpriteFrame.TS_OFF), new Vector2(0, -5 * Main.m_globalSizeScale));
+		}
 		UiNotifications.addPopupNotification(PopupType.Alert, Strings.get(on ? StringID.PARENTAL_LOCK_ACTIVATION : StringID.PARENTAL_LOCK_DEACTIVATION), Strings.get(StringID.PARENTAL_LOCK_INFOS), Strings.get(StringID.OK), null);
 		if (callback != null)
 		{

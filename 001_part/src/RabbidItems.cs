@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -25,7 +26,7 @@ public static class RabbidItems
 		int level = Options.stat_powerLevel;
 		if (capped)
 		{
-			level = Mathf.Min(level, GameDataBank.Instance.MissionsConfiguration.SolarSystems[Main.selectedSolarSystem].MaxBatLevel);
+			level = Mathf.Min(level, cappingSystem().MaxBatLevel);
 		}
 		return getItemLevel(level, GameDataBank.Instance.BatConfiguration.BatMaxLevel);
 	}
@@ -35,9 +36,16 @@ public static class RabbidItems
 		int level = Options.stat_rocketLevel;
 		if (capped)
 		{
-			level = Mathf.Min(level, GameDataBank.Instance.MissionsConfiguration.SolarSystems[Main.selectedSolarSystem].MaxJetpackLevel);
+			level = Mathf.Min(level, cappingSystem().MaxJetpackLevel);
 		}
 		return getItemLevel(level, GameDataBank.Instance.JetpackConfiguration.JetPackMaxLevel);
+	}
+
+	// The star map's teaser entry past the last system caps as the last system.
+	private static GameDataBank.SolarSystemConfigurationClass cappingSystem()
+	{
+		List<GameDataBank.SolarSystemConfigurationClass> systems = GameDataBank.Instance.MissionsConfiguration.SolarSystems;
+		return systems[Mathf.Min(Main.selectedSolarSystem, systems.Count - 1)];
 	}
 
 	// With 50 levels: 1-5 give look 0, 6-10 look 1, ... 46-50 look 9.

@@ -61,11 +61,22 @@ public class MenuTests
 	public void Switching_the_lock_off_needs_the_grown_up()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = new GameRun().ToMainMenu().Tap("TS_OPTIONS").Tap("TS_LOCK_BUTTON", 20).Tap("POPUP_NEXT", 20);
+		GameRun run = new GameRun().ToMainMenu().Tap("TS_OPTIONS");
+		Assert.Equal(1, LockRowOffOverlays());
+		run.Tap("TS_LOCK_BUTTON", 20).Tap("POPUP_NEXT", 20);
+		Assert.Equal(0, LockRowOffOverlays());
 		run.Tap("TS_OPTIONS").Tap("TS_LOCK_BUTTON", 20).Tap("POPUP_CANCEL", 20);
 		Assert.True(Options.ParentalLock);
 		run.Tap("POPUP_NEXT", 20).Tap("TS_OPTIONS").Tap("TS_LOCK_BUTTON", 20).Tap("POPUP_OK", 20);
 		Assert.False(Options.ParentalLock);
+		Assert.Equal(1, LockRowOffOverlays());
+	}
+
+	/// <summary>The "off" overlays on the main menu's lock row.</summary>
+	private static int LockRowOffOverlays()
+	{
+		MenuButton row = ((MainMenuState)Main.m_menuScene.state_mainMenu).ParentalLockToggleButton.m_button;
+		return row.m_spriteEngine.m_sprites.Count(s => s != null && s.entity == row.m_entityEngine.m_entities[row.m_entityId] && s.frame.name == "TS_OFF");
 	}
 
 	[Fact]
@@ -88,6 +99,32 @@ public class MenuTests
 		run.Player.Wait(30);
 		Assert.Equal(1, PlayerPrefs.GetInt("selectedSolarSystem"));
 		Assert.True(run.Shows(SolarSystems.systems[1].neededStarCount + " " + Strings.get(StringID.REQUIRED)));
+	}
+
+	[Fact]
+	public void The_star_maps_last_entry_is_kept_and_the_next_start_reaches_the_shop_from_it()
+	{
+		if (Fresh.Outside(this)) return;
+		GameRun first = new GameRun().ToStarMap();
+		for (int i = 0; i < 8; i++)
+		{
+			first.Player.Drag(700, 250, 100, 250, 10);
+			first.Player.Wait(20);
+		}
+		first.Player.Tap(400, 255);
+		first.Player.Wait(30);
+		Assert.Equal(SolarSystems.systems.Length, Main.selectedSolarSystem);
+		first.Quit();
+		Fresh.Run(typeof(MenuTests), nameof(ShopFromTheLastEntry), first.Prefs);
+		File.Delete(first.Prefs);
+	}
+
+	private static void ShopFromTheLastEntry(string prefs)
+	{
+		GameRun run = new GameRun(prefs).ToStarMap();
+		Assert.True(run.Shows(Strings.get(StringID.SOLAR_SYSTEM_NEXT)));
+		run.Tap("MENU1_SHOP_BUTTON").WaitFor("MenuGearState");
+		Assert.Empty(PlayerLoop.Exceptions);
 	}
 
 	[Fact]
@@ -182,6 +219,10 @@ public class MenuTests
 		GameRun run = new GameRun().ToMainMenu();
 		run.Player.Resize(400, 480);
 		run.WaitFor("WRT_SmallMenuPauseState", 5);
+		Assert.Equal(0f, Main.m_soundEngine.m_sounds[AudioStorage.playingMusicId].volume);
+		// The intro ends in the pause: the loop after it starts muted too.
+		run.Player.Wait(130);
+		Assert.True(GameRun.Playing(HSound.CHILI_WITHOUTVOCALS_01));
 		Assert.Equal(0f, Main.m_soundEngine.m_sounds[AudioStorage.playingMusicId].volume);
 		run.Player.Resize(800, 480);
 		run.WaitFor("MainMenuState", 5);
