@@ -194,9 +194,9 @@ public class GameScene : IScene
 			bool sun = i == 1 && objects.Contains("SUN");
 			bool frozen = i == 2 && Main.selectedSolarSystem % 2 == 1;
 			// The landing target is the first planet, ahead of a launch on a slight climb; so is a sun,
-			// which the rabbid must pass to catch fire.
+			// which the rabbid must pass to catch fire, and the first planet of the ducks.
 			string tag = mission.MissionType == MissionType.LandOnPlanet && i == 1 ? objects[0] : string.Empty;
-			if (tag != string.Empty || sun) pos.y = START_RADIUS + 18f + 0.2f * pos.x;
+			if (tag != string.Empty || sun || (i == 1 && objects.Contains("DUCK"))) pos.y = START_RADIUS + 18f + 0.2f * pos.x;
 			m_planets.Add(new Planet("Planet" + i, sun ? "InGame/Textures/sun" : frozen ? "InGame/Textures/ice" : "InGame/Textures/planet", pos, tag, m_gameEntityEngine, 250, radius * 5 / 2, radius, sun, frozen, coinsPerPlanet, 40, 1, new Vector2(20f, 80f), 1500));
 		}
 
@@ -231,7 +231,9 @@ public class GameScene : IScene
 						new Ufo(pos);
 						break;
 					case "DUCK":
-						new SurfaceBouncer(Random.Range(-60f, 60f), m_planets[1 + gap]);
+						// On the side of its planet that faces the batter, where a flight from it comes in.
+						Vector2 toBatter = m_batterLocation - m_planets[1 + gap].m_pos;
+						new SurfaceBouncer(Mathf.Atan2(toBatter.x, -toBatter.y) * Mathf.Rad2Deg, m_planets[1 + gap]);
 						break;
 					case "CANNON":
 						new SpaceCannon(pos, 80f, 0.6f);

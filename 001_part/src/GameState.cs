@@ -198,7 +198,13 @@ public class GameState : State
 			return;
 		}
 
+		int seconds = (int)Timer.TimerValue;
 		Timer.TimerValue += Main.LOGIC_TICK;
+		// A "fly for N seconds" panel counts each whole second of the flight.
+		if ((int)Timer.TimerValue != seconds && Missions.getMissionConfiguration(Main.selectedMission).MissionType == MissionType.TimedFly)
+		{
+			MissionDisplaySmall.refreshPanel = true;
+		}
 		float step = Vector2.Distance(rabbid.m_pos, m_lastPos);
 		m_scene.m_travelledDistance += step;
 		m_lastPos = rabbid.m_pos;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: rigid bodies that integrate forces, impulses and velocity each
-// physics step, hinge joints that hold a body at its anchor, sphere colliders that answer raycasts.
-// No collisions are detected and no contact or trigger message is sent.
+// physics step, hinge joints that hold a body at its anchor, sphere colliders that answer raycasts,
+// and OnTriggerEnter when a trigger box starts to overlap a body's box (flat, in the x/y plane).
+// No collisions are detected, and no contact, trigger stay or trigger exit message is sent.
 using System;
 using System.Collections.Generic;
 
@@ -19,12 +20,15 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		// The trigger and body box pairs that overlapped at the last step.
+		static HashSet<KeyValuePair<BoxCollider, BoxCollider>> s_overlapping = new HashSet<KeyValuePair<BoxCollider, BoxCollider>>();
 
-		/// <summary>One physics step: every awake body integrates, then joints hold their bodies.</summary>
+		/// <summary>One physics step: every awake body integrates, then joints hold their bodies, then triggers are tested.</summary>
 		internal static void Simulate(float dt)
 		{
 			List<Rigidbody> bodies = new List<Rigidbody>();
 			List<HingeJoint> joints = new List<HingeJoint>();
+			List<BoxCollider> boxes = new List<BoxCollider>();
 			foreach (GameObject go in GameObject.s_scene.ToArray())
 			{
 				if (!go.activeInHierarchy) continue;
@@ -32,11 +36,66 @@ namespace UnityEngine
 				{
 					if (c is Rigidbody) bodies.Add((Rigidbody)c);
 					else if (c is HingeJoint) joints.Add((HingeJoint)c);
+					else if (c is BoxCollider) boxes.Add((BoxCollider)c);
 				}
 			}
 			foreach (Rigidbody b in bodies) b.Step(dt);
 			foreach (HingeJoint j in joints) j.Hold();
+			SendTriggerEnters(boxes);
 		}
+
+		/// <summary>
+		/// Each trigger box against each non-trigger box of another GameObject that has a body: on
+		/// the step a pair starts to overlap, the trigger's scripts get OnTriggerEnter(other).
+		/// </summary>
+		static void SendTriggerEnters(List<BoxCollider> boxes)
+		{
+			HashSet<KeyValuePair<BoxCollider, BoxCollider>> overlapping = new HashSet<KeyValuePair<BoxCollider, BoxCollider>>();
+			foreach (BoxCollider trigger in boxes)
+			{
+				if (!trigger.isTrigger) continue;
+				foreach (BoxCollider other in boxes)
+				{
+					if (other.isTrigger || other.gameObject == trigger.gameObject || other.rigidbody == null || !Overlap(trigger, other)) continue;
+					KeyValuePair<BoxCollider, BoxCollider> pair = new KeyValuePair<BoxCollider, BoxCollider>(trigger, other);
+					overlapping.Add(pair);
+					if (s_overlapping.Contains(pair)) continue;
+					foreach (Component c in trigger.gameObject.m_components.ToArray())
+						if (c is MonoBehaviour) PlayerLoop.SendMessage(c, "OnTriggerEnter", other);
+				}
+			}
+			s_overlapping = overlapping;
+		}
+
+		/// <summary>Two boxes seen in the x/y plane overlap unless an edge normal of one of them separates them.</summary>
+		static bool Overlap(BoxCollider a, BoxCollider b)
+		{
+			Vector2[] pa = Corners(a), pb = Corners(b);
+			foreach (Vector2[] box in new[] { pa, pb })
+			{
+				for (int i = 0; i < 4; i++)
+				{
+					Vector2 edge = box[(i + 1) % 4] - box[i];
+					Vector2 axis = new Vector2(-edge.y, edge.x);
+					if (Max(pa, axis) < Min(pb, axis) || Max(pb, axis) < Min(pa, axis)) return false;
+				}
+			}
+			return true;
+		}
+
+		/// <summary>The box's face in the x/y plane, corners in turn, in world space.</summary>
+		static Vector2[] Corners(BoxCollider box)
+		{
+			Vector2[] corners = new Vector2[4];
+			for (int i = 0; i < 4; i++)
+			{
+				corners[i] = box.transform.TransformPoint(new Vector3((i == 1 || i == 2 ? 0.5f : -0.5f) * box.size.x, (i >= 2 ? 0.5f : -0.5f) * box.size.y, 0));
+			}
+			return corners;
+		}
+
+		static float Min(Vector2[] corners, Vector2 axis) { return Math.Min(Math.Min(Vector2.Dot(corners[0], axis), Vector2.Dot(corners[1], axis)), Math.Min(Vector2.Dot(corners[2], axis), Vector2.Dot(corners[3], axis))); }
+		static float Max(Vector2[] corners, Vector2 axis) { return -Min(corners, -axis); }
 	}
 
 	public sealed class PhysicMaterial : Object

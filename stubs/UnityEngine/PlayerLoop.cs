@@ -100,18 +100,19 @@ namespace UnityEngine
 
 		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> s_methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
-		/// <summary>Calls the script's parameterless method of that name, of any visibility, if it has one.</summary>
-		internal static void SendMessage(object target, string method)
+		/// <summary>Calls the script's method of that name that takes the arguments (each message has its own count), of any visibility, if it has one.</summary>
+		internal static void SendMessage(object target, string method, params object[] args)
 		{
 			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(target.GetType(), method);
 			MethodInfo m;
 			if (!s_methods.TryGetValue(key, out m))
 			{
+				Type[] types = Array.ConvertAll(args, a => a.GetType());
 				for (Type t = target.GetType(); t != null && m == null; t = t.BaseType)
-					m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+					m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, types, null);
 				s_methods[key] = m;
 			}
-			if (m != null) Catch(() => m.Invoke(target, null));
+			if (m != null) Catch(() => m.Invoke(target, args));
 		}
 
 		static void Catch(Action a)

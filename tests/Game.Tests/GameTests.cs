@@ -133,6 +133,31 @@ public class GameTests
 	}
 
 	[Fact]
+	public void A_duck_on_the_first_planet_is_hit_by_a_flight_into_it_and_wins_its_mission()
+	{
+		if (Fresh.Outside(this)) return;
+		// Mission 4 of system 3: hit a duck. Admin mode opens it.
+		GameRun run = new GameRun(admin: true).ToMission(2, 3).ToPlay();
+		run.Player.Drag(380, 240, 525, 285, 8);
+		Assert.True(Until(run, () => Main.m_gameScene.m_duckHitCounter == 1, 150));
+		Assert.True(GameRun.Playing(HSound.DUCK_BOUNCE));
+		run.WaitFor("SummaryState").Player.Wait(20);
+		Assert.True(run.Shows("MISSION COMPLETE"));
+	}
+
+	[Fact]
+	public void A_timed_flight_panel_counts_the_whole_seconds_in_flight()
+	{
+		if (Fresh.Outside(this)) return;
+		// Mission 3 of system 2: fly for 10 seconds. Admin mode opens it.
+		GameRun run = new GameRun(admin: true).ToMission(1, 2).ToPlay();
+		Launch(run);
+		Assert.True(Until(run, () => Timer.TimerValue >= 4.1f, 200));
+		run.Player.Wait(1);
+		Assert.True(run.Shows("FLY FOR 10 SECONDS 4/10"));
+	}
+
+	[Fact]
 	public void The_hud_shows_the_time_stars_distance_fuel_and_progress()
 	{
 		if (Fresh.Outside(this)) return;
