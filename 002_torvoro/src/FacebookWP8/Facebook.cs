@@ -113,6 +113,12 @@ namespace FacebookWP8
 
         private static void ExchangeAccessTokenCompleted(object sender, UploadStringCompletedEventArgs e)
         {
+            // A failed or cancelled request has no result to read and counts as a failed exchange.
+            if (e.Cancelled || e.Error != null)
+            {
+                MessageBox.Show("Access Token Exchange Failed");
+                return;
+            }
             IEnumerable<KeyValuePair<String, String>> pairs = UriToolKits.ParseQueryString("?" + e.Result); // the answer has no leading "?"
             String newAccessToken = KeyValuePairUtils.GetValue(pairs, "access_token");
             if (newAccessToken == null || newAccessToken.Equals(""))
@@ -176,22 +182,16 @@ namespace FacebookWP8
             {
 
                 results = e.Result;
-                // The flat JSON is turned into key=value pairs and then split on both separators,
-                // so values land at odd indices. For example, {"id":"12","username":"ab",...}
-                // becomes [id,12,username,ab,...]. This depends on the id, username, name, link
-                // order and on values containing no quotes, braces, "=" or "&".
-                results = results.Replace("\",\"", "&");
-                results = results.Replace("\":\"", "=");
-                results = results.Replace("{", "");
-                results = results.Replace("}", "");
-                results = results.Replace("\"", "");
-
-                string[] info = results.Split('=', '&');
-				id = info[1];
+                // The flat JSON {"id":"12","username":"ab","name":...,"link":...} is read by field
+                // name, so escapes such as \/ or \u00e9 are decoded and any order or value is kept.
+                MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(results));
+                DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(UserInfoData));
+                UserInfoData info = (UserInfoData) ser.ReadObject(ms);
+				id = info.id;
 				user_picture=new ImageDownloader("https://graph.facebook.com/"+id+"/picture",null);
-                username = info[3];
-                name = info[5];
-                url_profile = info[7];
+                username = info.username;
+                name = info.name;
+                url_profile = info.link;
                 AccessToken = FacebookClient.Instance.AccessToken;
                 Is_LogedIn = true;
                 Main.HandleFaceBookAccessTocken(FBKey, AccessToken);

@@ -22,4 +22,14 @@ namespace FacebookWP8
         public int code { get; set; }
         public int error_subcode { get; set; }
     }
+    /// <summary>
+    /// The user info answer of Facebook.getUserInfo.
+    /// </summary>
+    public class UserInfoData
+    {
+        public String id { get; set; }
+        public String username { get; set; }
+        public String name { get; set; }
+        public String link { get; set; }
+    }
 }

@@ -214,10 +214,10 @@ namespace Xboxlive
                         int userid = 0;
                         int userrank = 0;
 
-                        // With 25 users per page, up to 25 rows puts the player one rank below the
-                        // last user; a longer list reuses slot 24 and the rank of the last listed
-                        // user.
-                        if (UsersListCount < 26)
+                        // With 25 users per page, up to 24 rows puts the player one rank below the
+                        // last user; a full page or longer list reuses slot 24 and the rank of the
+                        // last listed user.
+                        if (UsersListCount < 25)
                         {
                             userrank = UsersListCount + 1;
                             userid = UsersListCount;

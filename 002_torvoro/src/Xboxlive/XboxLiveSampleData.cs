@@ -59,9 +59,10 @@ namespace Xboxlive
             
                 try 
                 {
-                    // The Uri constructor here takes only an absolute address, so a relative, null
-                    // or malformed imagePath throws and falls to the catch below.
-                    this.Image = new BitmapImage(new Uri(imagePath));            
+                    // A relative imagePath is resolved against baseUri when one is given; without
+                    // it only an absolute address works, so a relative, null or malformed
+                    // imagePath throws and falls to the catch below.
+                    this.Image = new BitmapImage(baseUri != null ? new Uri(baseUri, imagePath) : new Uri(imagePath));            
                 }
                 catch (Exception e)
                 {

@@ -501,6 +501,10 @@ namespace torvoro
                         MarketplaceDetailTask details = new MarketplaceDetailTask();
                         details.Show();
                     }                   
+                    else
+                    {
+                        popupOnScreen = false;
+                    }
                 }
                 else if (Main.is_SignInSucessful == false)
                 {
@@ -542,7 +546,7 @@ namespace torvoro
                 else if (m_XBoxLive != null && m_XBoxLive.IsUpdateAvailable())
                 {
                     // When an update is needed, two prompts are shown one after the other. Only
-                    // the second one clears the guard, and only if the user presses OK.
+                    // the second one clears the guard, whichever button the user presses.
                     if (MessageBox.Show(Strings.get(StringID.WIN_UPDATE_TO_SEE_LEADERBOARD), Strings.get(StringID.WIN_UPDATE_AVAILABLE_TITLE), MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                     {
                         MarketplaceDetailTask details = new MarketplaceDetailTask();
@@ -553,6 +557,10 @@ namespace torvoro
                         popupOnScreen = false;
                         MarketplaceDetailTask details = new MarketplaceDetailTask();
                         details.Show();
+                    }
+                    else
+                    {
+                        popupOnScreen = false;
                     }
                 }
                 else if (Main.is_SignInSucessful == false)
@@ -846,12 +854,16 @@ namespace torvoro
                     await reader.LoadAsync((uint)fileStream.Size);
 
                     reader.ReadBytes(fileBytes);
+                    reader.Dispose();
+                    fileStream.Dispose();
                     bits = fileBytes;
                   
                     BitmapImage bmp = new BitmapImage();
-                    bmp.SetSource(App.GetResourceStream(new Uri("ValdemexLibrary/XboxLiveLib/DefaultProfilePhoto.png", UriKind.Relative)).Stream);
+                    System.IO.Stream resourceStream = App.GetResourceStream(new Uri("ValdemexLibrary/XboxLiveLib/DefaultProfilePhoto.png", UriKind.Relative)).Stream;
+                    bmp.SetSource(resourceStream);
                     width = bmp.PixelWidth;
                     height = bmp.PixelHeight;
+                    resourceStream.Dispose();
                     launchVisible = false;
                 }
                 // An empty gamer tag always hides the launch flag, so the default photo path never
@@ -871,7 +883,8 @@ namespace torvoro
         }
 
         /// <summary>
-        /// The current culture name selects a policy page suffix. Any name not listed maps to
+        /// The English name of the current culture's language (its parent culture, e.g. "English"
+        /// for en-US) selects a policy page suffix. Any name not listed maps to
         /// PrivacyPolicyDEFAULT.
         /// </summary>
         public string getPrivacyPolicyLink()
@@ -879,7 +892,7 @@ namespace torvoro
 
             var language = "PrivacyPolicyDEFAULT";
 
-            string temp = Thread.CurrentThread.CurrentCulture.Name;
+            string temp = Thread.CurrentThread.CurrentCulture.Parent.EnglishName;
             switch (temp)
             {
                 case "English":

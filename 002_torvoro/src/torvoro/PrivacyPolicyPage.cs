@@ -47,7 +47,8 @@ namespace torvoro
         private void PhoneApplicationPage_BackKeyPress(object sender, CancelEventArgs e)
         {
             // Navigates forward to the main page instead of going back, so each use adds another
-            // entry to the back stack.
+            // entry to the back stack; the back navigation itself is cancelled.
+            e.Cancel = true;
             NavigationService.Navigate(new Uri("/torvoro;component/MainPage.xaml", UriKind.Relative));
         }
 

@@ -113,6 +113,7 @@ namespace FacebookWP8
         {
             // Back always counts as a user cancel and returns to the main page.
             FlurryWin8.logEvent_VIRALITY("FACEBOOK", "Post_Cancelled_By_User User_Id=" + Facebook.Get_UserId());
+            e.Cancel = true;
             this.NavigationService.Navigate(new Uri("/torvoro;component/MainPage.xaml", UriKind.Relative));
         }
     }
