@@ -154,9 +154,12 @@ public class AdminState : State
 	
 	public override void exit()
 	{
-		// The slider value is applied on exit, so the coin balance changes only when this screen
-		// is left.
-		Options.ForceCoinValue((int)m_money.readValue());
+		// A moved slider's value is applied on exit, so the coin balance changes only when this
+		// screen is left; a reset's balance stays when the slider was not moved.
+		if (Main.anySliderValueChanged)
+		{
+			Options.ForceCoinValue((int)m_money.readValue());
+		}
 		
 		deleteSliders();
 		m_exitButton.destroy();

@@ -88,9 +88,8 @@ public class BlueCoinRing : IEntityLogic
 				float minVal = gasTanksMinMax.y;
 			
 				float baseAngle = 0f;
-				// Integer division: 4 coins give 360/3 = 120 degrees, so the last coin lands on
-				// 360, same as the first. m_amount of 1 divides by zero.
-				float increment = 360/(m_amount-1);
+				// Evenly around the circle: 6 coins are 60 degrees apart.
+				float increment = 360f/m_amount;
 				float dis = UnityEngine.Random.Range(minVal, maxVal);
 				for(int i=0;i<m_amount;i++)
 				{

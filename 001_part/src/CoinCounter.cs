@@ -175,7 +175,8 @@ public class CoinCounter : UiEntityBase
         // Also animate touchable shop button along with
         if (m_button != null)
         {
-            m_entityEngine.addEntityTween(m_button.m_entityId, TweenProperty.position, TweenStyle.ease_in_out_back, m_button.originalPosition, m_button.originalPosition + offset, 0.2f, 0f);
+            m_entityEngine.removeEntityTweensWithProperty(m_button.m_entityId, TweenProperty.position);
+            m_entityEngine.addEntityTween(m_button.m_entityId, TweenProperty.position, TweenStyle.ease_in_out_back, (Vector2)m_entityEngine.getEntityPosition(m_button.m_entityId), m_button.originalPosition + offset, 0.2f, 0f);
         }
     }
 

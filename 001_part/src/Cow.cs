@@ -74,7 +74,7 @@ public class Cow : IEntityLogic
 		// Rotation is reset before Rotate so the spin does not accumulate on top of the previous
 		// frame.
 		m_entityEngine.m_entities[m_entityId].visualData.m_transform.localRotation = Quaternion.identity;
-		m_entityEngine.m_entities[m_entityId].visualData.m_transform.Rotate(new Vector3(0,0,1),rotPos*ToolBox.DEG_TO_RAD);
+		m_entityEngine.m_entities[m_entityId].visualData.m_transform.Rotate(new Vector3(0,0,1),rotPos);
 		
 		if(m_scene.m_stateMachine.getCurrentState() == m_scene.state_game && !m_isMooing)
 		{

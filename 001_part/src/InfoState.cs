@@ -132,13 +132,12 @@ public class InfoState : State
                 CreditScroller.auto_Speed = CreditScroller.mouseScroll;
                 CreditScroller.mouseScroll = 0;
             }
-            // A speed between 0 and 2, other than exactly 1, moves past 1 on its next step and
-            // keeps stepping back and forth; only an exact value of 1 stops the steps.
+            // The steps stop at 1, so a fractional speed settles there.
             if (CreditScroller.auto_Speed > 1)
             {
                 if (slowDelay < 0)
                 {
-                    CreditScroller.auto_Speed = CreditScroller.auto_Speed - 1;
+                    CreditScroller.auto_Speed = Mathf.Max(CreditScroller.auto_Speed - 1, 1);
                     slowDelay = 3; 
                 }
                 slowDelay--;
@@ -147,7 +146,7 @@ public class InfoState : State
             {
                 if (slowDelay < 0)
                 {
-                    CreditScroller.auto_Speed = CreditScroller.auto_Speed + 1;
+                    CreditScroller.auto_Speed = Mathf.Min(CreditScroller.auto_Speed + 1, 1);
                     slowDelay = 3; 
                 }
                 slowDelay--;

@@ -4,11 +4,7 @@ using System;
 public class xboxLeaderboard
 {
 	public xboxLeaderboardInfo[] Avaliable_Items;
-	/// <summary>
-	/// ID is static, so every xboxLeaderboard shares one value and the last constructed instance
-	/// decides what GetID returns for all of them.
-	/// </summary>
-	private static uint ID;
+	private uint ID;
 
 	public int Max_Items_Can_Add;
 

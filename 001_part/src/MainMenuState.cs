@@ -374,10 +374,12 @@ public class MainMenuState : State
         // News button
         if (m_newsButton.wasReleased)
         {
-            // News opens before the parental check, and the check's answer is ignored.
-            Main.Call_Delegate_WebNews(true);
             ParentalLockManager.Instance.AssertPlayerIsAdult((bool p_approved) =>
             {
+                if (p_approved)
+                {
+                    Main.Call_Delegate_WebNews(true);
+                }
             });
         }
 

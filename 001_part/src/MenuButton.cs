@@ -26,6 +26,7 @@ public class MenuButton:UiEntityBase
 	public FAlign m_xAlign;
 	public FAlign m_yAlign;
 	public float m_scale;
+	private float m_hiddenVisualScale;
 	public bool touchNeedsToStartInside;
 	public bool usePressedFrame;
 	public bool useInactiveFrame;
@@ -40,6 +41,7 @@ public class MenuButton:UiEntityBase
 	public Color textPressedColor;
 	private bool m_blink;
 	private float m_blinkSpeed = 5f;
+	private bool m_blinkUp;
 	public int textSpriteId;
 	public FFontEngine m_fontEngine;
 	private HSound m_soundId = HSound.BUTTON;
@@ -84,9 +86,13 @@ public class MenuButton:UiEntityBase
 				}
 			}
 			else
+			if(scaleSpriteOnly)
 			{
-				// Unlike update, this path never resets the sprite-only bounce, so with
-				// scaleSpriteOnly the sprite may stay mid-tween.
+				m_spriteEngine.removeTweens(spriteId);
+				m_spriteEngine.setSpriteScale(spriteId,Main.m_globalSizeScale);
+			}
+			else
+			{
 				m_entityEngine.removeEntityTweens(m_entityId);
 				m_entityEngine.setEntityVisualScale(m_entityId,normalScale.x);
 			}
@@ -420,13 +426,13 @@ public class MenuButton:UiEntityBase
 		{
 			if(show)
 			{
-				m_entityEngine.setEntityVisualScale(m_entityId,m_scale);
+				m_entityEngine.setEntityVisualScale(m_entityId,m_hiddenVisualScale);
 			}
 			else
 			{
 				// The current visual scale is saved before hiding so it can be restored when shown
 				// again.
-				m_scale = m_entityEngine.m_entities[m_entityId].visualData.scale;
+				m_hiddenVisualScale = m_entityEngine.m_entities[m_entityId].visualData.scale;
 				m_entityEngine.setEntityVisualScale(m_entityId,0);
 			}
 			isVisible = show;
@@ -479,19 +485,24 @@ public class MenuButton:UiEntityBase
 				else
 				if(scaleSpriteOnly)
 				{
-					// This is called every frame while the sine is positive, so the bounce tween
-					// restarts each frame.
-					m_spriteEngine.removeTweens(spriteId);
-					m_spriteEngine.addTweenToSprite(spriteId,TweenProperty.scale,TweenStyle.out_elastic,new Vector3(Main.m_globalSizeScale,Main.m_globalSizeScale,Main.m_globalSizeScale),new Vector3(Main.m_globalSizeScale,Main.m_globalSizeScale,Main.m_globalSizeScale) * 1.2f,0.4f,0);
+					// The bounce tween starts once, as the sine turns positive.
+					if(!m_blinkUp)
+					{
+						m_spriteEngine.removeTweens(spriteId);
+						m_spriteEngine.addTweenToSprite(spriteId,TweenProperty.scale,TweenStyle.out_elastic,new Vector3(Main.m_globalSizeScale,Main.m_globalSizeScale,Main.m_globalSizeScale),new Vector3(Main.m_globalSizeScale,Main.m_globalSizeScale,Main.m_globalSizeScale) * 1.2f,0.4f,0);
+					}
 				}
 				else
+				if(!m_blinkUp)
 				{
 					m_entityEngine.removeEntityTweensWithProperty(m_entityId,TweenProperty.scale);
 					m_entityEngine.addEntityTween(m_entityId,TweenProperty.scale,TweenStyle.out_elastic,normalScale,bigScale,0.4f,0);
 				}
+				m_blinkUp = true;
 			}
 			else
 			{
+				m_blinkUp = false;
 				if(usePressedFrame)
 				{
 					setFrame(activeFrame,isFlipped);
@@ -622,6 +633,12 @@ public class MenuButton:UiEntityBase
 						{
 							m_fontEngine.setStringColor(textSpriteId,textBasicColor);
 						}
+					}
+					else
+					if(scaleSpriteOnly)
+					{
+						m_spriteEngine.removeTweens(spriteId);
+						m_spriteEngine.setSpriteScale(spriteId,Main.m_globalSizeScale);
 					}
 					else
 					{

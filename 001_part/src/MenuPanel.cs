@@ -75,7 +75,7 @@ public class MenuPanel : UiEntityBase
 		int bgImageId = m_buttons[m_buttonCount].addImage(FrameData.get(SpriteFrame.MENU_BASIC_BUTTON_BG),Vector2.zero);
 		m_spriteEngine.setSpriteOrder(bgImageId,90,false);
 		
-		if(useBadge&&badgeNumber>0)
+		if(useBadge)
 		{
 			FFrame buttonFrame = FrameData.get(SpriteFrame.MENU_BASIC_BUTTON_BG);
 			// The badge sits 25 units in from the top-right corner of the button background.

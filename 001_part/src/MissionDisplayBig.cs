@@ -162,8 +162,8 @@ private Vector2 m_pos;
 		Vector2 alphaBegin = new Vector2(0,0);
 		Vector2 alphaEnd = new Vector2(1f,0f);
 		
-		// The alpha is only reset and tweened when the state has changed; otherwise the current
-		// alpha is left as it is.
+		// The alpha is only reset and tweened when the state has changed; otherwise the panel is
+		// shown at once.
 		if (Main.IsStateChanged()){
 			m_entityEngine.setEntityAlpha( m_entityId , 0f );
 		}
@@ -185,6 +185,8 @@ private Vector2 m_pos;
 		
 		if (Main.IsStateChanged()){
 			m_entityEngine.addEntityTween( m_entityId , TweenProperty.alpha , TweenStyle.linear , alphaBegin , alphaEnd , animTime,animTime );
+		}else{
+			m_entityEngine.setEntityAlpha( m_entityId , alphaEnd.x );
 		}
 		
 		m_shown = true;

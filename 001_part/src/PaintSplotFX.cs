@@ -48,9 +48,9 @@ public class PaintSplotFX : UiEntityBase{
             m_entityEngine.initEntityLogic(m_entityId, this);
 
 
-            // Splits the width into seven slots so blobs do not bunch up; with width 600, xStep is
-            // 100 and blob 0 lands in [-300,-200], blob 6 in [300,400].
-            float xStep = dimensions.x / (m_splotCount-1);
+            // Splits the width into seven slots so blobs do not bunch up; with width 700, xStep is
+            // 100 and blob 0 lands in [-350,-250], blob 6 in [250,350].
+            float xStep = dimensions.x / m_splotCount;
             Vector2 xRandRange = new Vector2(-dimensions.x*0.5f, -dimensions.x*0.5f+xStep);
             for( int i=0; i<m_splotCount; ++i ){
 

@@ -76,13 +76,13 @@ public class SceneManager
 			// delivered to the new one. Then run one logic and one visual pass so the first drawn
 			// frame is already initialized.
 			m_currentScene = m_changeToScene;
+			// Cleared before load, so a changeScene call made during load or the first update
+			// stays pending for a later tick.
+			m_changeToScene = null;
 			m_currentScene.load();
             FTouchManager.flushTouches();
             m_currentScene.updateLogic();
             m_currentScene.updateVisuals();
-			// Cleared last, so a changeScene call made during load or the first update is
-			// overwritten here.
-			m_changeToScene = null;
         }
         if (waitTicks > 0) {
             if (LoadingScreen.is_ScreenOn) {

@@ -27,9 +27,8 @@ public class StarCounter : UiEntityBase{
             m_entityEngine.addEntitySprite(m_entityId, textSpriteId, m_fontEngine.m_spriteEngine, true);
             m_fontEngine.setStringColor(textSpriteId, Colors.starcount);
 
-            // The star sits left of the text by its width at scale 1 plus a 30 gap, but the text
-            // is drawn at 1.2, so long counts can overlap the icon.
-            int starSpriteId = m_entityEngine.createEntitySprite(m_entityId, m_spriteEngine, new Vector2(-m_fontEngine.getStringWidth(str, 1f) - 30f, 4f), FrameData.get(SpriteFrame.STAR_BIG));
+            // The star sits left of the text by its width at the text's scale of 1.2 plus a 30 gap.
+            int starSpriteId = m_entityEngine.createEntitySprite(m_entityId, m_spriteEngine, new Vector2(-m_fontEngine.getStringWidth(str, 1.2f) - 30f, 4f), FrameData.get(SpriteFrame.STAR_BIG));
             m_spriteEngine.setSpriteScale(starSpriteId, 0.8f);
             m_spriteEngine.setSpriteOrder(starSpriteId, 1000);
 

@@ -47,11 +47,11 @@ public class StateMachine {
     /// </summary>
     public static StateMachine instance = null;
     /// <summary>
-    /// Returns the shared previous state, which is static and common to all machines.
+    /// Returns the previous state of the current machine (instance).
     /// </summary>
     public static IState getnextState()
     {
-        return m_previousState;
+        return instance.m_previousState;
     }
 	public StateMachine(IStatedObject _parent) {
         // Registers this machine as the global instance.
@@ -68,10 +68,7 @@ public class StateMachine {
 	//########################
 	private IStatedObject 	m_parent;					//contains parental class
 	private IState 			m_currentState = null;		//contains the current state class
-	/// <summary>
-	/// Static, so every StateMachine reads and overwrites the same previous state.
-	/// </summary>
-	private static IState      m_previousState = null;		//contains the previous state class
+	private IState      m_previousState = null;		//contains the previous state class
 	private IState 			m_globalState = null;		//contains state class defining don't care between states
 	/// <summary>
 	/// A non-null value means a change is pending. While pending, the current and global states are

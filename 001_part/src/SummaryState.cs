@@ -439,8 +439,12 @@ public class SummaryState : State
             FlurryWin8.levelsTime += Main.timeDifference;
             FlurryWin8.totalLevelsTime += Main.timeDifference;
 
-            FlurryWin8.tryTime += FlurryWin8.calculateTryTime();
-            FlurryWin8.logEvent_TRY_STOP();
+            // A failed mission's try was counted and stopped in enter.
+            if (m_scene.m_lastMissionSucceeded)
+            {
+                FlurryWin8.tryTime += FlurryWin8.calculateTryTime();
+                FlurryWin8.logEvent_TRY_STOP();
+            }
             FlurryWin8.logEvent_LEVEL_STOP();
             FlurryWin8.reset_level_stop();
             FlurryWin8.TryID = 1;

@@ -175,9 +175,9 @@ public class TitleScreenFlyingRabbid : IEntityLogic
             || onScrenPosition.y < rabbidAreaMargins.yMin
             || onScrenPosition.y > rabbidAreaMargins.yMax)
         {
-            // Mirrors the viewport point through the centre, e.g. (0.95, 0.3) becomes (0.05, 0.7),
-            // keeping the same depth.
-            var worldPos = Main.m_mainCam.ViewportToWorldPoint(new Vector3(Mathf.Abs(onScrenPosition.x - 1), Mathf.Abs(onScrenPosition.y - 1), onScrenPosition.z));
+            // Mirrors the viewport point through the centre into the bounds, e.g. (0.95, 0.3)
+            // becomes (0.1, 0.7), keeping the same depth.
+            var worldPos = Main.m_mainCam.ViewportToWorldPoint(new Vector3(Mathf.Clamp(Mathf.Abs(onScrenPosition.x - 1), rabbidAreaMargins.xMin, rabbidAreaMargins.xMax), Mathf.Clamp(Mathf.Abs(onScrenPosition.y - 1), rabbidAreaMargins.yMin, rabbidAreaMargins.yMax), onScrenPosition.z));
 
             m_baseGOTransform.position = worldPos;  
             

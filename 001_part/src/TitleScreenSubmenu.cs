@@ -40,9 +40,7 @@ public class TitleScreenSubmenu : UiEntityBase
 		this.m_topId = -1;
 		this.m_entityId = this.m_entityEngine.addEntity(EntityType.UiElement, this.m_pos);
 
-		// Unlike the other entries, this check needs an id above 0, so id 0 skips logic
-		// registration.
-		if (this.m_entityId > 0)
+		if (this.m_entityId >= 0)
 		{
 			this.m_entityEngine.initEntityLogic(this.m_entityId, this);
 		}

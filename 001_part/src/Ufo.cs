@@ -90,8 +90,8 @@ public class Ufo : IEntityLogic
         m_transform.localRotation = Quaternion.identity;
         // Rotation is rebuilt from identity each frame so the spin and tilt do not add up over
         // time.
-        m_transform.Rotate(new Vector3(0, 1f, 0), -rotPos * Mathf.Deg2Rad);
-        m_transform.Rotate(new Vector3(0, 0, 1f), (currentTilt - (Mathf.Sin(tempAngle * Mathf.Deg2Rad) * 4)) * Mathf.Deg2Rad);
+        m_transform.Rotate(new Vector3(0, 1f, 0), -rotPos);
+        m_transform.Rotate(new Vector3(0, 0, 1f), currentTilt - (Mathf.Sin(tempAngle * Mathf.Deg2Rad) * 4));
 
         rotPos = ToolBox.getCappedAngle(rotPos + rotSpeed);
         // Spin speed decays 5% per frame after a hit.

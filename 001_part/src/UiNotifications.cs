@@ -236,7 +236,8 @@ public static class UiNotifications {
 				}
 			}
 
-			for (int i = 0; i < s_currentPopup.m_pulseEntityIds.Count; ++i) {
+			// A popup closed above has its sprites back at their saved scales; they pulse no more.
+			for (int i = 0; popupOnScreen && i < s_currentPopup.m_pulseEntityIds.Count; ++i) {
 				// The sine is mapped from -1..1 to 0..1, so the scale swings between 1.0 and 1.4
 				// times the original. Real time is used so the pulse continues while the game is
 				// paused.
@@ -376,7 +377,7 @@ public static class UiNotifications {
 			s_textId = -1;
 
 			if (type == PopupType.GreetingImage) {
-				// This entity is replaced below by the one built from the sprite engine.
+				// This entity is removed below and replaced by the one built from the sprite engine.
 				popupEntityId = m_entityEngine.addEntity(EntityType.UiElement, pos);
 				
 				// The shared tutorial material gets this texture, so any other user of that
@@ -387,6 +388,7 @@ public static class UiNotifications {
 				
 				FSpriteEngine tutorialPopupSpriteEngine = new FSpriteEngine(mat, Main.m_uiCam, 8, 10, tex.width, tex.height, true, false, null);
 				tutorialPopupSpriteEngine.addSprite(Vector2.zero, new FFrame(0,0,tex.width,tex.height));
+				m_entityEngine.removeEntity(popupEntityId);
 				popupEntityId = tutorialPopupSpriteEngine.createEntityFromEngineAndClear(m_entityEngine, Vector2.zero);
 				// The temporary engine is destroyed once its sprite has been moved into an entity
 				// of the entity engine.

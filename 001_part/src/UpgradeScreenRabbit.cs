@@ -63,7 +63,7 @@ public class UpgradeScreenRabbit : IEntityLogic
 
             m_rabbidMesh.transform.rotation = Quaternion.Euler(new Vector3(0f, 230f, 0f));
 
-            m_rabbidMesh.transform.Rotate(new Vector3(1, 0, 0), -15 * Mathf.Deg2Rad);
+            m_rabbidMesh.transform.Rotate(new Vector3(1, 0, 0), -15);
 
             m_entityEngine.setEntityPhysicalScale(m_entityId, m_rabbitScale);
 
@@ -160,9 +160,9 @@ public class UpgradeScreenRabbit : IEntityLogic
     {
         m_rabbidMesh.transform.rotation = m_baseRotation;
         // Tilts forward 15 degrees, then applies the drag offset as turn (x) and tilt (y).
-        m_rabbidMesh.transform.Rotate(new Vector3(1, 0, 0), -15 * Mathf.Deg2Rad);
-        m_rabbidMesh.transform.Rotate(new Vector3(0, 1, 0), offset.x * Mathf.Deg2Rad);
-        m_rabbidMesh.transform.Rotate(new Vector3(1, 0, 0), offset.y * Mathf.Deg2Rad);
+        m_rabbidMesh.transform.Rotate(new Vector3(1, 0, 0), -15);
+        m_rabbidMesh.transform.Rotate(new Vector3(0, 1, 0), offset.x);
+        m_rabbidMesh.transform.Rotate(new Vector3(1, 0, 0), offset.y);
 
 
     }

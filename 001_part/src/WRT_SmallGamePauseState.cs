@@ -44,7 +44,6 @@ public class WRT_SmallGamePauseState : State
         FlurryWin8.SessionPlaytime += FlurryWin8.calculateTotalPlayedTime();
 
         FlurryWin8.totalTimePlayed += FlurryWin8.calculateTotalPlayedTime();
-        FlurryWin8.tryTime += FlurryWin8.calculateTryTime();
 
 		m_scene.pauseGame();
 		m_scene.GameChrono.hide();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -106,6 +107,22 @@ public class GameTests
 	}
 
 	[Fact]
+	public void A_blue_coin_ring_reached_in_flight_bursts_into_six_coins_all_around_the_planet()
+	{
+		if (Fresh.Outside(this)) return;
+		// Mission 2 of system 2 (collect coins, blue rings on the way): admin mode opens it.
+		GameRun run = new GameRun(admin: true).ToMission(1, 1).ToPlay();
+		FEntityEngine engine = Main.m_gameScene.m_gameEntityEngine;
+		Func<List<IEntityLogic>> coins = () => engine.m_entities.Where(e => e != null && e.logic is Coin).Select(e => e.logic).ToList();
+		List<IEntityLogic> before = coins();
+		Launch(run);
+		Assert.True(Until(run, () => coins().Except(before).Count() == 6, 40));
+		Vector2 planet = Main.m_gameScene.m_planets[Planet.nearestPlanet].m_pos;
+		List<float> angles = coins().Except(before).Select(c => engine.m_entities[((Coin)c).m_entityId].position).Select(p => Mathf.Atan2(p.y - planet.y, p.x - planet.x) * Mathf.Rad2Deg).OrderBy(a => a).ToList();
+		for (int i = 1; i < 6; i++) Assert.Equal(60f, angles[i] - angles[i - 1], 0);
+	}
+
+	[Fact]
 	public void Cows_and_ufos_hit_on_the_way_are_counted()
 	{
 		if (Fresh.Outside(this)) return;
@@ -128,6 +145,9 @@ public class GameTests
 		Launch(run);
 		run.Player.Hold(600, 200, 30);
 		Assert.Equal(1, Main.m_gameScene.m_ufoHitCounter);
+		// The hit saucer spins about its axis.
+		Transform ufo = Main.m_gameScene.m_gameEntityEngine.m_entities.First(e => e != null && e.logic is Ufo).visualData.m_transform;
+		Assert.True(Until(run, () => { Vector3 f = ufo.localRotation * Vector3.forward; return Mathf.Abs(Mathf.Atan2(f.x, f.z)) * Mathf.Rad2Deg > 20f; }, 30));
 		run.WaitFor("SummaryState").Player.Wait(20);
 		Assert.True(run.Shows("MISSION COMPLETE"));
 	}
@@ -201,6 +221,21 @@ public class GameTests
 	}
 
 	[Fact]
+	public void The_shop_hint_pulses_the_shop_button_until_the_boost_panel_is_opened()
+	{
+		if (Fresh.Outside(this)) return;
+		// Mission 3 of system 1 asks to equip bonuses: admin mode opens it.
+		GameRun run = new GameRun(admin: true).ToMissionSelect();
+		float width = run.TouchRect("MENU1_SHOP_BUTTON").width;
+		run.Pick(2).ToPlay().Player.Wait(20);
+		Assert.True(run.Shows("Equip bonuses before a mission"));
+		Assert.NotEqual(width, run.TouchRect("MENU1_SHOP_BUTTON").width);
+		run.Tap("MENU1_SHOP_BUTTON", 10);
+		Assert.False(run.Shows("Equip bonuses before a mission"));
+		Assert.Equal(width, run.TouchRect("MENU1_SHOP_BUTTON").width);
+	}
+
+	[Fact]
 	public void Pause_resumes_retries_and_goes_back_to_the_map()
 	{
 		if (Fresh.Outside(this)) return;
@@ -238,11 +273,16 @@ public class GameTests
 		// The retry button of the game screen is one more try.
 		run.Tap("SYMBOL_RETRY", 20).WaitFor("GameState");
 		Assert.Equal(3, FlurryWin8.TryID);
-		// Back to the map.
+		// Back to the map, after a small window in the pause: the map is a new screen all the same.
 		run.Tap("PAUSE_BOX", 20).WaitFor("PauseState");
+		run.Player.Resize(400, 480);
+		run.Player.Wait(2);
+		run.Player.Resize(800, 480);
+		run.Player.Wait(2);
 		run.TapNth("PAUSE_BOX", 1);
 		run.WaitFor("MenuMissionsSelectState", 30);
 		Assert.Equal("MenuScene", run.Scene);
+		Assert.True(Main.IsStateChanged());
 	}
 
 	[Fact]
@@ -365,11 +405,24 @@ public class GameTests
 	public void A_window_narrower_than_tall_pauses_the_game_until_it_is_wide_again()
 	{
 		if (Fresh.Outside(this)) return;
-		GameRun run = new GameRun().ToMission(0, 0).ToPlay();
+		GameRun run = new GameRun().ToMission(0, 0);
+		// Wide again in the intro, the mission is still shown.
+		run.Player.Wait(10);
+		run.Player.Resize(400, 480);
+		run.Player.Wait(10);
+		run.Player.Resize(800, 480);
+		run.Player.Wait(10);
+		Assert.True(run.Shows("COLLECT 3 COINS"));
+		run.ToPlay();
 		FlyingRabbid rabbid = Main.m_gameScene.m_flyingRabbid;
 		run.Player.Drag(380, 240, 431, 99, 8);
+		// The try's time up to the pause is counted once.
+		TimeSpan tried = FlurryWin8.tryTime;
+		DateTime start = FlurryWin8.firstTryStartTime;
+		System.Threading.Thread.Sleep(200);
 		run.Player.Resize(400, 480);
 		run.Player.Wait(2);
+		Assert.True(FlurryWin8.tryTime - tried <= DateTime.Now - start);
 		Assert.Equal("WRT_SmallGamePauseState", run.State);
 		Assert.True(run.Shows("Go full screen to play."));
 		Vector2 pos = rabbid.m_pos;

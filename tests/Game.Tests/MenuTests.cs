@@ -55,6 +55,11 @@ public class MenuTests
 		Assert.True(run.Shows(Strings.get(StringID.PARENTAL_LOCK_BAD_ANSWER)));
 		run.Tap("POPUP_NEXT", 20).Tap("TS_TV", 20).Tap("POPUP_OK", 2);
 		Assert.Contains(PlayerLoop.Log, l => l.Contains("OpenURL http://www.game.example"));
+		// The news wait for the answer too.
+		run.Tap("TS_NEWS_BUTTON", 20);
+		Assert.DoesNotContain(HostServices.Calls, c => c.StartsWith("WebNews"));
+		run.Tap("POPUP_OK", 2);
+		Assert.Contains("WebNews True", HostServices.Calls);
 	}
 
 	[Fact]
@@ -77,6 +82,26 @@ public class MenuTests
 	{
 		MenuButton row = ((MainMenuState)Main.m_menuScene.state_mainMenu).ParentalLockToggleButton.m_button;
 		return row.m_spriteEngine.m_sprites.Count(s => s != null && s.entity == row.m_entityEngine.m_entities[row.m_entityId] && s.frame.name == "TS_OFF");
+	}
+
+	[Fact]
+	public void The_flying_rabbid_held_past_the_edge_comes_back_once_on_the_other_side()
+	{
+		if (Fresh.Outside(this)) return;
+		new GameRun().ToMainMenu();
+		TitleScreenFlyingRabbid rabbid = Main.m_menuScene.m_titleScreenFlyingRabbid;
+		Transform body = Main.m_menuScene.m_bgEntityEngine.m_entities.First(e => e != null && e.logic == rabbid).unityPhysicsData.physicsObject.transform;
+		int wraps = 0;
+		float x = Main.m_mainCam.WorldToViewportPoint(body.position).x;
+		for (int i = 0; i < 400; i++)
+		{
+			PlayerLoop.SetInput(new[] { new Touch { fingerId = 0, position = new Vector2(100, 100), phase = i == 0 ? TouchPhase.Began : TouchPhase.Stationary, tapCount = 1 } }, null, 0f);
+			PlayerLoop.RunFrame();
+			float next = Main.m_mainCam.WorldToViewportPoint(body.position).x;
+			if (Mathf.Abs(next - x) > 0.5f) wraps++;
+			x = next;
+		}
+		Assert.Equal(1, wraps);
 	}
 
 	[Fact]

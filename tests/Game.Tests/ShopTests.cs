@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
@@ -16,6 +17,9 @@ public class ShopTests
 		Options.ForceCoinValue(160);
 		run.Tap("MENU1_SHOP_BUTTON", 40).WaitFor("MenuGearState");
 		Assert.True(run.Shows("Level 1 / 50"));
+		// The rabbid on show leans 15 degrees forward.
+		Transform rabbid = Main.m_menuScene.m_bgEntityEngine.m_entities.First(e => e != null && e.logic is UpgradeScreenRabbit).visualData.m_transform;
+		Assert.Equal(15f, (float)Math.Acos((rabbid.rotation * Vector3.up).y) * Mathf.Rad2Deg, 0);
 		run.Tap("Buy", 5);
 		Assert.Equal(150, Options.s_coins);
 		Assert.Equal(2, Options.stat_powerLevel);
