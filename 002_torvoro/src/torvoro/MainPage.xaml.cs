@@ -14,7 +14,7 @@ using Microsoft.Phone.Info;
 
 namespace torvoro
 {
-    // First part of MainPage; the page's code is in MainPage.2.xaml.cs.
+    // The page itself, with the delegates it serves the game through, is in MainPage.Delegates.xaml.cs.
     public partial class MainPage : PhoneApplicationPage
     {
     }
