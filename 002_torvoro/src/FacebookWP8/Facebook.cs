@@ -69,10 +69,10 @@ namespace FacebookWP8
 			share_user_message = "I am Playing Rabbids Go Home";
             FacebookClient.Instance.PostMessageOnWall(PostMessageOnWallCompleted);
         }
-        public static void Post(string ueremsg)
+        public static void Post(string userMessage)
         {
             // The message stays in share_user_message for later posts until Post() resets it.
-            share_user_message =  ueremsg;
+            share_user_message =  userMessage;
             FacebookClient.Instance.PostMessageOnWall(PostMessageOnWallCompleted);
         }
         private static void PostMessageOnWallCompleted(object sender, UploadStringCompletedEventArgs e)

@@ -139,11 +139,11 @@ namespace Xboxlive
                 return retString;
             }
 
-            private async Task<LeaderboardsRuntimeComponent.UserIdentityData> Get_Leaderboards(int j)
+            private async Task<LeaderboardsRuntimeComponent.UserIdentityData> Get_Leaderboards(int mapIndex)
             {
                 try
                 {
-                    LeaderboardsRuntimeComponent.LeaderboardData leaderboardData = await m_Instance.m_CPlayer.GetLeaderboardData(LeaderBoardIDMap[j]);
+                    LeaderboardsRuntimeComponent.LeaderboardData leaderboardData = await m_Instance.m_CPlayer.GetLeaderboardData(LeaderBoardIDMap[mapIndex]);
 
                     int UsersListCount = (int)leaderboardData.UserList.Count;
                     
@@ -155,7 +155,7 @@ namespace Xboxlive
                     // fetch falls into the catch, clearing is_LeaderboardDataAvailable.
                     int LeaderBoardArrayId = (int)metadata.LeaderboardId - 4;
 
-                    Leaderboard.XboxLeaderboard[LeaderBoardArrayId] = new xboxLeaderboard((uint)LeaderBoardIDMap[j]);
+                    Leaderboard.XboxLeaderboard[LeaderBoardArrayId] = new xboxLeaderboard((uint)LeaderBoardIDMap[mapIndex]);
 
                     Leaderboard.XboxLeaderboard[LeaderBoardArrayId].Avaliable_Items = new xboxLeaderboardInfo[Leaderboard.XboxLeaderboard[LeaderBoardArrayId].Max_Items_Can_Add];
 
@@ -506,27 +506,27 @@ namespace Xboxlive
         /// </summary>
         public async Task<LeaderboardsRuntimeComponent.UserIdentityData> XBL_SubmitLeaderboardScore(string LeaderBoardID, long score)
         {
-            int LeaderBoardArrayID = 0, DataFetchingID = 0;
+            int LeaderBoardServiceID = 0, DataFetchingID = 0;
             if (LeaderBoardID.Equals("WITHOUT_FAILS_FLIGHT_TIME"))
             {
-                LeaderBoardArrayID = m_CPlayer.Get_ID_LB_TIME();
+                LeaderBoardServiceID = m_CPlayer.Get_ID_LB_TIME();
                 DataFetchingID = 2;
 
             }
             else if (LeaderBoardID.Equals("COLLECTED_COINS"))
             {
-                LeaderBoardArrayID = m_CPlayer.Get_ID_LB_COIN();
+                LeaderBoardServiceID = m_CPlayer.Get_ID_LB_COIN();
                 DataFetchingID = 0;
             }
             else if (LeaderBoardID.Equals("TRAVELLED_DISTANCE"))
             {
-                LeaderBoardArrayID = m_CPlayer.Get_ID_LB_FLY();
+                LeaderBoardServiceID = m_CPlayer.Get_ID_LB_FLY();
                 DataFetchingID = 1;
             }
             else return m_UserIdentityData;
             
             // The long score is cast to uint, so negative or larger values wrap.
-            await m_Leaderboards.Submit_Rank((uint)LeaderBoardArrayID, (uint)score);
+            await m_Leaderboards.Submit_Rank((uint)LeaderBoardServiceID, (uint)score);
 
             await XBL_GetLeaderboards(DataFetchingID);
 

@@ -266,14 +266,14 @@ namespace torvoro
             // Flurry: log event
             if (FlurryWin8.IsSessionOn())
             {
-                List<Parameter> tempList = new List<Parameter>();
+                List<Parameter> sdkParameters = new List<Parameter>();
                 // Each parameter is converted one for one into the SDK's Parameter type, keeping
                 // key and value order.
                 for (int i = 0; i < Params.Count; i++)
                 {
-                    tempList.Add(new Parameter(Params[i].getKey(), Params[i].getValue()));
+                    sdkParameters.Add(new Parameter(Params[i].getKey(), Params[i].getValue()));
                 }
-                FlurryWP8SDK.Api.LogEvent(Event_Name, tempList);
+                FlurryWP8SDK.Api.LogEvent(Event_Name, sdkParameters);
             }
         }
 
@@ -660,7 +660,7 @@ namespace torvoro
                             popup.Child = customControl;
                             popup.IsOpen = true;
                             isRatePopupOpen = true;
-                            ((Panel)DrawingSurfaceBackground).Children.Add(popup);
+                            DrawingSurfaceBackground.Children.Add(popup);
                             customControl.btn_Rate.Click += (s, args) =>
                             {
                                 FTouchManager.isInputAvailable = true;
@@ -868,7 +868,7 @@ namespace torvoro
                 }
                 // An empty gamer tag always hides the launch flag, so the default photo path never
                 // reports visible.
-                if (gamertag == "" || gamertag == "")
+                if (gamertag == "")
                 {
                     launchVisible = false;
                 }
@@ -892,8 +892,7 @@ namespace torvoro
 
             var language = "PrivacyPolicyDEFAULT";
 
-            string temp = Thread.CurrentThread.CurrentCulture.Parent.EnglishName;
-            switch (temp)
+            switch (Thread.CurrentThread.CurrentCulture.Parent.EnglishName)
             {
                 case "English":
                     language = "PrivacyPolicyUK";
@@ -923,8 +922,7 @@ namespace torvoro
                     break;
             }
 
-            string link = "http://privacy.example/?a=" + language;
-            return link;
+            return "http://privacy.example/?a=" + language;
         }
     }
 }
