@@ -80,15 +80,15 @@ public class PauseState : State
 		
 		// Off-screen start position past the left edge; the tween slides the button in to
 		// resumeInPos. Offsets are halved after the global size scale, matching the other buttons.
-		Vector2 resumentopos	= new Vector2(-Screen.width*0.5f - 100f*Main.m_globalSizeScale/2, Screen.height*0.5f + -49f*Main.m_globalSizeScale/2);
-		Vector2 resumeInPos	= new Vector2(-Screen.width*0.5f + topFrame.width*0.1f *Main.m_globalSizeScale/2, resumentopos.y);
+		Vector2 resumeTopPos	= new Vector2(-Screen.width*0.5f - 100f*Main.m_globalSizeScale/2, Screen.height*0.5f + -49f*Main.m_globalSizeScale/2);
+		Vector2 resumeInPos	= new Vector2(-Screen.width*0.5f + topFrame.width*0.1f *Main.m_globalSizeScale/2, resumeTopPos.y);
 		
-		m_resumeButton = new MenuButton(topFrame, resumentopos, scale, m_entityEngine, m_spriteEngine, FAlign.CENTER, FAlign.CENTER, false);
+		m_resumeButton = new MenuButton(topFrame, resumeTopPos, scale, m_entityEngine, m_spriteEngine, FAlign.CENTER, FAlign.CENTER, false);
 		m_resumeButton.setPressedFrame(FrameData.get(SpriteFrame.PAUSE_BOX));
 		m_resumeButton.setOrder(100);
 		
-		int backArrow = m_resumeButton.addImage(FrameData.get(SpriteFrame.PAUSE_RESUME_ICON), Vector2.zero);
-		m_spriteEngine.setSpriteOrder(backArrow, 200, false);
+		int iconImageId = m_resumeButton.addImage(FrameData.get(SpriteFrame.PAUSE_RESUME_ICON), Vector2.zero);
+		m_spriteEngine.setSpriteOrder(iconImageId, 200, false);
 				// Touchbutton scaling
 		m_resumeButton.scaleTouchAreaBy(1.5f);
 		
@@ -96,7 +96,7 @@ public class PauseState : State
 		// position at once.
 		if(Main.IsStateChanged())
 		{
-			m_resumeButton.m_entityEngine.addEntityTween(m_resumeButton.m_entityId, TweenProperty.position, TweenStyle.ease_in_out_back, resumentopos, resumeInPos, 0.25f, 0.2f);
+			m_resumeButton.m_entityEngine.addEntityTween(m_resumeButton.m_entityId, TweenProperty.position, TweenStyle.ease_in_out_back, resumeTopPos, resumeInPos, 0.25f, 0.2f);
 		}
 		else
 		{
@@ -119,9 +119,9 @@ public class PauseState : State
 		m_exitButton.setPressedFrame(FrameData.get(SpriteFrame.PAUSE_BOX));
 		m_exitButton.setOrder(100);
 		
-		backArrow = m_exitButton.addImage(FrameData.get(SpriteFrame.PAUSE_BACK_ICON), Vector2.zero);
+		iconImageId = m_exitButton.addImage(FrameData.get(SpriteFrame.PAUSE_BACK_ICON), Vector2.zero);
 		m_exitButton.setRotation(-3	);
-		m_spriteEngine.setSpriteOrder(backArrow, 200, false);
+		m_spriteEngine.setSpriteOrder(iconImageId, 200, false);
 		
 		m_exitButton.scaleTouchAreaBy(1.5f);
 		
@@ -134,64 +134,61 @@ public class PauseState : State
 			m_exitButton.m_entityEngine.setEntityPosition(m_exitButton.m_entityId, inPos);
 		}
 		
-		Vector2 optionOutPos = new Vector2 ( -Screen.width/2 + 40*Main.m_globalSizeScale, -Screen.height/2 + 28*Main.m_globalSizeScale);
-		// The options button tweens from optionInPos to optionOutPos, the reverse of the naming
-		// used by the other buttons, so it ends at the bottom-left corner.
-		Vector2 optionInPos  = optionOutPos + new Vector2 (-(200f*Main.m_globalSizeScale)/2f, 0);
+		Vector2 optionInPos = new Vector2 ( -Screen.width/2 + 40*Main.m_globalSizeScale, -Screen.height/2 + 28*Main.m_globalSizeScale);
+		// The options button slides in from the left and ends at the bottom-left corner.
+		Vector2 optionTopPos  = optionInPos + new Vector2 (-(200f*Main.m_globalSizeScale)/2f, 0);
 		
 		
-		m_optionButton = new MenuButton(topFrame, optionInPos, 0.5f, m_entityEngine, m_spriteEngine, FAlign.CENTER, FAlign.CENTER, false);
+		m_optionButton = new MenuButton(topFrame, optionTopPos, 0.5f, m_entityEngine, m_spriteEngine, FAlign.CENTER, FAlign.CENTER, false);
 		m_optionButton.setPressedFrame(FrameData.get(SpriteFrame.PAUSE_BOX));
 		m_optionButton.setOrder(100);
 		
-		backArrow = m_optionButton.addImage(FrameData.get(SpriteFrame.PAUSE_OPTIONS_ICON), Vector2.zero);
-		m_spriteEngine.setSpriteOrder(backArrow, 200, false);	
+		iconImageId = m_optionButton.addImage(FrameData.get(SpriteFrame.PAUSE_OPTIONS_ICON), Vector2.zero);
+		m_spriteEngine.setSpriteOrder(iconImageId, 200, false);	
 		
 		if(Main.IsStateChanged())
 		{
-			m_optionButton.m_entityEngine.addEntityTween(m_optionButton.m_entityId, TweenProperty.position, TweenStyle.ease_in_out_back, optionInPos, optionOutPos, 0.25f, 0.2f);
+			m_optionButton.m_entityEngine.addEntityTween(m_optionButton.m_entityId, TweenProperty.position, TweenStyle.ease_in_out_back, optionTopPos, optionInPos, 0.25f, 0.2f);
 		}
 		else
 		{
-			m_optionButton.m_entityEngine.setEntityPosition(m_optionButton.m_entityId, optionOutPos);
+			m_optionButton.m_entityEngine.setEntityPosition(m_optionButton.m_entityId, optionInPos);
 		}
 		
 		
-		FSpriteEngine UIBackgroundSpriteEngine = Main.m_gameScene.m_UIBackgroundSpriteEngine;
+		FSpriteEngine uiBackgroundSpriteEngine = Main.m_gameScene.m_UIBackgroundSpriteEngine;
 		// The submenu is anchored at the options button's final position, so its toggles line up
 		// with it.
 		m_optionsSubmenu = new TitleScreenSubmenu(m_entityEngine
 												, m_scene.m_titleScreenSpriteEngine
-												, UIBackgroundSpriteEngine
-												, optionOutPos
+												, uiBackgroundSpriteEngine
+												, optionInPos
 												);
 		
 		FFrame backgroundFrame = FrameData.get( SpriteFrame.UIBG_MISC_BACKGROUND );
-		FFrame musicFrame = FrameData.get(SpriteFrame.TS_SFX);
-		Vector2 musicPos  = new Vector2((19*Main.m_globalSizeScale), (m_optionButton.activeFrame.height/2f-12)*Main.m_globalSizeScale/2);
+		FFrame sfxFrame = FrameData.get(SpriteFrame.TS_SFX);
+		Vector2 offset  = new Vector2((19*Main.m_globalSizeScale), (m_optionButton.activeFrame.height/2f-12)*Main.m_globalSizeScale/2);
                        
-		// The sfx toggle uses the music frame and the music toggle uses the sound frame; swapping
-		// the frames changes which icon each toggle shows.
-		m_sfxToggleButton  = m_optionsSubmenu.addButton( musicFrame, musicPos );
-		m_sfxToggleButton.addBackground( backgroundFrame, UIBackgroundSpriteEngine, 27f, 0 );
+		m_sfxToggleButton  = m_optionsSubmenu.addButton( sfxFrame, offset );
+		m_sfxToggleButton.addBackground( backgroundFrame, uiBackgroundSpriteEngine, 27f, 0 );
 		m_sfxToggleButton.setState( Options.pref_soundsOn, FrameData.get(SpriteFrame.TS_OFF), Vector2.zero );
 		
-		FFrame sfxFrame = FrameData.get(SpriteFrame.TS_SOUND);
+		FFrame musicFrame = FrameData.get(SpriteFrame.TS_SOUND);
                         
 		// Each item is stacked by the previous one's real height, so the top piece ends above both
 		// toggles; the order of these additions matters.
-		musicPos += new Vector2( 0, m_sfxToggleButton.RealHeight );
+		offset += new Vector2( 0, m_sfxToggleButton.RealHeight );
         
-		m_musicToggleButton  = m_optionsSubmenu.addButton( sfxFrame, musicPos );
-		m_musicToggleButton.addBackground( backgroundFrame, UIBackgroundSpriteEngine, 0, 10f );
+		m_musicToggleButton  = m_optionsSubmenu.addButton( musicFrame, offset );
+		m_musicToggleButton.addBackground( backgroundFrame, uiBackgroundSpriteEngine, 0, 10f );
 		m_musicToggleButton.setState( Options.pref_musicOn, FrameData.get(SpriteFrame.TS_OFF), Vector2.zero );
 		
 		
 		FFrame optionsMenuTopFrame = FrameData.get( SpriteFrame.UIBG_MISC_TOP );
 		
-		musicPos += new Vector2( 0, m_musicToggleButton.RealHeight );
+		offset += new Vector2( 0, m_musicToggleButton.RealHeight );
 		
-		m_optionsSubmenu.addTop( optionsMenuTopFrame, musicPos );
+		m_optionsSubmenu.addTop( optionsMenuTopFrame, offset );
 		
 		// Built hidden; the options button toggles it in execute.
 		m_optionsSubmenu.setVisibility(false);
@@ -210,13 +207,13 @@ public class PauseState : State
 		topFrame.flipX 		= true;
 		topFramePressed.flipX = true;
 		
-		float height		= Screen.height * 0.5f + (-49f*scale*Main.m_globalSizeScale);
+		float retryYPos		= Screen.height * 0.5f + (-49f*scale*Main.m_globalSizeScale);
 		// Starts one full scaled frame width beyond the right edge and slides in until only 10% of
 		// the width overlaps the edge.
-		Vector2 tempTopPos	        = new Vector2(Screen.width*0.5f + (topFrame.width*1f*scale*Main.m_globalSizeScale), height);
-		Vector2 tempInPos	        = new Vector2(Screen.width*0.5f - (topFrame.width*0.10f*scale*Main.m_globalSizeScale), height);
+		Vector2 retryTopPos	        = new Vector2(Screen.width*0.5f + (topFrame.width*1f*scale*Main.m_globalSizeScale), retryYPos);
+		Vector2 retryInPos	        = new Vector2(Screen.width*0.5f - (topFrame.width*0.10f*scale*Main.m_globalSizeScale), retryYPos);
 		
-		m_retryButton = new MenuButton(topFrame, tempTopPos, scale, m_scene.m_uiEntityEngine, m_scene.m_uiSpriteEngine3, FAlign.CENTER, FAlign.CENTER, false);
+		m_retryButton = new MenuButton(topFrame, retryTopPos, scale, m_scene.m_uiEntityEngine, m_scene.m_uiSpriteEngine3, FAlign.CENTER, FAlign.CENTER, false);
 		m_retryButton.setPressedFrame(topFramePressed);
 		
 		
@@ -230,11 +227,11 @@ public class PauseState : State
 		
 		if(Main.IsStateChanged())
 		{
-			m_retryButton.m_entityEngine.addEntityTween(m_retryButton.m_entityId, TweenProperty.position, TweenStyle.ease_in_out_back, tempTopPos, tempInPos, 0.25f,0);
+			m_retryButton.m_entityEngine.addEntityTween(m_retryButton.m_entityId, TweenProperty.position, TweenStyle.ease_in_out_back, retryTopPos, retryInPos, 0.25f,0);
 		}
 		else
 		{
-			m_retryButton.m_entityEngine.setEntityPosition(m_retryButton.m_entityId, tempInPos);
+			m_retryButton.m_entityEngine.setEntityPosition(m_retryButton.m_entityId, retryInPos);
 		}
 		
 		// The admin button exists only in admin mode; execute and exit both null-check it.
@@ -316,8 +313,7 @@ public class PauseState : State
 		
 		if( m_retryButton.wasReleased )
 		{
-			GameState gameState = (GameState)Main.m_gameScene.state_game;
-			gameState.resetMission();
+			((GameState)Main.m_gameScene.state_game).resetMission();
 			// resetMission runs first; the state change is skipped if one is already pending, so
 			// two transitions are not queued.
 			if(!m_scene.m_stateMachine.isWaitingForStateChange())
