@@ -135,9 +135,9 @@ public class MainMenuState : State
 
 
         // options
-        FSpriteEngine m_UISpriteEngine = Main.m_menuScene.m_UIBackgroundSpriteEngine;
+        FSpriteEngine uiBackgroundSpriteEngine = Main.m_menuScene.m_UIBackgroundSpriteEngine;
         // build the submenu
-		m_optionsSubmenu = new TitleScreenSubmenu( m_entityEngine, m_spriteEngine, m_UISpriteEngine, m_optionButton.finalPosition );
+		m_optionsSubmenu = new TitleScreenSubmenu( m_entityEngine, m_spriteEngine, uiBackgroundSpriteEngine, m_optionButton.finalPosition );
 
 
         // add the buttons
@@ -147,13 +147,13 @@ public class MainMenuState : State
         // origin, scaled; each later item adds the height of the one below it.
         Vector2 offset = ( m_optionButton.activeFrame.height/2f-5f) * Main.m_globalSizeScale / 2f * Vector2.up;
         m_sfxToggleButton = m_optionsSubmenu.addButton(sfxFrame, offset);
-        m_sfxToggleButton.addBackground( backgroundFrame, m_UISpriteEngine , 20f , 0);
+        m_sfxToggleButton.addBackground( backgroundFrame, uiBackgroundSpriteEngine , 20f , 0);
         m_sfxToggleButton.setState( Options.pref_soundsOn , FrameData.get(SpriteFrame.TS_OFF), new Vector2(0, -5 * Main.m_globalSizeScale));
 
         FFrame musicFrame = FrameData.get(SpriteFrame.TS_SOUND);
         offset += new Vector2(0, m_sfxToggleButton.RealHeight);
         m_musicToggleButton = m_optionsSubmenu.addButton(musicFrame, offset);
-        m_musicToggleButton.addBackground( backgroundFrame, m_UISpriteEngine , 0, 0);
+        m_musicToggleButton.addBackground( backgroundFrame, uiBackgroundSpriteEngine , 0, 0);
         m_musicToggleButton.setState(Options.pref_musicOn, FrameData.get(SpriteFrame.TS_OFF), new Vector2(0, -5 * Main.m_globalSizeScale));
 
         // The lock row exists only while the parental check is enabled; otherwise
@@ -164,7 +164,7 @@ public class MainMenuState : State
             offset += new Vector2(0, m_musicToggleButton.RealHeight);
 
             m_parentalLockToggleButton = m_optionsSubmenu.addButton(lockFrame, offset);
-            m_parentalLockToggleButton.addBackground(backgroundFrame, m_UISpriteEngine, 0.0f, 0);
+            m_parentalLockToggleButton.addBackground(backgroundFrame, uiBackgroundSpriteEngine, 0.0f, 0);
             m_parentalLockToggleButton.setState(Options.ParentalLock, FrameData.get(SpriteFrame.TS_OFF), new Vector2(0, -5 * Main.m_globalSizeScale));
         }
 
@@ -173,7 +173,7 @@ public class MainMenuState : State
         // music row.
         offset += new Vector2(0, ParentalLockManager.Instance.ParentalCheckEnabled ? m_parentalLockToggleButton.RealHeight : m_musicToggleButton.RealHeight);
 		m_infoButton = m_optionsSubmenu.addButton(optionInfoFame, offset);
-        m_infoButton.addBackground(backgroundFrame, m_UISpriteEngine, 0, 10);
+        m_infoButton.addBackground(backgroundFrame, uiBackgroundSpriteEngine, 0, 10);
 
         
         FFrame topFrame = FrameData.get(SpriteFrame.UIBG_OPTIONS_TOP);

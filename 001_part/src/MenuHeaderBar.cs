@@ -32,14 +32,14 @@ public class MenuHeaderBar : UiEntityBase
 			m_entityId = m_entityEngine.addEntity(EntityType.UiElement,pos);
 			if(m_entityId>=0)
 			{
-				int barImageId = m_entityEngine.createEntitySprite(m_entityId,m_spriteEngine,new Vector2(-barFrame.width*0.5f,0),barFrame);
+				int leftBarImageId = m_entityEngine.createEntitySprite(m_entityId,m_spriteEngine,new Vector2(-barFrame.width*0.5f,0),barFrame);
 				// The same frame object is flipped and used again for the right half, so the two
 				// halves mirror each other.
 				barFrame.flipX = true;
-				int barImageId2 = m_entityEngine.createEntitySprite(m_entityId,m_spriteEngine,new Vector2(barFrame.width*0.5f,0),barFrame);
+				int rightBarImageId = m_entityEngine.createEntitySprite(m_entityId,m_spriteEngine,new Vector2(barFrame.width*0.5f,0),barFrame);
 				
-				m_spriteEngine.setSpriteOrder(barImageId,100,false);
-				m_spriteEngine.setSpriteOrder(barImageId2,100,false);
+				m_spriteEngine.setSpriteOrder(leftBarImageId,100,false);
+				m_spriteEngine.setSpriteOrder(rightBarImageId,100,false);
 				
 				int spriteAnchorId = m_fontEngine.createString(title,pos +new Vector2(0,-16),1.4f,FAlign.CENTER,FAlign.CENTER);
 				m_entityEngine.addEntitySprite(m_entityId,spriteAnchorId,m_fontEngine.m_spriteEngine);

@@ -41,17 +41,17 @@ public class MenuMissionsSelectState : State
 
         for (int i = 0; i < Missions.missionCount; i++)
         {
-            int Won = Missions.GetWonStars(Main.selectedSolarSystem, i);
+            int wonStars = Missions.GetWonStars(Main.selectedSolarSystem, i);
             // A mission is locked when it has no stars and the previous one has none either;
             // mission 0 and demo mode are never locked.
-            if (i > 0 && Won <= 0 && Missions.GetWonStars(Main.selectedSolarSystem, i - 1) == 0 && !m_demoMode)
+            if (i > 0 && wonStars <= 0 && Missions.GetWonStars(Main.selectedSolarSystem, i - 1) == 0 && !m_demoMode)
             {
-                m_missionButtons[i] = m_centerMenu.addBasicButton(Vector2.zero * Main.m_globalSizeScale, 1.05f, 0.8f, false, 0, SpriteFrame.MISSION_SELECTION_BG_LOCKED, Won, false);
+                m_missionButtons[i] = m_centerMenu.addBasicButton(Vector2.zero * Main.m_globalSizeScale, 1.05f, 0.8f, false, 0, SpriteFrame.MISSION_SELECTION_BG_LOCKED, wonStars, false);
                 m_missionButtons[i].setLocked();
             }
             else
             {
-                m_missionButtons[i] = m_centerMenu.addBasicButton(Vector2.zero * Main.m_globalSizeScale, 1.05f, 0.8f, false, 0, SpriteFrame.MISSION_SELECTION_BG, Won, true);
+                m_missionButtons[i] = m_centerMenu.addBasicButton(Vector2.zero * Main.m_globalSizeScale, 1.05f, 0.8f, false, 0, SpriteFrame.MISSION_SELECTION_BG, wonStars, true);
             }
         }
 
