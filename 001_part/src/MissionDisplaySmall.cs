@@ -2,15 +2,12 @@ using UnityEngine;
 using System;
 
 
-/**
- * Mission
- */
+/// <summary>
+/// Compact mission panel that slides down from 100 scaled units above its resting position,
+/// using one reusable drop-shadow text sprite.
+/// </summary>
 public class MissionDisplaySmall : UiEntityBase
 {
-	/// <summary>
-	/// Compact mission panel that slides down from 100 scaled units above its resting position,
-	/// using one reusable drop-shadow text sprite.
-	/// </summary>
 	public FSpriteEngine m_spriteEngine;
 	public FFontEngine m_fontEngine;
 private Vector2 m_pos;
@@ -77,7 +74,7 @@ private Vector2 m_pos;
 		
 		string missionDescription="";
 		
-		float description3offset = 0.0f;
+		float descriptionYOffset = 0.0f;
 		int currentMission = Missions.activeMissions[0];
 		
 		
@@ -96,7 +93,7 @@ private Vector2 m_pos;
 		{
 			Vector2 pos2d = m_pos;
 			
-			m_textSpriteId = m_fontEngine.createDropShadowString( missionDescription, pos2d+new Vector2(0,description3offset), textSmallScale,Colors.missionTextSmall,FAlign.CENTER,FAlign.BOTTOM);
+			m_textSpriteId = m_fontEngine.createDropShadowString( missionDescription, pos2d+new Vector2(0,descriptionYOffset), textSmallScale,Colors.missionTextSmall,FAlign.CENTER,FAlign.BOTTOM);
 			m_entityEngine.addEntitySprite(m_entityId,m_textSpriteId,m_fontEngine.m_spriteEngine,false);
 		}
 		else

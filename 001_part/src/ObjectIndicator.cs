@@ -118,9 +118,9 @@ public partial class ObjectIndicator : MonoBehaviour
 	/// </summary>
 	public static ObjectIndicator CreateObjectIndicator (int p_entityId, float p_objectiveSize = 1)
     {
-			GameObject _rabbitIndicatorPrefab = Resources.Load("InGame/Prefabs/ObjectIndicator") as GameObject;  
+			GameObject _indicatorPrefab = Resources.Load("InGame/Prefabs/ObjectIndicator") as GameObject;  
 
-		GameObject _indicatorInstance = Instantiate(_rabbitIndicatorPrefab) as GameObject;
+		GameObject _indicatorInstance = Instantiate(_indicatorPrefab) as GameObject;
 
 		ObjectIndicator _indicator = _indicatorInstance.GetComponent<ObjectIndicator>();
 

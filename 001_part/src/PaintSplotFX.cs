@@ -55,9 +55,9 @@ public class PaintSplotFX : UiEntityBase{
             for( int i=0; i<m_splotCount; ++i ){
 
                 float xPos = UnityEngine.Random.Range(xRandRange.x, xRandRange.y);
-                Vector2 pos2 = new Vector2(xPos, UnityEngine.Random.Range(-dimensions.y*0.5f, dimensions.y*0.5f));
+                Vector2 splotPos = new Vector2(xPos, UnityEngine.Random.Range(-dimensions.y*0.5f, dimensions.y*0.5f));
                 // Range(0,0) on ints always returns 0, so every blob uses the PAINT_SPLOT_1 frame.
-                int spriteId = m_entityEngine.createEntitySprite(m_entityId, m_spriteEngine, pos2, FrameData.get((SpriteFrame)(SpriteFrame.PAINT_SPLOT_1+UnityEngine.Random.Range(0,0))));
+                int spriteId = m_entityEngine.createEntitySprite(m_entityId, m_spriteEngine, splotPos, FrameData.get(SpriteFrame.PAINT_SPLOT_1+UnityEngine.Random.Range(0,0)));
                 
                 float heightScale = UnityEngine.Random.Range(dripHeightRange.x, dripHeightRange.y);
                 // Starts at zero scale so the tweens below grow it from nothing.
@@ -68,7 +68,7 @@ public class PaintSplotFX : UiEntityBase{
                 int subDropCount = UnityEngine.Random.Range(0,3);
                 for( int j=0; j<subDropCount; ++j ){
                     
-                    Vector2 subPos = pos2;
+                    Vector2 subPos = splotPos;
                     float subAngle = UnityEngine.Random.Range(0,360)*Mathf.Deg2Rad;
                     subPos += new Vector2(Mathf.Sin(subAngle), Mathf.Cos(subAngle)) * UnityEngine.Random.Range(60,110) * heightScale;
 
@@ -80,7 +80,7 @@ public class PaintSplotFX : UiEntityBase{
                 // About a 60% chance per blob to get a drip; blobs without one leave their array
                 // slot with alive false, so updateSplotDrips skips them.
                 if( UnityEngine.Random.Range(0,100) < 60 ){
-                    createSplotDrip(i, pos2 + new Vector2(UnityEngine.Random.Range(-40,40), -20f)*scale, UnityEngine.Random.Range(50,100), m_entityId);
+                    createSplotDrip(i, splotPos + new Vector2(UnityEngine.Random.Range(-40,40), -20f)*scale, UnityEngine.Random.Range(50,100), m_entityId);
                 }
 
                 // Quick overshoot from 5x down to the target size in 0.06s, then a slow 20% swell
