@@ -299,7 +299,7 @@ public class MenuButton:UiEntityBase
 	
 	public int addShadowText(string text,Vector2 offset,float scale,FFontEngine fontEngine,Color p_color)
 	{
-		return addShadowText(text,offset,scale,fontEngine,FAlign.CENTER,FAlign.CENTER,p_color);;
+		return addShadowText(text,offset,scale,fontEngine,FAlign.CENTER,FAlign.CENTER,p_color);
 	}	
 	
 	public int addShadowText(string text,Vector2 offset,float scale,FFontEngine fontEngine,FAlign xAlign,FAlign yAlign,Color p_color)

@@ -26,7 +26,7 @@ public class MissionSelection
 		m_spriteEngine = spriteEngine;
 
 		m_headerBar = new MenuHeaderBar(null, true, m_entityEngine, m_spriteEngine, Main.m_fontEngineSmall);
-		m_starCounter = new StarCounter(new Vector2(((float)Screen.width)*0.5f - 30f * Main.m_globalSizeScale, ((float)Screen.height)*0.5f - 30f * Main.m_globalSizeScale), m_entityEngine, m_spriteEngine, Main.m_fontEngineSmall);
+		m_starCounter = new StarCounter(new Vector2(Screen.width*0.5f - 30f * Main.m_globalSizeScale, Screen.height*0.5f - 30f * Main.m_globalSizeScale), m_entityEngine, m_spriteEngine, Main.m_fontEngineSmall);
 	}
 	
 	public void destroy()
