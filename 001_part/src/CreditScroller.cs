@@ -39,7 +39,7 @@ public class CreditScroller : UiEntityBase
             true,
             new FCrop(0, 0, 0, 0),
             ResourcesDataBank.Instance.BillyFontProperties,
-            (Shader)null,
+            null,
             false,
             1f);
             
@@ -97,35 +97,35 @@ public class CreditScroller : UiEntityBase
 
         for (int i = 0; i < lines.Length; ++i)
         {
-            string chosenLine = lines[i];
+            string line = lines[i];
             Color col = new Color(0.5f, 0.5f, 0.5f, 1.0f);
             float scale = 1;
 
             // A line starting with "<" must have at least three characters; a three-character tag
             // is cut off, <v> swaps in the app version, <m> enlarges to 1.8, <g> uses the tutorial
             // colour at 1.3.
-            if (chosenLine.StartsWith("<"))
+            if (line.StartsWith("<"))
             {
-                string check = chosenLine.Substring(0, 3);
-                chosenLine = chosenLine.Remove(0, 3);
+                string tag = line.Substring(0, 3);
+                line = line.Remove(0, 3);
 
-                if (check.Equals("<v>"))
+                if (tag.Equals("<v>"))
                 {
-                    chosenLine = Main.appVersion;
+                    line = Main.appVersion;
                 }
 
-                if (check.Equals("<m>"))
+                if (tag.Equals("<m>"))
                 {
                     scale = 1.8f;
                 }
-                else if (check.Equals("<g>"))
+                else if (tag.Equals("<g>"))
                 {
                     col = Colors.tutTextColor;
                     scale = 1.3f;
                 }
             }
 
-            int spriteId = m_fontEngine.createString(chosenLine.TrimEnd(), pos, scale, FAlign.CENTER, FAlign.CENTER);
+            int spriteId = m_fontEngine.createString(line.TrimEnd(), pos, scale, FAlign.CENTER, FAlign.CENTER);
             m_fontEngine.setStringColor(spriteId, col);
 
             // Line spacing grows with scale: 50 units at 1, 90 at <m>.
