@@ -51,8 +51,7 @@ public class FxDataBank : MonoBehaviour
 		// The depth is always forced to 0, so a caller's z value is ignored and every effect sits
 		// in the same plane.
 		p_position.z = 0;
-		GameObject fx = Instantiate(p_fxPrefab, p_position, Quaternion.identity) as GameObject;
-		return fx;
+		return Instantiate(p_fxPrefab, p_position, Quaternion.identity) as GameObject;
 	}
 
 	private GameObject InstantiateFx(GameObject p_fxPrefab, Transform p_parent)
@@ -180,7 +179,7 @@ public class FxDataBank : MonoBehaviour
 
 	public GameObject PlayCowHitFx()
 	{
-		return PlayFx(m_cowHit, (Vector3)Main.m_gameScene.m_flyingRabbid.m_pos);
+		return PlayFx(m_cowHit, Main.m_gameScene.m_flyingRabbid.m_pos);
 	}
 
 	public GameObject PlayUfoHitFx(Transform p_ufoTfm)
@@ -232,24 +231,24 @@ public class FxDataBank : MonoBehaviour
     /// </summary>
     public GameObject PlayRabbidStarFx(int rabbidNumber, Vector3 pos)
     {
-       GameObject go = null;
+       GameObject starPrefab = null;
 
        switch (rabbidNumber)
        {
            case 1:
-           go = m_rabbidStar1;
+           starPrefab = m_rabbidStar1;
             break;
            case 2:
-           go = m_rabbidStar2;
+           starPrefab = m_rabbidStar2;
             break;
            case 3:
-           go = m_rabbidStar3;
+           starPrefab = m_rabbidStar3;
             break;
            default:
             FDebug.LogError("Unable to find rabbidstar FX");
             return null;
        }
-       return PlayFx(go,pos);
+       return PlayFx(starPrefab,pos);
         
     }
         

@@ -20,7 +20,7 @@ public class GameCenterManager : MonoBehaviour
             {
                 // Loads and spawns the prefab on first access. If the instance is destroyed, the
                 // next access spawns a fresh one.
-                s_instance = (Instantiate<GameObject>(Resources.Load("GameCenterManager") as GameObject) as GameObject).GetComponent<GameCenterManager>();
+                s_instance = Instantiate<GameObject>(Resources.Load("GameCenterManager") as GameObject).GetComponent<GameCenterManager>();
             }
 
             return s_instance;
