@@ -244,18 +244,16 @@ public static class FlurryWin8
 		}
 		else
 		{
-			string[] temp = time.ToString().Split('.');
+			string[] parts = time.ToString().Split('.');
 			// The last dot-part is trimmed only when it has no colon, so a day prefix such as
 			// "1.02:03:04" (no fraction) is left intact.
-			if (temp.Length > 1 && !temp[temp.Length - 1].Contains(":"))
+			if (parts.Length > 1 && !parts[parts.Length - 1].Contains(":"))
 			{
 				// Assumes at least two fraction digits; TimeSpan.ToString always writes seven when
 				// a fraction is present.
-				temp[temp.Length - 1] = temp[temp.Length - 1].Substring(0, 2);
+				parts[parts.Length - 1] = parts[parts.Length - 1].Substring(0, 2);
 			}
-			string tempTime = string.Join(".", temp);
-			
-			return tempTime;
+			return string.Join(".", parts);
 		}
 		
 	}
