@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The rabbid the player flies: a physics body hit by the batter, pulled by the planets within
 /// their gravity reach, pushed along its flight by the jetpack while boosting with fuel left, and
-/// stopped by the planet surfaces, which the stand-in physics does not collide with, so contact is
+/// stopped by the planet surfaces, which its physics body does not collide with, so contact is
 /// worked out here from the distance to each planet's centre.
 /// </summary>
 public class FlyingRabbid : IEntityLogic
