@@ -27,7 +27,7 @@ public class RabbidStar : UiEntityBase
         m_entityId = m_entityEngine.addEntity(EntityType.UiElement, pos);
         if (m_entityId >= 0){
             m_entityEngine.initEntityLogic(m_entityId, this);
-            int offSpriteId = m_entityEngine.createEntitySprite(m_entityId, m_spriteEngine, Vector3.zero, m_rabbidOff);
+            m_entityEngine.createEntitySprite(m_entityId, m_spriteEngine, Vector3.zero, m_rabbidOff);
             m_entityEngine.setEntityVisualScale(m_entityId, 0.45f * Main.m_globalSizeScale);
         }
     }

@@ -66,7 +66,7 @@ using UnityEngine;
         public void setPosition(Vector2 pos)
         {
             this.m_entityEngine.setEntityPosition(this.m_entityId, pos);
-            this.m_position = (Vector2)this.m_entityEngine.m_entities[this.m_entityId].position;
+            this.m_position = this.m_entityEngine.m_entities[this.m_entityId].position;
         }
         
         public override void update()

@@ -35,11 +35,11 @@ public class SolarSystemsState : State {
         // it snaps into place.
         if (Main.IsStateChanged())
         {
-            m_scene.m_uiEntityEngine.addEntityTween(m_shopButton.m_entityId, TweenProperty.position, TweenStyle.ease_in_out_back, (Vector2)(m_shopButton.originalPosition + new Vector2(0, -500)), (Vector2)(m_shopButton.originalPosition), 0.25f, 0);
+            m_scene.m_uiEntityEngine.addEntityTween(m_shopButton.m_entityId, TweenProperty.position, TweenStyle.ease_in_out_back, m_shopButton.originalPosition + new Vector2(0, -500), m_shopButton.originalPosition, 0.25f, 0);
         }
         else
         {
-            m_scene.m_uiEntityEngine.setEntityPosition(m_shopButton.m_entityId, (Vector2)(m_shopButton.originalPosition));
+            m_scene.m_uiEntityEngine.setEntityPosition(m_shopButton.m_entityId, m_shopButton.originalPosition);
         }
 	}
 

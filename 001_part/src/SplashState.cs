@@ -45,7 +45,7 @@ public class SplashState : State
         Material mat = ResourcesDataBank.Instance.TalvatixSheetMaterial;
         tempTex2 = mat.mainTexture;
         // Engine sized from the logo sheet texture so one frame can cover the whole texture.
-        m_vallaraSpriteEngine = new FSpriteEngine(mat, Main.m_uiCam, 8, 10, (int)tempTex2.width, (int)tempTex2.height, true, true);
+        m_vallaraSpriteEngine = new FSpriteEngine(mat, Main.m_uiCam, 8, 10, tempTex2.width, tempTex2.height, true, true);
 
         // FLURRY
         FlurryWin8.InitSession();

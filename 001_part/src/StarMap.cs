@@ -95,7 +95,7 @@ public class StarMap : UiEntityBase
             int touchId = FTouchManager.getTouchIdWithFingerId(m_fingerId);
             if (touchId >= 0){
 
-                float dx = (float)FTouchManager.m_touches[touchId].deltaPosition.x;
+                float dx = FTouchManager.m_touches[touchId].deltaPosition.x;
                 m_camTargetPos.x += dx;
                 
                 cumSpeed += dx;

@@ -20,8 +20,7 @@ public static class Strings
 		// Throws if the current language has no table or the id has no entry. The END_OF_LINE
 		// marker is stripped from the text and never shown.
 		string text = StringTable.strings[Strings.currentLanguage][id];
-		bool flag = text.Contains("END_OF_LINE");
-		if (flag)
+		if (text.Contains("END_OF_LINE"))
 		{
 			text = text.Replace("END_OF_LINE", string.Empty);
 		}
