@@ -71,23 +71,23 @@ public class SummaryState : State
 		AudioStorage.stopMusic();
 		m_scene.GameChrono.hide();
 		
-		float d = 0.5f * Main.m_globalSizeScale;
+		float halfScale = 0.5f * Main.m_globalSizeScale;
 		
 		// Set Exit Button
 		FFrame frame = FrameData.get(SpriteFrame.PAUSE_BOX);
 		
-        // The exit button starts off screen to the left (100*d past the edge) and the tween below
+        // The exit button starts off screen to the left (100*halfScale past the edge) and the tween below
         // slides it in to onPosition.
-        Vector2 position = new Vector2(-Screen.width * 0.5f - 100*d, Screen.height * 0.5f - 49f * d);
-        Vector2 onPosition = new Vector2(-Screen.width * 0.5f + frame.width * 0.1f * d, position.y);
+        Vector2 position = new Vector2(-Screen.width * 0.5f - 100*halfScale, Screen.height * 0.5f - 49f * halfScale);
+        Vector2 onPosition = new Vector2(-Screen.width * 0.5f + frame.width * 0.1f * halfScale, position.y);
 		
 		m_exitButton = new MenuButton(frame, position, 0.5f,
 										m_entityEngine, m_spriteEngine, FAlign.CENTER);
 		
 	    m_exitButton.setPressedFrame(FrameData.get(SpriteFrame.PAUSE_BOX));
         m_exitButton.setOrder(100);
-        int id = m_exitButton.addImage(FrameData.get(SpriteFrame.PAUSE_BACK_ICON), Vector2.zero);
-        m_spriteEngine.setSpriteOrder(id, 200, false);
+        int backIconId = m_exitButton.addImage(FrameData.get(SpriteFrame.PAUSE_BACK_ICON), Vector2.zero);
+        m_spriteEngine.setSpriteOrder(backIconId, 200, false);
 		m_exitButton.scaleTouchAreaBy(1.5f);
 
         // Tween from position to onPosition over 0.25s after a 0.2s delay.
@@ -135,7 +135,7 @@ public class SummaryState : State
 		frame.flipX = true;
         frameDown.flipX = true;
 		
-        Vector2 positionResetButton = new Vector2(Screen.width * 0.5f - frame.width * 0.1f * d, Screen.height * 0.5f - 49f * d);
+        Vector2 positionResetButton = new Vector2(Screen.width * 0.5f - frame.width * 0.1f * halfScale, Screen.height * 0.5f - 49f * halfScale);
 		
 		m_resetButton = new MenuButton(frame, positionResetButton, 0.5f,
 										m_scene.m_uiEntityEngine,
@@ -161,11 +161,11 @@ public class SummaryState : State
 			// ADD MISSION COMPLETE RABBIDS
 	    FlurryWin8.consecutiveWins++;
 
-	    int _starsCount = Missions.getWonStarsCount();
+	    int starsCount = Missions.getWonStarsCount();
 			// Star slots are one-based (1..3) while the array is zero-based. The first star is
 			// always turned on after a win, the others by the stars won.
 			m_missionCompleteRabbid = new MissionCompleteRabbid(new Vector3(0, -130, 200) * 0.5f * Main.m_globalSizeScale,
-															_starsCount);
+															starsCount);
 			m_missionCompleteRabbid.playAnimation();
 			
 			m_rabbidStars[0] = new RabbidStar(1, new Vector2(-80.0f, -135f) * 0.5f * Main.m_globalSizeScale);
@@ -175,12 +175,12 @@ public class SummaryState : State
 			// Faire en fonction du nombre d etoiles gagnees
 			m_rabbidStars[0].requestForOn(0.933f);
 			
-			if (_starsCount > 1)
+			if (starsCount > 1)
 			{
 				m_rabbidStars[1].requestForOn(1.433f);
 			}
 			
-			if (_starsCount > 2)
+			if (starsCount > 2)
 			{
 				m_rabbidStars[2].requestForOn(1.933f);
 			}
@@ -192,7 +192,7 @@ public class SummaryState : State
 			addTimerText();
 			
 			// Next Button
-            Vector2 positionNextToResetButton = new Vector2(Screen.width * 0.5f - frame.width * 0.1f * d, -Screen.height * 0.5f + 49f * d);
+            Vector2 positionNextToResetButton = new Vector2(Screen.width * 0.5f - frame.width * 0.1f * halfScale, -Screen.height * 0.5f + 49f * halfScale);
 
 			// The next button reuses the already flipped MENU_BACK frames of the reset button,
 			// mirrored to the bottom-right corner.
@@ -251,18 +251,18 @@ public class SummaryState : State
     private void addRewardText(int p_rabbidNumber)
     {
         FFrame coinFrame = FrameData.get(SpriteFrame.MENU1_MISSION_COMPLETE_COIN);
-        float d = Main.m_globalSizeScale / 2;
+        float halfScale = Main.m_globalSizeScale / 2;
 
-        Vector2 basePosition = new Vector2(-coinFrame.width / 4 * d, -245) * Main.m_globalSizeScale / 2;
+        Vector2 basePosition = new Vector2(-coinFrame.width / 4 * halfScale, -245) * Main.m_globalSizeScale / 2;
 
         // Stars counted are capped by p_rabbidNumber. The second argument subtracts the stars
         // shown beyond RealWonStars.
-        int m_coins = (m_scene.state_game as GameState).GetEarnedCoins(Mathf.Min(Missions.getWonStarsCount(), p_rabbidNumber),
+        int coins = (m_scene.state_game as GameState).GetEarnedCoins(Mathf.Min(Missions.getWonStarsCount(), p_rabbidNumber),
                                                                         p_rabbidNumber-(Missions.getWonStarsCount()-Missions.RealWonStars));
-        if (m_coins == 0)
+        if (coins == 0)
             return;
 		
-        string coinTextContent = "+ "+m_coins;
+        string coinTextContent = "+ "+coins;
         
 
         float sizeScale = 1.3f * Main.m_globalSizeScale / 2;
@@ -293,13 +293,13 @@ public class SummaryState : State
         {
 			// The coin icon sits right of the text: half the text width plus half the scaled icon
 			// width.
-			m_scene.m_uiSpriteEngine.setSpritePosition(m_coinSpriteId, basePosition + new Vector2((Main.m_fontEngineSmall.getStringWidth(coinTextContent, sizeScale) / 2) + (coinFrame.width / 2 * d), 0));
+			m_scene.m_uiSpriteEngine.setSpritePosition(m_coinSpriteId, basePosition + new Vector2((Main.m_fontEngineSmall.getStringWidth(coinTextContent, sizeScale) / 2) + (coinFrame.width / 2 * halfScale), 0));
         }
         else
         {
 			// CREATE COIN
-	        m_coinSpriteId = m_scene.m_uiSpriteEngine.addSprite(basePosition + new Vector2((Main.m_fontEngineSmall.getStringWidth(coinTextContent, sizeScale) / 2) + (coinFrame.width / 2 * d), 0), coinFrame);
-			m_scene.m_uiSpriteEngine.setSpriteScale(m_coinSpriteId, d);
+	        m_coinSpriteId = m_scene.m_uiSpriteEngine.addSprite(basePosition + new Vector2((Main.m_fontEngineSmall.getStringWidth(coinTextContent, sizeScale) / 2) + (coinFrame.width / 2 * halfScale), 0), coinFrame);
+			m_scene.m_uiSpriteEngine.setSpriteScale(m_coinSpriteId, halfScale);
 			
 			// BIND TO ENTITY
 			m_entityEngine.addEntitySprite(m_rewardEntityId, m_coinSpriteId, m_scene.m_uiSpriteEngine, true);
@@ -307,13 +307,13 @@ public class SummaryState : State
 		
         float duration = 0.05f;
         float durationFadeOut = 0.1f;
-        float val = 1.5f;
+        float popScale = 1.5f;
         float delay = duration;
 		
 		// A pop effect: the scale grows to 1.5 in 0.05s, then goes back to 1 in 0.1s, starting
 		// once the first tween ends.
-		m_entityEngine.addEntityTween(m_rewardEntityId, TweenProperty.scale, TweenStyle.out_quad, new Vector3(1, 1, 1), new Vector3(val, val, val), duration, 0);
-		m_entityEngine.addEntityTween(m_rewardEntityId, TweenProperty.scale, TweenStyle.in_quad, new Vector3(val, val, val), new Vector3(1, 1, 1), durationFadeOut, delay);
+		m_entityEngine.addEntityTween(m_rewardEntityId, TweenProperty.scale, TweenStyle.out_quad, new Vector3(1, 1, 1), new Vector3(popScale, popScale, popScale), duration, 0);
+		m_entityEngine.addEntityTween(m_rewardEntityId, TweenProperty.scale, TweenStyle.in_quad, new Vector3(popScale, popScale, popScale), new Vector3(1, 1, 1), durationFadeOut, delay);
 		
 		// Only when the last won star is highlighted is the malus of 30 removed from the counter.
 		if (p_rabbidNumber == Missions.getWonStarsCount())
