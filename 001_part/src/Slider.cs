@@ -79,15 +79,15 @@ using UnityEngine;
             float range = maxX - minX;
             var pos = new Vector2(minX + (range * positionBetween), 0f);
             m_spriteEngine.setSpritePosition(this.m_nuppiSpriteId, pos, true);
-            string str = string.Empty;
+            string valueText = string.Empty;
             if (this.m_showDecimals){
-                str = string.Format("{0:0.000}", this.m_sliderValue);
+                valueText = string.Format("{0:0.000}", this.m_sliderValue);
             }
             else{
-                str = ((int) this.m_sliderValue).ToString();
+                valueText = ((int) this.m_sliderValue).ToString();
             }
             // The text is rebuilt every update, even when the value has not changed.
-            this.m_fontEngine.createString(this.m_sliderTitleId, this.m_name + ": " + str + "/" + this.m_maxVal, 0.4f * Main.m_globalSizeScale, FAlign.CENTER, FAlign.CENTER);
+            this.m_fontEngine.createString(this.m_sliderTitleId, this.m_name + ": " + valueText + "/" + this.m_maxVal, 0.4f * Main.m_globalSizeScale, FAlign.CENTER, FAlign.CENTER);
             if (this.dragging && (this.fingerId >= 0)){
                 int touchIdWithFingerId = FTouchManager.getTouchIdWithFingerId(this.fingerId);
                 if (touchIdWithFingerId >= 0){

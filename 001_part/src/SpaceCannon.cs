@@ -126,9 +126,9 @@ public class SpaceCannon : IEntityLogic
                     {
                         Vector2 dir = (Vector2)(m_entityEngine.getEntityPosition(m_scene.m_flyingRabbid.m_bodyEntId) - m_entityEngine.getEntityPosition(m_entityId));
                         // Each frame adds a 100-unit velocity change towards the cannon.
-                        Vector3 grfPull = -dir.normalized * 100;
+                        Vector3 pullForce = -dir.normalized * 100;
 
-                        m_entityEngine.unityPhysicsAddForce(m_scene.m_flyingRabbid.m_bodyEntId, grfPull, Vector3.zero, ForceMode.VelocityChange);
+                        m_entityEngine.unityPhysicsAddForce(m_scene.m_flyingRabbid.m_bodyEntId, pullForce, Vector3.zero, ForceMode.VelocityChange);
                     }
                 
                 }
@@ -160,8 +160,8 @@ public class SpaceCannon : IEntityLogic
             {
                 if (m_scene.m_stateMachine.getCurrentState() == m_scene.state_game)
                 {
-                    GameState gs = m_scene.state_game as GameState;
-                    if (gs.m_boostButton.m_button.wasPressed)
+                    GameState gameState = m_scene.state_game as GameState;
+                    if (gameState.m_boostButton.m_button.wasPressed)
                         launchCannon();
                     
                 }
@@ -204,21 +204,21 @@ public class SpaceCannon : IEntityLogic
 
         // The +90 degrees lines the push up with the barrel drawn at -m_angle; force is 1000 times
         // m_power.
-        Vector3 grfPush = (Vector3)ToolBox.getVector2FromAngle(((-m_angle) + 90f) * Mathf.Deg2Rad) * 1000 * m_power;
+        Vector3 pushForce = (Vector3)ToolBox.getVector2FromAngle(((-m_angle) + 90f) * Mathf.Deg2Rad) * 1000 * m_power;
 
 
-        m_entityEngine.unityPhysicsAddForce(m_scene.m_flyingRabbid.m_bodyEntId, grfPush, Vector3.zero, ForceMode.Impulse);
+        m_entityEngine.unityPhysicsAddForce(m_scene.m_flyingRabbid.m_bodyEntId, pushForce, Vector3.zero, ForceMode.Impulse);
 
         //add spin
         m_scene.m_flyingRabbid.m_rigidbody.angularVelocity = new Vector3(0f, 0f, (m_scene.m_flyingRabbid.m_minAngularVel) * (UnityEngine.Random.Range(0, 100) < 50 ? -1 : 1));
 
         //fx
-        Vector3 unitDir = grfPush.normalized;
+        Vector3 unitDir = pushForce.normalized;
         // The effect appears 120 units out along the firing direction, at about the barrel mouth.
-        GameObject fxBalloon = GameObject.Instantiate(m_scene.fxMineExplosionPrefab, m_entityEngine.getEntityPosition(m_entityId) + unitDir * 120,
+        GameObject fxExplosion = GameObject.Instantiate(m_scene.fxMineExplosionPrefab, m_entityEngine.getEntityPosition(m_entityId) + unitDir * 120,
             Quaternion.identity) as GameObject;
-        fxBalloon.transform.localScale *= 0.5f;
-        GameObject.Destroy(fxBalloon, 2f);
+        fxExplosion.transform.localScale *= 0.5f;
+        GameObject.Destroy(fxExplosion, 2f);
 
         wasLaunched = true;
         // Reset to 0 so the cool-down after launch counts down from here.

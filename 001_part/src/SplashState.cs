@@ -25,7 +25,7 @@ public class SplashState : State
     private int state, stateTicks;
     private bool stateChanged;
 
-    private Texture tempTex, tempTex2;
+    private Texture tempTex, logoTexture;
     private int vallaraSpriteId, privotroSpriteId;
 
 
@@ -42,10 +42,10 @@ public class SplashState : State
         stateChanged = true;
 
         // logo sprite
-        Material mat = ResourcesDataBank.Instance.TalvatixSheetMaterial;
-        tempTex2 = mat.mainTexture;
+        Material logoMaterial = ResourcesDataBank.Instance.TalvatixSheetMaterial;
+        logoTexture = logoMaterial.mainTexture;
         // Engine sized from the logo sheet texture so one frame can cover the whole texture.
-        m_vallaraSpriteEngine = new FSpriteEngine(mat, Main.m_uiCam, 8, 10, tempTex2.width, tempTex2.height, true, true);
+        m_vallaraSpriteEngine = new FSpriteEngine(logoMaterial, Main.m_uiCam, 8, 10, logoTexture.width, logoTexture.height, true, true);
 
         // FLURRY
         FlurryWin8.InitSession();
@@ -82,7 +82,7 @@ public class SplashState : State
             case 0:
                 if (stateChanged)
                 {
-                    vallaraSpriteId = m_vallaraSpriteEngine.addSprite(Vector2.zero, new FFrame(0, 0, tempTex2.width, tempTex2.height));
+                    vallaraSpriteId = m_vallaraSpriteEngine.addSprite(Vector2.zero, new FFrame(0, 0, logoTexture.width, logoTexture.height));
                     if (vallaraSpriteId >= 0)
                     {
                         m_vallaraSpriteEngine.setSpriteScale(vallaraSpriteId, 0.5f * Main.m_globalSizeScale);

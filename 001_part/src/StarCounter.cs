@@ -21,14 +21,14 @@ public class StarCounter : UiEntityBase{
         m_entityId = m_entityEngine.addEntity(EntityType.UiElement, m_pos);
         if (m_entityId >= 0)
         {
-            string str = Options.stat_starCount.ToString();
+            string starCountText = Options.stat_starCount.ToString();
 
-            textSpriteId = m_fontEngine.createString(str, m_pos, 1.2f, FAlign.RIGHT, FAlign.CENTER);
+            textSpriteId = m_fontEngine.createString(starCountText, m_pos, 1.2f, FAlign.RIGHT, FAlign.CENTER);
             m_entityEngine.addEntitySprite(m_entityId, textSpriteId, m_fontEngine.m_spriteEngine, true);
             m_fontEngine.setStringColor(textSpriteId, Colors.starcount);
 
             // The star sits left of the text by its width at the text's scale of 1.2 plus a 30 gap.
-            int starSpriteId = m_entityEngine.createEntitySprite(m_entityId, m_spriteEngine, new Vector2(-m_fontEngine.getStringWidth(str, 1.2f) - 30f, 4f), FrameData.get(SpriteFrame.STAR_BIG));
+            int starSpriteId = m_entityEngine.createEntitySprite(m_entityId, m_spriteEngine, new Vector2(-m_fontEngine.getStringWidth(starCountText, 1.2f) - 30f, 4f), FrameData.get(SpriteFrame.STAR_BIG));
             m_spriteEngine.setSpriteScale(starSpriteId, 0.8f);
             m_spriteEngine.setSpriteOrder(starSpriteId, 1000);
 

@@ -122,16 +122,16 @@ public class StarMap : UiEntityBase
             int closestIndex = -1;
             for( int i=0; i<=12; ++i )
             {
-                var ePos = (Vector2)m_systems[i].m_entityEngine.getEntityPosition(m_systems[i].m_entityId);
-                float dist = Mathf.Abs(ePos.x);
+                var systemPos = (Vector2)m_systems[i].m_entityEngine.getEntityPosition(m_systems[i].m_entityId);
+                float dist = Mathf.Abs(systemPos.x);
                 if( dist < minDist ){
                     closestIndex = i;
                     minDist = dist;
                 }
             }
 
-            Vector2 ePos2 = (Vector2)m_systems[closestIndex].m_entityEngine.getEntityPosition(m_systems[closestIndex].m_entityId);
-            float dx = ePos2.x;
+            Vector2 closestPos = (Vector2)m_systems[closestIndex].m_entityEngine.getEntityPosition(m_systems[closestIndex].m_entityId);
+            float dx = closestPos.x;
             m_camSpeed.x += -dx * 0.025f;
         }
 
