@@ -62,9 +62,9 @@ public class SolarSystemUnlockState : State
 			{
 				if(m_scene.m_lastMissionSucceeded)
 				{
-					// Random.Range with ints excludes the upper bound, so this picks HSound value
-					// 52 or 53.
-					missionsound = (HSound)(52 + Random.Range(0, 2));
+					// Random.Range with ints excludes the upper bound, so this picks
+					// VOX_RAB_WIN_01 or VOX_RAB_WIN_02.
+					missionsound = (HSound)((int)HSound.VOX_RAB_WIN_01 + Random.Range(0, 2));
 				}
 				else
 				{

@@ -89,13 +89,13 @@ public class StarMapSystem : UiEntityBase
 			else if (id == 10)
 			{
 				// The icon frame is picked by offsetting the SpriteFrame enum by the id, so icons
-				// must stay in id order from 105; this branch and the default one use the same
-				// frame.
-				iconSpriteId = this.m_iconSpriteEngine.addSprite(new Vector2(80f, 0f) + offset, FrameData.@get((SpriteFrame)(105 + id)));
+				// must stay in id order from SOLAR_SYSTEM_ICON_1; this branch and the default one
+				// use the same frame.
+				iconSpriteId = this.m_iconSpriteEngine.addSprite(new Vector2(80f, 0f) + offset, FrameData.@get((SpriteFrame)((int)SpriteFrame.SOLAR_SYSTEM_ICON_1 + id)));
 			}
 			else
 			{
-				iconSpriteId = this.m_iconSpriteEngine.addSprite(new Vector2(80f, 0f) + offset, FrameData.@get((SpriteFrame)(105 + id)));
+				iconSpriteId = this.m_iconSpriteEngine.addSprite(new Vector2(80f, 0f) + offset, FrameData.@get((SpriteFrame)((int)SpriteFrame.SOLAR_SYSTEM_ICON_1 + id)));
 			}
 
 			this.m_iconSpriteEngine.setSpriteOrder(iconSpriteId, -100f, false);
