@@ -60,10 +60,10 @@ public struct ucpDampedSpring
 /// </summary>
 public struct ucpSegmentQueryResult
 {
-	// / @brief The time of impact.
+	/// @brief The time of impact.
 	public float t;
 	
-	// / @brief The normal of the hit.
+	/// @brief The normal of the hit.
 	public Vector2 n;
 	
 	/// @brief The body ID of the shape we hit, -1 if none.	
