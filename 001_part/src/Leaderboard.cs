@@ -134,14 +134,14 @@ public static class Leaderboard
 		// shows on re-entry.
 		initLeaderBoard();
 		m_headerBar = new MenuHeaderBar(null, true, m_entityEngine, m_spriteEngine3, Main.m_fontEngineSmall);
-		m_coinCounter = new CoinCounter(new Vector2((((float)Screen.width) * 0.5f) - 10f * Main.m_globalSizeScale, ((float)Screen.height) * 0.5f - 18f * Main.m_globalSizeScale), m_entityEngine, m_spriteEngine, Main.m_fontEngineSmall, 0f, m_spriteEngine4);
+		m_coinCounter = new CoinCounter(new Vector2((Screen.width * 0.5f) - 10f * Main.m_globalSizeScale, Screen.height * 0.5f - 18f * Main.m_globalSizeScale), m_entityEngine, m_spriteEngine, Main.m_fontEngineSmall, 0f, m_spriteEngine4);
 		FFrame scrollerBoundsFrame = FrameData.get(SpriteFrame.SHOP_SCROLLER_BOUNDS);
 		
 		m_scrollerWidth = (scrollerBoundsFrame.width - 75) * m_scrollerScale * Main.m_globalSizeScale * SCALING;
 		m_scrollerHeight = (scrollerBoundsFrame.height - 50f) * m_scrollerScale * Main.m_globalSizeScale * SCALING;
 
-		m_scrollerPos = new Vector2(((float)Screen.width) * 0.5f - scrollerBoundsFrame.width * 0.5f * m_scrollerScale * Main.m_globalSizeScale * SCALING + 5f * m_scrollerScale * Main.m_globalSizeScale * SCALING, 0f);
-		m_scrollerBounds = new Rect(((float)Screen.width) * 0.5f + m_scrollerPos.x - m_scrollerWidth * 0.5f - 30f * m_scrollerScale * Main.m_globalSizeScale, ((float)Screen.height) * 0.5f + m_scrollerPos.y - m_scrollerHeight * 0.5f + (11.5f * m_scrollerScale * Main.m_globalSizeScale), m_scrollerWidth , m_scrollerHeight);
+		m_scrollerPos = new Vector2(Screen.width * 0.5f - scrollerBoundsFrame.width * 0.5f * m_scrollerScale * Main.m_globalSizeScale * SCALING + 5f * m_scrollerScale * Main.m_globalSizeScale * SCALING, 0f);
+		m_scrollerBounds = new Rect(Screen.width * 0.5f + m_scrollerPos.x - m_scrollerWidth * 0.5f - 30f * m_scrollerScale * Main.m_globalSizeScale, Screen.height * 0.5f + m_scrollerPos.y - m_scrollerHeight * 0.5f + (11.5f * m_scrollerScale * Main.m_globalSizeScale), m_scrollerWidth , m_scrollerHeight);
 		// Ratio of full screen to the scroller viewport, used later to turn viewport height into
 		// camera units when clamping the scroll.
 		m_scrollerCamScale = new Vector2(Screen.width/m_scrollerBounds.width, Screen.height/m_scrollerBounds.height);
@@ -317,9 +317,9 @@ public static class Leaderboard
 	{
 		cleanScrollerFrame();
 		m_scrollerContentHeight = 0f;
-		((Component)m_scrollerCam).transform.position = new Vector3(0, 0, ((Component)m_scrollerCam).transform.position.z);
+		m_scrollerCam.transform.position = new Vector3(0, 0, m_scrollerCam.transform.position.z);
 		m_scrollerButtonHeight = 30f * Main.m_globalSizeScale * s_itemLineScale;
-		Vector2 pos = new Vector2(0, ((float)Screen.height)*0.5f-m_scrollerButtonHeight*0.5f);
+		Vector2 pos = new Vector2(0, Screen.height*0.5f-m_scrollerButtonHeight*0.5f);
 
 		for(int i = 0; i < leaderbaordCount[m_selectedLeaderBoard]; i++ )
 		{
@@ -330,7 +330,7 @@ public static class Leaderboard
 
 
 			
-		Vector3 m_camPos = ((Component)m_scrollerCam).transform.position;
+		Vector3 m_camPos = m_scrollerCam.transform.position;
 		
 		// Lowest camera y. Example: 28 rows at 30 = 840 content and a 400-unit-tall view give
 		// -440; knob travel is camPos.y/minCamY, 0 at top to 1 at bottom.
@@ -390,8 +390,8 @@ public static class Leaderboard
 		cam.farClipPlane = 500f;
 		cam.clearFlags = CameraClearFlags.SolidColor;
 		cam.backgroundColor = Color.black;
-		((Component)cam).gameObject.transform.position = m_scrollerCamPos;
-		((Component)cam).gameObject.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
+		cam.gameObject.transform.position = m_scrollerCamPos;
+		cam.gameObject.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 		cam.pixelRect = renderArea;
 		return cam;
 	}
@@ -458,7 +458,7 @@ public static class Leaderboard
 		{
 			createScrollerFrame();
 		}
-		((Behaviour)m_scrollerCam).enabled = true;		
+		m_scrollerCam.enabled = true;		
 		createScrollerContent();
 	}
 
@@ -519,9 +519,9 @@ public static class Leaderboard
 			
 			if (Mathf.Abs(m_scrollerMoveSpeed) > 0f)
 			{
-				((Component)m_scrollerCam).transform.Translate(new Vector3(0f, m_scrollerMoveSpeed,0f));
+				m_scrollerCam.transform.Translate(new Vector3(0f, m_scrollerMoveSpeed,0f));
 				
-				Vector3 m_camPos = ((Component)m_scrollerCam).transform.position;
+				Vector3 m_camPos = m_scrollerCam.transform.position;
 				
 				float minCamY = -m_scrollerContentHeight + m_scrollerBounds.height*m_scrollerCamScale.y;
 				float maxCamY = 0;
@@ -536,7 +536,7 @@ public static class Leaderboard
 					m_camPos.y = maxCamY;
 				}
 				
-				((Component)m_scrollerCam).transform.position = m_camPos;
+				m_scrollerCam.transform.position = m_camPos;
 				
 				// Momentum falls by 20% per frame and stops below 0.05, so a flick coasts briefly.
 				m_scrollerMoveSpeed *= 0.8f;
@@ -576,7 +576,7 @@ public static class Leaderboard
 	{
 		if (m_scrollerCam != null)
 		{
-			m_scrollerCamPos = ((Component)m_scrollerCam).transform.position;
+			m_scrollerCamPos = m_scrollerCam.transform.position;
 		}
 		m_headerBar.destroy();
 		m_coinCounter.destroy();
@@ -593,7 +593,7 @@ public static class Leaderboard
 		m_scrollerFontEngine.destroy();
 		m_panelFontEngine.destroy();
 
-		GameObject.Destroy(((Component)m_scrollerCam).gameObject);
+		GameObject.Destroy(m_scrollerCam.gameObject);
 		m_scrollerCam = null;
 	}
 
