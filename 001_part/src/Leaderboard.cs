@@ -11,9 +11,7 @@ public class xboxLeaderboard
 	public xboxLeaderboard(uint id)
 	{
 		ID = id;
-		// Cap of 25 matches Leaderboard.MAX_LEADERBOARD_ENTRIES_CAN_SHOW, the most rows
-		// initLeaderBoard copies from Avaliable_Items.
-		Max_Items_Can_Add = 25;
+		Max_Items_Can_Add = Leaderboard.MAX_LEADERBOARD_ENTRIES_CAN_SHOW;
 	}
 
 	public uint GetID()
@@ -78,7 +76,7 @@ public static class Leaderboard
 	private static FEntityEngine m_entityEngine;
 	private static FSpriteEngine m_spriteEngine;
 	private static FSpriteEngine m_spriteEngine3;
-	private static FSpriteEngine m_spriteEngine4;
+	private static FSpriteEngine m_shopSpriteEngine;
 	private static Vector2 m_scrollerPos;
 	private static float m_scrollerButtonHeight;
 	private static MenuButton[] m_scrollerButton = new MenuButton[MAX_LEADERBOARD_ENTRIES];
@@ -128,13 +126,13 @@ public static class Leaderboard
 		m_entityEngine = entityEngine;
 		m_spriteEngine = spriteEngine;
 		m_spriteEngine3 = spriteEngine3;
-		m_spriteEngine4 = p_shopSpriteEngine;
+		m_shopSpriteEngine = p_shopSpriteEngine;
 		m_scrollerScale = 0.5f;
 		// Rows are rebuilt from XboxLeaderboard each time the screen opens, so fresh online data
 		// shows on re-entry.
 		initLeaderBoard();
 		m_headerBar = new MenuHeaderBar(null, true, m_entityEngine, m_spriteEngine3, Main.m_fontEngineSmall);
-		m_coinCounter = new CoinCounter(new Vector2((Screen.width * 0.5f) - 10f * Main.m_globalSizeScale, Screen.height * 0.5f - 18f * Main.m_globalSizeScale), m_entityEngine, m_spriteEngine, Main.m_fontEngineSmall, 0f, m_spriteEngine4);
+		m_coinCounter = new CoinCounter(new Vector2((Screen.width * 0.5f) - 10f * Main.m_globalSizeScale, Screen.height * 0.5f - 18f * Main.m_globalSizeScale), m_entityEngine, m_spriteEngine, Main.m_fontEngineSmall, 0f, m_shopSpriteEngine);
 		FFrame scrollerBoundsFrame = FrameData.get(SpriteFrame.SHOP_SCROLLER_BOUNDS);
 		
 		m_scrollerWidth = (scrollerBoundsFrame.width - 75) * m_scrollerScale * Main.m_globalSizeScale * SCALING;
@@ -180,24 +178,24 @@ public static class Leaderboard
 		float totalButtonOffset = buttonOffset*m_leaderboardTypeButtons.Length;
 		for (int i=0; i<m_leaderboardTypeButtons.Length; i++)
 		{
-			string buttonId = string.Empty;
+			string buttonText = string.Empty;
 			if (i == 0)
 			{
-				buttonId = Strings.get(StringID.WIN_FLY_TIME);
+				buttonText = Strings.get(StringID.WIN_FLY_TIME);
 			}
 			else if (i == 1)
 			{
-				buttonId = Strings.get(StringID.WIN_TOTAL_COINS);
+				buttonText = Strings.get(StringID.WIN_TOTAL_COINS);
 			}
 			else
 			{
-				buttonId = Strings.get(StringID.WIN_FLY_DISTANCE);
+				buttonText = Strings.get(StringID.WIN_FLY_DISTANCE);
 			}
 			SpriteFrame frame = SpriteFrame.SHOP_CATEGORY_BUTTON_GREEN;
 			SpriteFrame frameSelect = SpriteFrame.SHOP_CATEGORY_BUTTON_GREEN_SELECTED;
 			// The selected tab starts raised by half the selection offset; other tabs sit at the
 			// base position.
-			m_leaderboardTypeButtons[i] = m_panel.addBasicButton(buttonId, ((i == m_selectedLeaderBoard) ? s_selectedCategoryButtonOffset * Main.m_globalSizeScale * 0.5f : Vector2.zero) + new Vector2(0f, 50f) * Main.m_globalSizeScale + new Vector2(-totalButtonOffset*0.5f + buttonOffset*i+buttonOffset*0.5f,0f), 1f, 1f, 0.8f, false, frame, false, null, 0.7f);
+			m_leaderboardTypeButtons[i] = m_panel.addBasicButton(buttonText, ((i == m_selectedLeaderBoard) ? s_selectedCategoryButtonOffset * Main.m_globalSizeScale * 0.5f : Vector2.zero) + new Vector2(0f, 50f) * Main.m_globalSizeScale + new Vector2(-totalButtonOffset*0.5f + buttonOffset*i+buttonOffset*0.5f,0f), 1f, 1f, 0.8f, false, frame, false, null, 0.7f);
 			m_leaderboardTypeButtons[i].setTextOffset(new Vector2(-8f,-20f) * Main.m_globalSizeScale*0.5f);
 			m_leaderboardTypeButtons[i].setPressedFrame(FrameData.get(frameSelect));
 			m_leaderboardTypeButtons[i].setInActiveFrame(FrameData.get(frameSelect));
@@ -276,21 +274,21 @@ public static class Leaderboard
 		{
 			FFrame bgFrame = FrameData.get(SpriteFrame.SHOP_SCROLLER_BOUNDS);
 			
-			int entitySpriteId = m_entityEngine.createEntitySprite(m_scrollerFrameEntityId, m_spriteEngine4, Vector3.zero, bgFrame);
-			m_spriteEngine4.setSpriteOrder(entitySpriteId, 400, true);
-			m_spriteEngine4.setSpriteScale(entitySpriteId, Main.m_globalSizeScale * m_scrollerScale * SCALING);
+			int entitySpriteId = m_entityEngine.createEntitySprite(m_scrollerFrameEntityId, m_shopSpriteEngine, Vector3.zero, bgFrame);
+			m_shopSpriteEngine.setSpriteOrder(entitySpriteId, 400, true);
+			m_shopSpriteEngine.setSpriteScale(entitySpriteId, Main.m_globalSizeScale * m_scrollerScale * SCALING);
 
 			// While a leaderboard request is running the knob is drawn with a blank frame so it
 			// does not show.
 			if (Main.ProcessingLeaderboard)
 			{
-				m_scrollerKnobSpriteId = m_entityEngine.createEntitySprite(m_scrollerFrameEntityId, m_spriteEngine4, Vector3.zero, FrameData.get(SpriteFrame.SHOP_BLANK));
+				m_scrollerKnobSpriteId = m_entityEngine.createEntitySprite(m_scrollerFrameEntityId, m_shopSpriteEngine, Vector3.zero, FrameData.get(SpriteFrame.SHOP_BLANK));
 			}
 			else
 			{
-				m_scrollerKnobSpriteId = m_entityEngine.createEntitySprite(m_scrollerFrameEntityId, m_spriteEngine4, Vector3.zero, FrameData.get(SpriteFrame.SHOP_SCROLLER_KNOB));
+				m_scrollerKnobSpriteId = m_entityEngine.createEntitySprite(m_scrollerFrameEntityId, m_shopSpriteEngine, Vector3.zero, FrameData.get(SpriteFrame.SHOP_SCROLLER_KNOB));
 			}
-			m_spriteEngine4.setSpriteScale(m_scrollerKnobSpriteId, Main.m_globalSizeScale * m_scrollerScale);
+			m_shopSpriteEngine.setSpriteScale(m_scrollerKnobSpriteId, Main.m_globalSizeScale * m_scrollerScale);
 		}
 	}
 
@@ -330,12 +328,12 @@ public static class Leaderboard
 
 
 			
-		Vector3 m_camPos = m_scrollerCam.transform.position;
+		Vector3 camPos = m_scrollerCam.transform.position;
 		
 		// Lowest camera y. Example: 28 rows at 30 = 840 content and a 400-unit-tall view give
 		// -440; knob travel is camPos.y/minCamY, 0 at top to 1 at bottom.
 		float minCamY = -m_scrollerContentHeight + m_scrollerBounds.height*m_scrollerCamScale.y;
-		m_spriteEngine4.setSpritePosition(m_scrollerKnobSpriteId, new Vector2(Main.m_globalSizeScale * m_scrollerScale * 208f + 30, m_scrollerBounds.y + 37f * Main.m_globalSizeScale - m_camPos.y/minCamY*(m_scrollerBounds.height-40f*Main.m_globalSizeScale)));
+		m_shopSpriteEngine.setSpritePosition(m_scrollerKnobSpriteId, new Vector2(Main.m_globalSizeScale * m_scrollerScale * 208f + 30, m_scrollerBounds.y + 37f * Main.m_globalSizeScale - camPos.y/minCamY*(m_scrollerBounds.height-40f*Main.m_globalSizeScale)));
 	}
 
 	public static void createScrollerButtons(int num, Vector2 pos)
@@ -521,22 +519,22 @@ public static class Leaderboard
 			{
 				m_scrollerCam.transform.Translate(new Vector3(0f, m_scrollerMoveSpeed,0f));
 				
-				Vector3 m_camPos = m_scrollerCam.transform.position;
+				Vector3 camPos = m_scrollerCam.transform.position;
 				
 				float minCamY = -m_scrollerContentHeight + m_scrollerBounds.height*m_scrollerCamScale.y;
 				float maxCamY = 0;
 				
-				if (m_camPos.y < minCamY)
+				if (camPos.y < minCamY)
 				{
-					m_camPos.y = minCamY;
+					camPos.y = minCamY;
 				}
 				
-				if (m_camPos.y > maxCamY)
+				if (camPos.y > maxCamY)
 				{
-					m_camPos.y = maxCamY;
+					camPos.y = maxCamY;
 				}
 				
-				m_scrollerCam.transform.position = m_camPos;
+				m_scrollerCam.transform.position = camPos;
 				
 				// Momentum falls by 20% per frame and stops below 0.05, so a flick coasts briefly.
 				m_scrollerMoveSpeed *= 0.8f;
@@ -547,7 +545,7 @@ public static class Leaderboard
 				
 				if (m_scrollerKnobSpriteId > 0 && m_scrollerContentHeight > 0)
 				{
-					m_spriteEngine4.setSpritePosition(m_scrollerKnobSpriteId, new Vector2(Main.m_globalSizeScale * m_scrollerScale * 208f + 30, m_scrollerBounds.y + 37f * Main.m_globalSizeScale - m_camPos.y/minCamY*(m_scrollerBounds.height-40f*Main.m_globalSizeScale)));
+					m_shopSpriteEngine.setSpritePosition(m_scrollerKnobSpriteId, new Vector2(Main.m_globalSizeScale * m_scrollerScale * 208f + 30, m_scrollerBounds.y + 37f * Main.m_globalSizeScale - camPos.y/minCamY*(m_scrollerBounds.height-40f*Main.m_globalSizeScale)));
 				}
 			}			
 		}
