@@ -11,8 +11,8 @@ public class InfoState : State
 
     private MenuButton m_policyButton;
 
-    private Vector2 bbSPos;
-    private Vector2 bbEPos;
+    private Vector2 m_policyButtonStartPos;
+    private Vector2 m_policyButtonEndPos;
 
     public int m_policyButtonSymbol;
 
@@ -33,19 +33,19 @@ public class InfoState : State
 
         // Both tween ends share this height: half the screen height less 49 units at the half
         // scale, so with a size scale of 2 the button sits 49 pixels below mid-screen.
-        float yPos = ((float)UnityEngine.Screen.height) * 0.5f - 49.0f * SCALE * Main.m_globalSizeScale;
+        float yPos = UnityEngine.Screen.height * 0.5f - 49.0f * SCALE * Main.m_globalSizeScale;
 
         // The start point is one scaled frame width right of centre and the end point a tenth of a
         // width left of it, so the button slides in from the right.
-        bbSPos = new Vector2(((float)UnityEngine.Screen.width) * 0.5f + policyBB.width * 1f * SCALE * Main.m_globalSizeScale, yPos);
-        bbEPos = new Vector2(((float)UnityEngine.Screen.width) * 0.5f - policyBB.width * 0.1f * SCALE * Main.m_globalSizeScale, yPos);
-        m_policyButton = new MenuButton(policyBB, bbSPos, 0.5f, m_scene.m_uiEntityEngine, m_scene.m_uiSpriteEngine, FAlign.CENTER, FAlign.CENTER);
+        m_policyButtonStartPos = new Vector2(UnityEngine.Screen.width * 0.5f + policyBB.width * 1f * SCALE * Main.m_globalSizeScale, yPos);
+        m_policyButtonEndPos = new Vector2(UnityEngine.Screen.width * 0.5f - policyBB.width * 0.1f * SCALE * Main.m_globalSizeScale, yPos);
+        m_policyButton = new MenuButton(policyBB, m_policyButtonStartPos, 0.5f, m_scene.m_uiEntityEngine, m_scene.m_uiSpriteEngine, FAlign.CENTER, FAlign.CENTER);
 
-        FFrame A = FrameData.get(SpriteFrame.SYMBOL_PRIVACY_POLICY);
-        m_policyButtonSymbol = m_policyButton.addImage(A, Vector2.zero);
+        FFrame symbolFrame = FrameData.get(SpriteFrame.SYMBOL_PRIVACY_POLICY);
+        m_policyButtonSymbol = m_policyButton.addImage(symbolFrame, Vector2.zero);
 
-        m_policyButton.m_entityEngine.addEntityTween(m_policyButton.m_entityId, TweenProperty.position, TweenStyle.ease_in_out_back, bbSPos,
-                                    bbEPos, 0.25f);
+        m_policyButton.m_entityEngine.addEntityTween(m_policyButton.m_entityId, TweenProperty.position, TweenStyle.ease_in_out_back, m_policyButtonStartPos,
+                                    m_policyButtonEndPos, 0.25f);
 
         // Order 200 draws the privacy symbol above the button background in the same sprite
         // engine.
@@ -117,12 +117,12 @@ public class InfoState : State
     private float SpeedAccelerator() {
         // The screen height is split into 20 bands; each band the pointer moves from the press
         // point adds one to the speed.
-        int timeSteps = Screen.height / 20;
+        int bandHeight = Screen.height / 20;
         float pos = Input.mousePosition.y;
 
         // Integer division, so with a height of 800 (bands of 40) a 100-pixel drag gives 2; a drag
         // of under one band gives 0.
-        float mult = (int)((pos - CreditScroller.downPosY)) / timeSteps;
+        float mult = (int)((pos - CreditScroller.downPosY)) / bandHeight;
         // With no drag, the speed coasts: a wheel value replaces it, and then it steps by one
         // toward 1.
         if (CreditScroller.downPosY == -1)
