@@ -27,7 +27,7 @@ public class LoadingScreen {
 	static float RocketRotatingAngle				= 45;
 	
 	static int AnimRotatingAngle					= 0;
-	static Texture TexLoading						= (Texture)Resources.Load("Menu/titleScreenSheet") as Texture;
+	static Texture TexLoading						= (Texture)Resources.Load("Menu/titleScreenSheet");
 	static Rect TexCords							= new Rect(0.01953125f, 0.11376953f, 0.078125f, 0.078125f);
 	static int lastMillisecond						= 0;
 	      
@@ -42,19 +42,19 @@ public class LoadingScreen {
 		g_Screen_Height			= Screen.height;
 		
 		if (TexBG == null) {
-				TexBG			= (Texture)Resources.Load("Menu/menu_background_tile") as Texture;
+				TexBG			= (Texture)Resources.Load("Menu/menu_background_tile");
 		}
 		
 		if (TexLoadingEnd == null) {
-				TexLoadingEnd	= (Texture)Resources.Load("Shop/shop") as Texture;
+				TexLoadingEnd	= (Texture)Resources.Load("Shop/shop");
 		}
 			
 		if (TexBar == null) {
-				TexBar			= (Texture)Resources.Load("InGame/Textures/planet_earth_gradient") as Texture;
+				TexBar			= (Texture)Resources.Load("InGame/Textures/planet_earth_gradient");
 		}
 		
 		if (TexBarFiller == null) {
-				TexBarFiller	= (Texture)Resources.Load("InGame/Textures/planet_inverse_gradient") as Texture;
+				TexBarFiller	= (Texture)Resources.Load("InGame/Textures/planet_inverse_gradient");
 		}
 		
 		w 						= g_Screen_Height*(1.56f);	
@@ -124,8 +124,8 @@ public class LoadingScreen {
 			
 			for (int i = 0; i < totalbgImages; i++)
 			{
-				Rect BackgroundTemp    		    = new Rect (Background.x + Background.width*i, Background.y, Background.width, Background.height);
-				GUI.DrawTexture (BackgroundTemp, TexBG);
+				Rect tileRect    		    = new Rect (Background.x + Background.width*i, Background.y, Background.width, Background.height);
+				GUI.DrawTexture (tileRect, TexBG);
 			}
 			GUI.DrawTexture (BarFiller, TexBarFiller);
 			
@@ -161,9 +161,9 @@ public class LoadingScreen {
 		float height = Screen.height;
 
 		// A square one tenth of screen height, centred on the touchbox.
-		Rect TexLoadingBG = new Rect(Main.touchbox.x + (Main.touchbox.width/2f) - (height/(20f)), Main.touchbox.y + (Main.touchbox.height/2f) - (height/(20f)), height/10f , height/10f);
+		Rect spinnerRect = new Rect(Main.touchbox.x + (Main.touchbox.width/2f) - (height/(20f)), Main.touchbox.y + (Main.touchbox.height/2f) - (height/(20f)), height/10f , height/10f);
 
-		Vector2 pivotPoint = new Vector2(TexLoadingBG.x + TexLoadingBG.width / 2, TexLoadingBG.y + TexLoadingBG.height / 2);
+		Vector2 pivotPoint = new Vector2(spinnerRect.x + spinnerRect.width / 2, spinnerRect.y + spinnerRect.height / 2);
 
 		// Keeps the angle within 0 to 360.
 		if(AnimRotatingAngle>=360)
@@ -178,7 +178,7 @@ public class LoadingScreen {
 		}
 
 		GUIUtility.RotateAroundPivot(AnimRotatingAngle, pivotPoint);
-		GUI.DrawTextureWithTexCoords (TexLoadingBG, TexLoading, TexCords);
+		GUI.DrawTextureWithTexCoords (spinnerRect, TexLoading, TexCords);
 		GUIUtility.RotateAroundPivot(-AnimRotatingAngle, pivotPoint);
 		}
 
