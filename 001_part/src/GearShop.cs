@@ -51,29 +51,28 @@ public static class GearShop
 		return Main.selectedSolarSystem > 0 || Main.selectedMission >= SHOP_TUTORIAL_MISSION;
 	}
 
-	/// <summary>s1 draws the coin counter's coin, s2 the header bar, s3 the shop's own frames.</summary>
-	public static void createShop(FEntityEngine entityEngine, FSpriteEngine s1, FSpriteEngine s2, FSpriteEngine s3)
+	public static void createShop(FEntityEngine entityEngine, FSpriteEngine coinSpriteEngine, FSpriteEngine headerSpriteEngine, FSpriteEngine shopSpriteEngine)
 	{
 		m_entityEngine = entityEngine;
-		m_shopSpriteEngine = s3;
+		m_shopSpriteEngine = shopSpriteEngine;
 		m_fontEngine = Main.m_fontEngineSmall;
-		float u = Main.m_globalSizeScale;
+		float scale = Main.m_globalSizeScale;
 
-		m_headerBar = new MenuHeaderBar(Strings.get(StringID.GEAR), true, entityEngine, s2, m_fontEngine);
-		m_coinCounter = new CoinCounter(new Vector2(Screen.width * 0.5f - 10f * u, Screen.height * 0.5f - 18f * u), entityEngine, s1, m_fontEngine, 0f, s3);
+		m_headerBar = new MenuHeaderBar(Strings.get(StringID.GEAR), true, entityEngine, headerSpriteEngine, m_fontEngine);
+		m_coinCounter = new CoinCounter(new Vector2(Screen.width * 0.5f - 10f * scale, Screen.height * 0.5f - 18f * scale), entityEngine, coinSpriteEngine, m_fontEngine, 0f, shopSpriteEngine);
 
 		// The shop's rabbit wears what was bought, whatever the selected solar system plays.
 		RabbidItems.loadBatPrefab(RabbidItems.getBatItemLevel(false));
 		RabbidItems.loadRocketPackPrefab(RabbidItems.getRocketItemLevel(false));
-		bool inMenu = (object)Main.m_sceneManager.getCurrentScene() == (object)Main.m_menuScene;
+		bool inMenu = Main.m_sceneManager.getCurrentScene() == Main.m_menuScene;
 		// In a mission the game's entities wait paused, so the rabbit stands in place at once.
 		m_rabbit = new UpgradeScreenRabbit(inMenu ? Main.m_menuScene.m_bgEntityEngine : Main.m_gameScene.m_gameEntityEngine, entityEngine, inMenu && Main.IsStateChanged());
 
 		for (int i = 0; i < CATEGORY_COUNT; i++)
 		{
-			m_categoryButtons[i] = createButton(SpriteFrame.SHOP_CATEGORY_BUTTON_GREEN, new Vector2(-Screen.width * 0.5f + 70f * u, (70f - 40f * i) * u), Strings.get(StringID.SHOP_CATEGORY_UPGRADES + i));
+			m_categoryButtons[i] = createButton(SpriteFrame.SHOP_CATEGORY_BUTTON_GREEN, new Vector2(-Screen.width * 0.5f + 70f * scale, (70f - 40f * i) * scale), Strings.get(StringID.SHOP_CATEGORY_UPGRADES + i));
 		}
-		m_buyButton = createButton(SpriteFrame.SHOP_BUY_UPGRADE_BUTTON, new Vector2(getListX(), -130f * u), Strings.get(StringID.P_BUY));
+		m_buyButton = createButton(SpriteFrame.SHOP_BUY_UPGRADE_BUTTON, new Vector2(getListX(), -130f * scale), Strings.get(StringID.P_BUY));
 
 		FlurryWin8.battingLVLEntering = FlurryWin8.battingLVLLeaving = Options.stat_powerLevel;
 		FlurryWin8.propelerLVLEntering = FlurryWin8.propelerLVLLeaving = Options.stat_rocketLevel;
@@ -217,18 +216,18 @@ public static class GearShop
 	{
 		clearPage();
 		m_page = page;
-		float u = Main.m_globalSizeScale;
+		float scale = Main.m_globalSizeScale;
 		for (int i = page * ROWS_PER_PAGE; i < m_items.Count && i < (page + 1) * ROWS_PER_PAGE; i++)
 		{
-			MenuButton row = createButton(SpriteFrame.SHOP_SCROLLER_LINE_BACKGROUND, new Vector2(getListX(), (105f - 34f * m_rows.Count) * u), m_items[i].name);
-			row.addImage(FrameData.get(m_items[i].icon), new Vector2(-70f * u, 0f), 0.4f, 110);
+			MenuButton row = createButton(SpriteFrame.SHOP_SCROLLER_LINE_BACKGROUND, new Vector2(getListX(), (105f - 34f * m_rows.Count) * scale), m_items[i].name);
+			row.addImage(FrameData.get(m_items[i].icon), new Vector2(-70f * scale, 0f), 0.4f, 110);
 			m_rows.Add(row);
 		}
 		// One numbered button per page when the items do not fit on one.
 		int pageCount = (m_items.Count + ROWS_PER_PAGE - 1) / ROWS_PER_PAGE;
 		for (int i = 0; pageCount > 1 && i < pageCount; i++)
 		{
-			m_pageButtons.Add(createButton(SpriteFrame.SHOP_SCROLLER_KNOB, new Vector2(getListX() + (i - (pageCount - 1) * 0.5f) * 36f * u, -65f * u), (i + 1).ToString()));
+			m_pageButtons.Add(createButton(SpriteFrame.SHOP_SCROLLER_KNOB, new Vector2(getListX() + (i - (pageCount - 1) * 0.5f) * 36f * scale, -65f * scale), (i + 1).ToString()));
 		}
 		selectItem(m_selectedItem);
 	}
@@ -302,14 +301,14 @@ public static class GearShop
 			info = m_items[index].quantity.ToString();
 			price = m_items[index].formatedPrize;
 		}
-		float u = Main.m_globalSizeScale;
+		float scale = Main.m_globalSizeScale;
 		if (info.Length > 0)
 		{
-			m_infoTextId = m_fontEngine.createString(info, new Vector2(getListX(), -88f * u), u, FAlign.CENTER, FAlign.CENTER);
+			m_infoTextId = m_fontEngine.createString(info, new Vector2(getListX(), -88f * scale), scale, FAlign.CENTER, FAlign.CENTER);
 		}
 		if (price.Length > 0)
 		{
-			m_priceTextId = m_fontEngine.createDropShadowString(price, new Vector2(getListX(), -106f * u), u, Colors.coinCounterText, FAlign.CENTER, FAlign.CENTER);
+			m_priceTextId = m_fontEngine.createDropShadowString(price, new Vector2(getListX(), -106f * scale), scale, Colors.coinCounterText, FAlign.CENTER, FAlign.CENTER);
 		}
 		m_buyButton.setActive(canBuy, true);
 	}
