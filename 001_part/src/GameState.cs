@@ -44,29 +44,29 @@ public class GameState : State
 	{
 		m_scene = Main.m_gameScene;
 		FEntityEngine ui = m_scene.m_uiEntityEngine;
-		float s = Main.m_globalSizeScale;
+		float scale = Main.m_globalSizeScale;
 		float left = -Screen.width * 0.5f, right = Screen.width * 0.5f, top = Screen.height * 0.5f, bottom = -Screen.height * 0.5f;
 
-		m_pauseButton = new MenuButton(FrameData.get(SpriteFrame.PAUSE_BOX), new Vector2(left + 40f * s, top - 40f * s), 0.5f, ui, m_scene.m_uiSpriteEngine);
+		m_pauseButton = new MenuButton(FrameData.get(SpriteFrame.PAUSE_BOX), new Vector2(left + 40f * scale, top - 40f * scale), 0.5f, ui, m_scene.m_uiSpriteEngine);
 		m_pauseButton.addImage(FrameData.get(SpriteFrame.SYMBOL_PAUSE), Vector2.zero);
 		m_pauseButton.setOrder(100);
-		m_resetButton = new MenuButton(FrameData.get(SpriteFrame.SYMBOL_RETRY), new Vector2(right - 40f * s, top - 40f * s), 0.5f, ui, m_scene.m_uiSpriteEngine3);
+		m_resetButton = new MenuButton(FrameData.get(SpriteFrame.SYMBOL_RETRY), new Vector2(right - 40f * scale, top - 40f * scale), 0.5f, ui, m_scene.m_uiSpriteEngine3);
 		m_resetButton.setOrder(100);
-		m_coinCounter = new CoinCounter(new Vector2(right - 75f * s, top - 90f * s), ui, m_scene.m_uiSpriteEngine, Main.m_fontEngineSmall, 0.25f, m_scene.m_shopSpriteEngine);
-		m_shopButton = new MenuButton(FrameData.get(SpriteFrame.MENU1_SHOP_BUTTON), new Vector2(left + 50f * s, bottom + 40f * s), 0.45f, ui, m_scene.m_uiSpriteEngine);
+		m_coinCounter = new CoinCounter(new Vector2(right - 75f * scale, top - 90f * scale), ui, m_scene.m_uiSpriteEngine, Main.m_fontEngineSmall, 0.25f, m_scene.m_shopSpriteEngine);
+		m_shopButton = new MenuButton(FrameData.get(SpriteFrame.MENU1_SHOP_BUTTON), new Vector2(left + 50f * scale, bottom + 40f * scale), 0.45f, ui, m_scene.m_uiSpriteEngine);
 		m_shopButton.setOrder(100);
 		m_boostPanel = new BuyBoostsPanel(Vector2.zero, ui, m_scene.m_shopSpriteEngine, Main.m_fontEngineSmall, m_coinCounter);
-		m_boostButton = new BoostButton(new Vector2(right - 70f * s, bottom + 70f * s));
-		m_refillButton = new MenuButton(FrameData.get(SpriteFrame.REFILL_ICON), new Vector2(right - 70f * s, bottom + 160f * s), 0.5f, ui, m_scene.m_uiSpriteEngine);
+		m_boostButton = new BoostButton(new Vector2(right - 70f * scale, bottom + 70f * scale));
+		m_refillButton = new MenuButton(FrameData.get(SpriteFrame.REFILL_ICON), new Vector2(right - 70f * scale, bottom + 160f * scale), 0.5f, ui, m_scene.m_uiSpriteEngine);
 		m_refillButton.setOrder(100);
 
-		m_timerDisplay = new TimerDisplay(new Vector2(0f, top - 110f * s), ui, m_scene.m_uiSpriteEngine, Main.m_fontEngineSmall);
-		m_distanceMeter = new DistanceMeter(new Vector2(left + 200f * s, top - 40f * s), ui, m_scene.m_uiSpriteEngine, Main.m_fontEngineSmall);
-		m_freezeMeter = new FreezeMeter(new Vector2(left + 30f * s, top - 110f * s), ui, m_scene.m_uiSpriteEngine, Main.m_fontEngineSmall);
+		m_timerDisplay = new TimerDisplay(new Vector2(0f, top - 110f * scale), ui, m_scene.m_uiSpriteEngine, Main.m_fontEngineSmall);
+		m_distanceMeter = new DistanceMeter(new Vector2(left + 200f * scale, top - 40f * scale), ui, m_scene.m_uiSpriteEngine, Main.m_fontEngineSmall);
+		m_freezeMeter = new FreezeMeter(new Vector2(left + 30f * scale, top - 110f * scale), ui, m_scene.m_uiSpriteEngine, Main.m_fontEngineSmall);
 
 		// The fuel gauge: the fill shrinks from the right as fuel is used.
 		FFrame fillFrame = FrameData.get(SpriteFrame.FUEL_FILL);
-		Vector2 gaugePos = new Vector2(left + 30f * s, bottom + 120f * s);
+		Vector2 gaugePos = new Vector2(left + 30f * scale, bottom + 120f * scale);
 		m_fuelBackSpriteId = m_scene.m_uiSpriteEngine.addSprite(gaugePos, FrameData.get(SpriteFrame.FUEL_BG));
 		m_fuelFillPos = gaugePos - new Vector2(fillFrame.width * 0.5f, 0f);
 		m_fuelFillSpriteId = m_scene.m_uiSpriteEngine.addSprite(gaugePos, fillFrame);
