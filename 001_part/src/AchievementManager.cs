@@ -332,8 +332,7 @@ public class AchievementManager : MonoBehaviour
 	{
 		get
 		{
-			bool flag = AchievementManager.s_instance == null;
-			if (flag)
+			if (AchievementManager.s_instance == null)
 			{
 				AchievementManager.s_instance = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("AchievementManager"))).GetComponent<AchievementManager>();
 			}
@@ -355,25 +354,22 @@ public class AchievementManager : MonoBehaviour
 		this.m_leaderBoardManagerInstance = LeaderBoardManager.Instance;
 		// The per-type lists are built before loading so that only affected achievements are
 		// rechecked.
-		foreach (AchievementManager.Achievement current in this.m_achievements)
+		foreach (AchievementManager.Achievement achievement in this.m_achievements)
 		{
-			foreach (AchievementManager.TrackingGoal current2 in current.TrackingGoals)
+			foreach (AchievementManager.TrackingGoal goal in achievement.TrackingGoals)
 			{
-				bool flag = this.GetTrackingType(current2.Tracking.TrackingField) == AchievementManager.TrackingType.Timer;
-				if (flag)
+				if (this.GetTrackingType(goal.Tracking.TrackingField) == AchievementManager.TrackingType.Timer)
 				{
-					bool flag2 = !this.m_timerAchievement.Contains(current);
-					if (flag2)
+					if (!this.m_timerAchievement.Contains(achievement))
 					{
-						this.m_timerAchievement.Add(current);
+						this.m_timerAchievement.Add(achievement);
 					}
 				}
 				else
 				{
-					bool flag3 = this.GetTrackingType(current2.Tracking.TrackingField) == AchievementManager.TrackingType.Counter && !this.m_counterAchievement.Contains(current);
-					if (flag3)
+					if (this.GetTrackingType(goal.Tracking.TrackingField) == AchievementManager.TrackingType.Counter && !this.m_counterAchievement.Contains(achievement))
 					{
-						this.m_counterAchievement.Add(current);
+						this.m_counterAchievement.Add(achievement);
 					}
 				}
 			}
@@ -395,14 +391,12 @@ public class AchievementManager : MonoBehaviour
 		while (true)
 		{
 			yield return new WaitForSeconds(2f);
-			bool hasTimerAchievementCompletionToBeChecked = this.m_hasTimerAchievementCompletionToBeChecked;
-			if (hasTimerAchievementCompletionToBeChecked)
+			if (this.m_hasTimerAchievementCompletionToBeChecked)
 			{
 				this.CheckAchievementCompletion(AchievementManager.TrackingType.Timer);
 				this.m_hasTimerAchievementCompletionToBeChecked = false;
 			}
-			bool hasCounterAchievementCompletionToBeChecked = this.m_hasCounterAchievementCompletionToBeChecked;
-			if (hasCounterAchievementCompletionToBeChecked)
+			if (this.m_hasCounterAchievementCompletionToBeChecked)
 			{
 				this.CheckAchievementCompletion(AchievementManager.TrackingType.Counter);
 				this.m_hasCounterAchievementCompletionToBeChecked = false;
@@ -419,14 +413,14 @@ public class AchievementManager : MonoBehaviour
 		while (true)
 		{
 			yield return new WaitForSeconds(10f);
-			foreach (AchievementManager.TrackingField current in this.m_counterTrackingsToBeSaved)
+			foreach (AchievementManager.TrackingField trackingField in this.m_counterTrackingsToBeSaved)
 			{
-				this.SaveCounterTracking(current);
+				this.SaveCounterTracking(trackingField);
 			}
 			this.m_counterTrackingsToBeSaved.Clear();
-			foreach (AchievementManager.TrackingField current2 in this.m_timerTrackingsToBeSaved)
+			foreach (AchievementManager.TrackingField trackingField in this.m_timerTrackingsToBeSaved)
 			{
-				this.SaveTimerTracking(current2);
+				this.SaveTimerTracking(trackingField);
 			}
 			this.m_timerTrackingsToBeSaved.Clear();
 		}
@@ -438,20 +432,18 @@ public class AchievementManager : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		foreach (KeyValuePair<AchievementManager.TrackingField, Dictionary<bool, AchievementManager.Tracking>> current in this.m_timerTrackings)
+		foreach (KeyValuePair<AchievementManager.TrackingField, Dictionary<bool, AchievementManager.Tracking>> fieldTrackings in this.m_timerTrackings)
 		{
-			foreach (KeyValuePair<bool, AchievementManager.Tracking> current2 in current.Value)
+			foreach (KeyValuePair<bool, AchievementManager.Tracking> trackingEntry in fieldTrackings.Value)
 			{
-				bool flag = !current2.Value.IsTimerPaused;
-				if (flag)
+				if (!trackingEntry.Value.IsTimerPaused)
 				{
-					current2.Value.Timer += Time.deltaTime;
-					this.OnTimerTrackingFieldModified(current2.Value.TrackingField);
+					trackingEntry.Value.Timer += Time.deltaTime;
+					this.OnTimerTrackingFieldModified(trackingEntry.Value.TrackingField);
 					// Only the lifetime timer is queued for saving.
-					bool flag2 = !current2.Value.SessionTracking && !this.m_timerTrackingsToBeSaved.Contains(current2.Value.TrackingField);
-					if (flag2)
+					if (!trackingEntry.Value.SessionTracking && !this.m_timerTrackingsToBeSaved.Contains(trackingEntry.Value.TrackingField))
 					{
-						this.m_timerTrackingsToBeSaved.Add(current2.Value.TrackingField);
+						this.m_timerTrackingsToBeSaved.Add(trackingEntry.Value.TrackingField);
 					}
 				}
 			}
@@ -460,12 +452,11 @@ public class AchievementManager : MonoBehaviour
 
 	private AchievementManager.Achievement GetAchievement(AchievementManager.AchievementId p_achievementId)
 	{
-		foreach (AchievementManager.Achievement current in this.m_achievements)
+		foreach (AchievementManager.Achievement achievement in this.m_achievements)
 		{
-			bool flag = current.AchievementId == p_achievementId;
-			if (flag)
+			if (achievement.AchievementId == p_achievementId)
 			{
-				return current;
+				return achievement;
 			}
 		}
 		// Throws when no configured achievement has this id.
@@ -478,8 +469,7 @@ public class AchievementManager : MonoBehaviour
 	/// </summary>
 	public void IncrementTrackingField(AchievementManager.TrackingField p_trackingField, float p_incrementValue = 1f, bool p_localOnly = false)
 	{
-		bool flag = !this.m_counterTrackings.ContainsKey(p_trackingField);
-		if (flag)
+		if (!this.m_counterTrackings.ContainsKey(p_trackingField))
 		{
 			this.m_counterTrackings.Add(p_trackingField, new Dictionary<bool, AchievementManager.Tracking>());
 			this.m_counterTrackings[p_trackingField].Add(true, new AchievementManager.Tracking(p_trackingField, true));
@@ -497,8 +487,7 @@ public class AchievementManager : MonoBehaviour
 			this.m_counterTrackings[p_trackingField][true].Counter += p_incrementValue;
 			if (!p_localOnly)
 			{
-				bool flag2 = this.m_counterTrackings[p_trackingField].ContainsKey(false);
-				if (flag2)
+				if (this.m_counterTrackings[p_trackingField].ContainsKey(false))
 				{
 					this.m_counterTrackings[p_trackingField][false].Counter += p_incrementValue;
 				}
@@ -509,8 +498,7 @@ public class AchievementManager : MonoBehaviour
 				}
 			}
 		}
-		bool flag3 = !p_localOnly && !this.m_counterTrackingsToBeSaved.Contains(p_trackingField);
-		if (flag3)
+		if (!p_localOnly && !this.m_counterTrackingsToBeSaved.Contains(p_trackingField))
 		{
 			this.m_counterTrackingsToBeSaved.Add(p_trackingField);
 		}
@@ -523,8 +511,7 @@ public class AchievementManager : MonoBehaviour
 	/// </summary>
 	public void TrackField(AchievementManager.TrackingField p_trackingField, float p_value, bool p_localOnly = false)
 	{
-		bool flag = !this.m_counterTrackings.ContainsKey(p_trackingField);
-		if (flag)
+		if (!this.m_counterTrackings.ContainsKey(p_trackingField))
 		{
 			this.m_counterTrackings.Add(p_trackingField, new Dictionary<bool, AchievementManager.Tracking>());
 			this.m_counterTrackings[p_trackingField].Add(true, new AchievementManager.Tracking(p_trackingField, true));
@@ -540,8 +527,7 @@ public class AchievementManager : MonoBehaviour
 			this.m_counterTrackings[p_trackingField][true].Counter = p_value;
 			if (!p_localOnly)
 			{
-				bool flag2 = this.m_counterTrackings[p_trackingField].ContainsKey(false);
-				if (flag2)
+				if (this.m_counterTrackings[p_trackingField].ContainsKey(false))
 				{
 					this.m_counterTrackings[p_trackingField][false].Counter = p_value;
 				}
@@ -552,8 +538,7 @@ public class AchievementManager : MonoBehaviour
 				}
 			}
 		}
-		bool flag3 = !p_localOnly && !this.m_counterTrackingsToBeSaved.Contains(p_trackingField);
-		if (flag3)
+		if (!p_localOnly && !this.m_counterTrackingsToBeSaved.Contains(p_trackingField))
 		{
 			this.m_counterTrackingsToBeSaved.Add(p_trackingField);
 		}
@@ -577,31 +562,31 @@ public class AchievementManager : MonoBehaviour
 	/// </summary>
 	public void IncrementBoostTracking(ConsumableItemId p_itemId)
 	{
-		AchievementManager.TrackingField p_trackingField;
+		AchievementManager.TrackingField trackingField;
 		switch (p_itemId)
 		{
 		case ConsumableItemId.BOOST_COIN_VALUE1:
 		case ConsumableItemId.BOOST_COIN_VALUE2:
-			p_trackingField = AchievementManager.TrackingField.BoughtCoinBoostCount;
+			trackingField = AchievementManager.TrackingField.BoughtCoinBoostCount;
 			break;
 		case ConsumableItemId.BOOST_BAT1:
 		case ConsumableItemId.BOOST_BAT2:
-			p_trackingField = AchievementManager.TrackingField.BoughtBatBoostCount;
+			trackingField = AchievementManager.TrackingField.BoughtBatBoostCount;
 			break;
 		case ConsumableItemId.BOOST_ROCKET1:
 		case ConsumableItemId.BOOST_ROCKET2:
-			p_trackingField = AchievementManager.TrackingField.BoughtJetpackBoostCount;
+			trackingField = AchievementManager.TrackingField.BoughtJetpackBoostCount;
 			break;
 		case ConsumableItemId.COIN_MAGNET:
-			p_trackingField = AchievementManager.TrackingField.BoughtMagnetBoostCount;
+			trackingField = AchievementManager.TrackingField.BoughtMagnetBoostCount;
 			break;
 		case ConsumableItemId.BIG_FUEL_ORBS:
-			p_trackingField = AchievementManager.TrackingField.BoughtFuelBoostCount;
+			trackingField = AchievementManager.TrackingField.BoughtFuelBoostCount;
 			break;
 		default:
 			return;
 		}
-		this.IncrementTrackingField(p_trackingField, 1f, false);
+		this.IncrementTrackingField(trackingField, 1f, false);
 	}
 
 	/// <summary>
@@ -610,8 +595,7 @@ public class AchievementManager : MonoBehaviour
 	/// </summary>
 	public void StartTimerTracker(AchievementManager.TrackingField p_trackingField, bool p_localOnly = false, bool p_resetTimer = true)
 	{
-		bool flag = !this.m_timerTrackings.ContainsKey(p_trackingField);
-		if (flag)
+		if (!this.m_timerTrackings.ContainsKey(p_trackingField))
 		{
 			this.m_timerTrackings.Add(p_trackingField, new Dictionary<bool, AchievementManager.Tracking>());
 			this.m_timerTrackings[p_trackingField].Add(true, new AchievementManager.Tracking(p_trackingField, true));
@@ -622,8 +606,7 @@ public class AchievementManager : MonoBehaviour
 		}
 		else
 		{
-			bool flag2 = p_resetTimer;
-			if (flag2)
+			if (p_resetTimer)
 			{
 				// A reset also unpauses the timer, so this restarts it.
 				this.ResetTimerTracker(p_trackingField);
@@ -637,16 +620,13 @@ public class AchievementManager : MonoBehaviour
 
 	public void ResumeTimerTracker(AchievementManager.TrackingField p_trackingField)
 	{
-		bool flag = this.m_timerTrackings.ContainsKey(p_trackingField);
-		if (flag)
+		if (this.m_timerTrackings.ContainsKey(p_trackingField))
 		{
-			bool flag2 = this.m_timerTrackings[p_trackingField].ContainsKey(false);
-			if (flag2)
+			if (this.m_timerTrackings[p_trackingField].ContainsKey(false))
 			{
 				this.m_timerTrackings[p_trackingField][false].IsTimerPaused = false;
 			}
-			bool flag3 = this.m_timerTrackings[p_trackingField].ContainsKey(true);
-			if (flag3)
+			if (this.m_timerTrackings[p_trackingField].ContainsKey(true))
 			{
 				this.m_timerTrackings[p_trackingField][true].IsTimerPaused = false;
 			}
@@ -655,17 +635,14 @@ public class AchievementManager : MonoBehaviour
 
 	public void ResetTimerTracker(AchievementManager.TrackingField p_trackingField)
 	{
-		bool flag = this.m_timerTrackings.ContainsKey(p_trackingField);
-		if (flag)
+		if (this.m_timerTrackings.ContainsKey(p_trackingField))
 		{
-			bool flag2 = this.m_timerTrackings[p_trackingField].ContainsKey(false);
-			if (flag2)
+			if (this.m_timerTrackings[p_trackingField].ContainsKey(false))
 			{
 				this.m_timerTrackings[p_trackingField][false].Timer = 0f;
 				this.m_timerTrackings[p_trackingField][false].IsTimerPaused = false;
 			}
-			bool flag3 = this.m_timerTrackings[p_trackingField].ContainsKey(true);
-			if (flag3)
+			if (this.m_timerTrackings[p_trackingField].ContainsKey(true))
 			{
 				this.m_timerTrackings[p_trackingField][true].Timer = 0f;
 				this.m_timerTrackings[p_trackingField][true].IsTimerPaused = false;
@@ -675,16 +652,13 @@ public class AchievementManager : MonoBehaviour
 
 	public void StopTimerTracker(AchievementManager.TrackingField p_trackingField)
 	{
-		bool flag = this.m_timerTrackings.ContainsKey(p_trackingField);
-		if (flag)
+		if (this.m_timerTrackings.ContainsKey(p_trackingField))
 		{
-			bool flag2 = this.m_timerTrackings[p_trackingField].ContainsKey(false);
-			if (flag2)
+			if (this.m_timerTrackings[p_trackingField].ContainsKey(false))
 			{
 				this.m_timerTrackings[p_trackingField][false].IsTimerPaused = true;
 			}
-			bool flag3 = this.m_timerTrackings[p_trackingField].ContainsKey(true);
-			if (flag3)
+			if (this.m_timerTrackings[p_trackingField].ContainsKey(true))
 			{
 				this.m_timerTrackings[p_trackingField][true].IsTimerPaused = true;
 			}
@@ -695,9 +669,9 @@ public class AchievementManager : MonoBehaviour
 	{
 		// This only sets the pause flag, so changing the collection while iterating over its keys
 		// is avoided.
-		foreach (AchievementManager.TrackingField current in this.m_timerTrackings.Keys)
+		foreach (AchievementManager.TrackingField trackingField in this.m_timerTrackings.Keys)
 		{
-			this.StopTimerTracker(current);
+			this.StopTimerTracker(trackingField);
 		}
 	}
 
@@ -706,52 +680,48 @@ public class AchievementManager : MonoBehaviour
 	/// </summary>
 	private void CheckAchievementCompletion(AchievementManager.TrackingType p_trackingType)
 	{
-		List<AchievementManager.Achievement> list;
+		List<AchievementManager.Achievement> achievements;
 		if (p_trackingType != AchievementManager.TrackingType.Counter)
 		{
-			list = this.m_timerAchievement;
+			achievements = this.m_timerAchievement;
 		}
 		else
 		{
-			list = this.m_counterAchievement;
+			achievements = this.m_counterAchievement;
 		}
-		foreach (AchievementManager.Achievement current in list)
+		foreach (AchievementManager.Achievement achievement in achievements)
 		{
-			bool flag = this.m_completedAchievements.Contains(current.AchievementId);
-			if (!flag)
+			if (!this.m_completedAchievements.Contains(achievement.AchievementId))
 			{
-				bool flag2 = true;
-				foreach (AchievementManager.TrackingGoal current2 in current.TrackingGoals)
+				bool allGoalsMet = true;
+				foreach (AchievementManager.TrackingGoal goal in achievement.TrackingGoals)
 				{
-					AchievementManager.TrackingType trackingType = this.GetTrackingType(current2.Tracking.TrackingField);
+					AchievementManager.TrackingType trackingType = this.GetTrackingType(goal.Tracking.TrackingField);
 					if (trackingType != AchievementManager.TrackingType.Counter)
 					{
 						if (trackingType == AchievementManager.TrackingType.Timer)
 						{
 							// A goal counts as unmet if the entry it names is missing, for example
 							// a lifetime goal on a field only tracked locally.
-							bool flag3 = !this.m_timerTrackings.ContainsKey(current2.Tracking.TrackingField) || !this.m_timerTrackings[current2.Tracking.TrackingField].ContainsKey(current2.Tracking.SessionTracking) || this.m_timerTrackings[current2.Tracking.TrackingField][current2.Tracking.SessionTracking].Timer < current2.Goal;
-							if (flag3)
+							if (!this.m_timerTrackings.ContainsKey(goal.Tracking.TrackingField) || !this.m_timerTrackings[goal.Tracking.TrackingField].ContainsKey(goal.Tracking.SessionTracking) || this.m_timerTrackings[goal.Tracking.TrackingField][goal.Tracking.SessionTracking].Timer < goal.Goal)
 							{
-								flag2 = false;
+								allGoalsMet = false;
 								break;
 							}
 						}
 					}
 					else
 					{
-						bool flag4 = !this.m_counterTrackings.ContainsKey(current2.Tracking.TrackingField) || !this.m_counterTrackings[current2.Tracking.TrackingField].ContainsKey(current2.Tracking.SessionTracking) || this.m_counterTrackings[current2.Tracking.TrackingField][current2.Tracking.SessionTracking].Counter < current2.Goal;
-						if (flag4)
+						if (!this.m_counterTrackings.ContainsKey(goal.Tracking.TrackingField) || !this.m_counterTrackings[goal.Tracking.TrackingField].ContainsKey(goal.Tracking.SessionTracking) || this.m_counterTrackings[goal.Tracking.TrackingField][goal.Tracking.SessionTracking].Counter < goal.Goal)
 						{
-							flag2 = false;
+							allGoalsMet = false;
 							break;
 						}
 					}
 				}
-				bool flag5 = flag2;
-				if (flag5)
+				if (allGoalsMet)
 				{
-					this.OnAchievementCompleted(current, true);
+					this.OnAchievementCompleted(achievement, true);
 				}
 			}
 		}
@@ -763,8 +733,7 @@ public class AchievementManager : MonoBehaviour
 		// cannot make it fire again.
 		this.m_completedAchievements.Add(p_achievement.AchievementId);
 		this.SaveAchievements();
-		bool flag = p_propagateOnNetworks;
-		if (flag)
+		if (p_propagateOnNetworks)
 		{
 			// The achievement id is set before logging because the analytics event reads these
 			// static fields.
@@ -786,12 +755,10 @@ public class AchievementManager : MonoBehaviour
 			// -1 marks a missing key, so a stored value of exactly -1 would be read as having no
 			// saved data.
 			float savedValue = PlayerPrefs.GetFloat(this.m_playerPrefsTrackingsSaveKeyPrefix + trackingField, -1f);
-			bool flag = savedValue != -1f;
-			if (flag)
+			if (savedValue != -1f)
 			{
-				bool flag2 = this.GetTrackingType(trackingField) == AchievementManager.TrackingType.Counter;
 				Dictionary<AchievementManager.TrackingField, Dictionary<bool, AchievementManager.Tracking>> dictionary;
-				if (flag2)
+				if (this.GetTrackingType(trackingField) == AchievementManager.TrackingType.Counter)
 				{
 					dictionary = this.m_counterTrackings;
 				}
@@ -804,8 +771,7 @@ public class AchievementManager : MonoBehaviour
 				dictionary.Add(trackingField, new Dictionary<bool, AchievementManager.Tracking>());
 				dictionary[trackingField].Add(true, new AchievementManager.Tracking(trackingField, true));
 				dictionary[trackingField].Add(false, new AchievementManager.Tracking(trackingField, false));
-				bool flag3 = this.GetTrackingType(trackingField) == AchievementManager.TrackingType.Counter;
-				if (flag3)
+				if (this.GetTrackingType(trackingField) == AchievementManager.TrackingType.Counter)
 				{
 					dictionary[trackingField][false].Counter = savedValue;
 				}
@@ -824,8 +790,7 @@ public class AchievementManager : MonoBehaviour
 	{
 		// Indexing throws if the field has no counter entry. Fields are queued only after that
 		// entry exists.
-		bool flag = this.m_counterTrackings[p_trackingField].ContainsKey(false);
-		if (flag)
+		if (this.m_counterTrackings[p_trackingField].ContainsKey(false))
 		{
 			PlayerPrefs.SetFloat(this.m_playerPrefsTrackingsSaveKeyPrefix + p_trackingField, this.m_counterTrackings[p_trackingField][false].Counter);
 		}
@@ -833,8 +798,7 @@ public class AchievementManager : MonoBehaviour
 
 	private void SaveTimerTracking(AchievementManager.TrackingField p_trackingField)
 	{
-		bool flag = this.m_timerTrackings[p_trackingField].ContainsKey(false);
-		if (flag)
+		if (this.m_timerTrackings[p_trackingField].ContainsKey(false))
 		{
 			PlayerPrefs.SetFloat(this.m_playerPrefsTrackingsSaveKeyPrefix + p_trackingField, this.m_timerTrackings[p_trackingField][false].Timer);
 		}
@@ -853,8 +817,7 @@ public class AchievementManager : MonoBehaviour
 		{
 			// Only a stored 1 counts as unlocked. A missing key returns -1.
 			int savedState = PlayerPrefs.GetInt(this.m_playerPrefsAchievementsSaveKeyPrefix + achievementId, -1);
-			bool flag = savedState == 1;
-			if (flag)
+			if (savedState == 1)
 			{
 				this.m_completedAchievements.Add(achievementId);
 			}
@@ -864,9 +827,9 @@ public class AchievementManager : MonoBehaviour
 	private void SaveAchievements()
 	{
 		// Every completed id is rewritten each time, which is idempotent.
-		foreach (AchievementManager.AchievementId current in this.m_completedAchievements)
+		foreach (AchievementManager.AchievementId achievementId in this.m_completedAchievements)
 		{
-			PlayerPrefs.SetInt(this.m_playerPrefsAchievementsSaveKeyPrefix + current, 1);
+			PlayerPrefs.SetInt(this.m_playerPrefsAchievementsSaveKeyPrefix + achievementId, 1);
 		}
 	}
 
