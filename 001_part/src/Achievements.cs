@@ -53,11 +53,11 @@ public static class Achievements
     {
         // Main.touchbox is built from screen ratios based on a 1650-pixel-high layout; for
         // example, a 1650-high screen gives a box 1500 wide and 1100 high.
-        float width = Screen.width - Screen.height * 1.045453f;
-        float height = (float)Screen.height * 250f / 1650.0f;
-        float width1 = (float)Screen.height * 1500.0f / 1650.0f;
-        float height1 = (float)Screen.height * 1100.0f / 1650.0f;
-        Main.touchbox = new Rect(width, height, width1, height1);
+        float x = Screen.width - Screen.height * 1.045453f;
+        float y = Screen.height * 250f / 1650.0f;
+        float width = Screen.height * 1500.0f / 1650.0f;
+        float height = Screen.height * 1100.0f / 1650.0f;
+        Main.touchbox = new Rect(x, y, width, height);
 
         m_entityEngine = entityEngine;
         m_spriteEngine = spriteEngine;
@@ -417,14 +417,12 @@ public static class Achievements
 
     public static void Unlock_Achievement(AchievementManager.Achievement item)
     {
-        int temp = (int)item.AchievementId;
+        int achievementId = (int)item.AchievementId;
         
         for (int i = 0; i < MAX_ACHIEVEMENTS_CAN_SHOW; i++)
         {            
-            // Matches on ID_GAME, the third argument passed to xboxAchievementItem and stored in
-            // its ID field; the second constructor argument, m_key's partner m_id_game, lands in
-            // ID_GAME.
-            if(temp == AchievementList[i].ID_GAME )
+            // Matches on ID_GAME, the game's own id; ID is the id used online.
+            if(achievementId == AchievementList[i].ID_GAME )
             {                
                 SaveOfflineAchievement(AchievementList[i].KEY);
                 AchievementList[i].IS_LOCKED_OFFLINE = false;
@@ -463,127 +461,126 @@ public static class Achievements
         StringID[] m_strId_title = new StringID[MAX_ACHIEVEMENTS_CAN_SHOW];
         StringID[] m_strId_desc = new StringID[MAX_ACHIEVEMENTS_CAN_SHOW];
         
-        // Hidden achievements are matched by ID_GAME values wrapped in commas, so 4 does not match
-        // 14.
+        // Hidden achievements are matched by ID values wrapped in commas, so 4 does not match 14.
         string stealth_list = ",7,8,14,24,25,";
         
         m_key[0] = "A";
-        m_id[0] = 6;
-        m_id_game[0] = 7;
+        m_id_game[0] = 6;
+        m_id[0] = 7;
         m_strId_title[0] = StringID.ACH_TIME_SHOP_TITLE;
         m_strId_desc[0] = StringID.ACH_TIME_SHOP;
 
         m_key[1] = "B";
-        m_id[1] = 10;
-        m_id_game[1] = 8;
+        m_id_game[1] = 10;
+        m_id[1] = 8;
         m_strId_title[1] = StringID.ACH_FART_TITLE;
         m_strId_desc[1] = StringID.ACH_FART;
 
         m_key[2] = "C";
-        m_id[2] = 11;
-        m_id_game[2] = 9;
+        m_id_game[2] = 11;
+        m_id[2] = 9;
         m_strId_title[2] = StringID.ACH_HIT_COWS_TITLE;
         m_strId_desc[2] = StringID.ACH_HIT_COWS;
 
         m_key[3] = "D";
-        m_id[3] = 12;
-        m_id_game[3] = 10;
+        m_id_game[3] = 12;
+        m_id[3] = 10;
         m_strId_title[3] = StringID.ACH_HIT_MINES_TITLE;
         m_strId_desc[3] = StringID.ACH_HIT_MINES;
 
         m_key[4] = "E";
-        m_id[4] = 13;
-        m_id_game[4] = 11;
+        m_id_game[4] = 13;
+        m_id[4] = 11;
         m_strId_title[4] = StringID.ACH_HIT_UFOS_TITLE;
         m_strId_desc[4] = StringID.ACH_HIT_UFOS;
 
         m_key[5] = "F";
-        m_id[5] = 14;
-        m_id_game[5] = 12;
+        m_id_game[5] = 14;
+        m_id[5] = 12;
         m_strId_title[5] = StringID.ACH_HIT_DUCKS_TITLE;
         m_strId_desc[5] = StringID.ACH_HIT_DUCKS;
 
         m_key[6] = "G";
-        m_id[6] = 21;
-        m_id_game[6] = 13;
+        m_id_game[6] = 21;
+        m_id[6] = 13;
         m_strId_title[6] = StringID.ACH_REFILL_TITLE;
         m_strId_desc[6] = StringID.ACH_REFILL;
 
         m_key[7] = "H";
-        m_id[7] = 22;
-        m_id_game[7] = 14;
+        m_id_game[7] = 22;
+        m_id[7] = 14;
         m_strId_title[7] = StringID.ACH_TIME_NOJETPACK_TITLE;
         m_strId_desc[7] = StringID.ACH_TIME_NOJETPACK;
 
         m_key[8] = "I";
-        m_id[8] = 24;
-        m_id_game[8] = 15;
+        m_id_game[8] = 24;
+        m_id[8] = 15;
         m_strId_title[8] = StringID.ACH_CRASH_TITLE;
         m_strId_desc[8] = StringID.ACH_CRASH;
 
         m_key[9] = "J";
-        m_id[9] = 25;
-        m_id_game[9] = 16;
+        m_id_game[9] = 25;
+        m_id[9] = 16;
         m_strId_title[9] = StringID.ACH_LAPS_AROUND_TITLE;
         m_strId_desc[9] = StringID.ACH_LAPS_AROUND;
 
         m_key[10] = "K";
-        m_id[10] = 26;
-        m_id_game[10] = 17;
+        m_id_game[10] = 26;
+        m_id[10] = 17;
         m_strId_title[10] = StringID.ACH_TIME_BURN_TITLE;
         m_strId_desc[10] = StringID.ACH_TIME_BURN;
 
         m_key[11] = "L";
-        m_id[11] = 27;
-        m_id_game[11] = 18;
+        m_id_game[11] = 27;
+        m_id[11] = 18;
         m_strId_title[11] = StringID.ACH_JETPACK_MAX_TITLE;
         m_strId_desc[11] = StringID.ACH_JETPACK_MAX;
 
         m_key[12] = "M";
-        m_id[12] = 28;
-        m_id_game[12] = 19;
+        m_id_game[12] = 28;
+        m_id[12] = 19;
         m_strId_title[12] = StringID.ACH_BAT_MAX_TITLE;
         m_strId_desc[12] = StringID.ACH_BAT_MAX;
 
         m_key[13] = "N";
-        m_id[13] = 41;
-        m_id_game[13] = 20;
+        m_id_game[13] = 41;
+        m_id[13] = 20;
         m_strId_title[13] = StringID.ACH_DISTANCE_TITLE;
         m_strId_desc[13] = StringID.ACH_DISTANCE;
 
         m_key[14] = "O";
-        m_id[14] = 42;
-        m_id_game[14] = 21;
+        m_id_game[14] = 42;
+        m_id[14] = 21;
         m_strId_title[14] = StringID.ACH_HIGH_SPEED_TITLE;
         m_strId_desc[14] = StringID.ACH_HIGH_SPEED;
 
         m_key[15] = "P";
-        m_id[15] = 44;
-        m_id_game[15] = 22;
+        m_id_game[15] = 44;
+        m_id[15] = 22;
         m_strId_title[15] = StringID.ACH_TIME_NOFAIL_TITLE;
         m_strId_desc[15] = StringID.ACH_TIME_NOFAIL;
 
         m_key[16] = "Q";
-        m_id[16] = 45;
-        m_id_game[16] = 23;
+        m_id_game[16] = 45;
+        m_id[16] = 23;
         m_strId_title[16] = StringID.ACH_UPGRADE_MAX_TITLE;
         m_strId_desc[16] = StringID.ACH_UPGRADE_MAX;
 
         m_key[17] = "R";
-        m_id[17] = 46;
-        m_id_game[17] = 24;
+        m_id_game[17] = 46;
+        m_id[17] = 24;
         m_strId_title[17] = StringID.ACH_ALL_COMPLETE_TITLE;
         m_strId_desc[17] = StringID.ACH_ALL_COMPLETE;
 
         m_key[18] = "S";
-        m_id[18] = 47;
-        m_id_game[18] = 25;
+        m_id_game[18] = 47;
+        m_id[18] = 25;
         m_strId_title[18] = StringID.ACH_ALL_HELMETS_TITLE;
         m_strId_desc[18] = StringID.ACH_ALL_HELMETS;
 
         m_key[19] = "T";
-        m_id[19] = 49;
-        m_id_game[19] = 26;
+        m_id_game[19] = 49;
+        m_id[19] = 26;
         m_strId_title[19] = StringID.ACH_ALL_MISSIONS_TITLE;
         m_strId_desc[19] = StringID.ACH_ALL_MISSIONS;
 
@@ -596,8 +593,8 @@ public static class Achievements
             bool is_locked_online = true;
             
             // The commas around the number make the match exact, e.g. ",7," finds 7 but not 17.
-            bool is_secret = stealth_list.Contains("," + m_id_game[i].ToString() + ",");
-            AchievementList[i] = new xboxAchievementItem(m_key[i], m_id_game[i], m_id[i], m_strId_title[i], m_strId_desc[i], is_locked_offline, is_locked_online, is_secret);
+            bool is_secret = stealth_list.Contains("," + m_id[i].ToString() + ",");
+            AchievementList[i] = new xboxAchievementItem(m_key[i], m_id[i], m_id_game[i], m_strId_title[i], m_strId_desc[i], is_locked_offline, is_locked_online, is_secret);
         }
         
         offlineAchievementInitialzed = true;
