@@ -197,28 +197,28 @@ public class CoinCounter : UiEntityBase
                 // text-while-action-pending one.
                 if (UiNotifications.getCurrentPoup().type == PopupType.TextWhileActionNotCompleted || !UiNotifications.popupOnScreen)
                 {
-                    if ((object)Main.m_sceneManager.getCurrentScene() == (object)Main.m_menuScene)
+                    if (Main.m_sceneManager.getCurrentScene() == Main.m_menuScene)
                     {
-                        if ((object)Main.m_menuScene.m_stateMachine.getCurrentState() != (object)Main.m_menuScene.state_menuGear)
+                        if (Main.m_menuScene.m_stateMachine.getCurrentState() != Main.m_menuScene.state_menuGear)
                         {
-                            GearShop.m_selectedCategory = 2;
+                            GearShop.m_selectedCategory = (int)GearType.COINS;
                             Main.m_menuScene.m_stateMachine.changeState(Main.m_menuScene.state_menuGear, true);
                         }
                         else
                         {
-                            GearShop.setActiveCategory(2);
+                            GearShop.setActiveCategory((int)GearType.COINS);
                         }
                     }
-                    else if ((object)Main.m_sceneManager.getCurrentScene() == (object)Main.m_gameScene)
+                    else if (Main.m_sceneManager.getCurrentScene() == Main.m_gameScene)
                     {
-                        if ((object)Main.m_gameScene.m_stateMachine.getCurrentState() != (object)Main.m_gameScene.state_inGameGear)
+                        if (Main.m_gameScene.m_stateMachine.getCurrentState() != Main.m_gameScene.state_inGameGear)
                         {
-                            GearShop.m_selectedCategory = 2;
+                            GearShop.m_selectedCategory = (int)GearType.COINS;
                             Main.m_gameScene.m_stateMachine.changeState(Main.m_gameScene.state_inGameGear, true);
                         }
                         else
                         {
-                            GearShop.setActiveCategory(2);
+                            GearShop.setActiveCategory((int)GearType.COINS);
                         }
                     }
                 }
