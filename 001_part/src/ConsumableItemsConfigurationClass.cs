@@ -70,11 +70,10 @@ public class ConsumableItemsConfigurationClass : UnityEngine.IUnitySerializable
 	}
 			public virtual void Unity_Deserialize()
         {
-            ConsumableItemsConfigurationClass consumableItemsConfigurationClass = this;
             // The stored count comes first and the items follow it, so this read order must match
             // the order the data was written.
             int capacity = UnityEngine.Serialization.SerializedStateReader.Instance.ReadInt32();
-            consumableItemsConfigurationClass.m_consumableItems = new List<ConsumableItemConf>(capacity);
+            this.m_consumableItems = new List<ConsumableItemConf>(capacity);
             for (int index = 0; index < capacity; ++index)
             {
                 ConsumableItemConf consumableItemConf = new ConsumableItemConf();
