@@ -41,14 +41,14 @@ public class AnimatedTextCounter : UiEntityBase {
             m_fontEngine.setStringColor(m_titleId, bigCounter ? Color.white : Colors.debTextGreen);
             // Number offset from the label, divided by scale since the entity's physical scale
             // later enlarges it.
-            var add = new Vector2(bigCounter ? 145 : 160, 0) / scale;
+            var countOffset = new Vector2(bigCounter ? 145 : 160, 0) / scale;
             
-            m_countId = m_fontEngine.createString(startCount.ToString(), pos + add, bigCounter ? 1.5f : 1.2f, FAlign.LEFT, FAlign.CENTER);
+            m_countId = m_fontEngine.createString(startCount.ToString(), pos + countOffset, bigCounter ? 1.5f : 1.2f, FAlign.LEFT, FAlign.CENTER);
             m_entityEngine.addEntitySprite(m_entityId, m_countId, m_fontEngine.m_spriteEngine, true);
             m_fontEngine.setStringColor(m_countId, bigCounter ? Colors.starcount : Colors.debTextGrey);
 
             if (!bigCounter) {
-                var iconId = m_entityEngine.createEntitySprite(m_entityId, m_spriteEngine, add + new Vector2(-12, 2) / scale, FrameData.get(SpriteFrame.DEB_COIN));
+                var iconId = m_entityEngine.createEntitySprite(m_entityId, m_spriteEngine, countOffset + new Vector2(-12, 2) / scale, FrameData.get(SpriteFrame.DEB_COIN));
 				m_spriteEngine.setSpriteScale(iconId, 1.3f);
             }
             m_entityEngine.setEntityPosition(m_entityId, m_pos);

@@ -84,17 +84,17 @@ public class BlueCoinRing : IEntityLogic
 							
 				gasTanksMinMax.x += planetRadius;
 				gasTanksMinMax.y += planetRadius;
-				float maxVal = gasTanksMinMax.x;
-				float minVal = gasTanksMinMax.y;
+				float minVal = gasTanksMinMax.x;
+				float maxVal = gasTanksMinMax.y;
 			
 				float baseAngle = 0f;
 				// Evenly around the circle: 6 coins are 60 degrees apart.
 				float increment = 360f/m_amount;
-				float dis = UnityEngine.Random.Range(minVal, maxVal);
+				float radius = UnityEngine.Random.Range(maxVal, minVal);
 				for(int i=0;i<m_amount;i++)
 				{
-					Vector2 v =   new Vector2( Mathf.Sin(baseAngle*ToolBox.DEG_TO_RAD), Mathf.Cos(baseAngle*ToolBox.DEG_TO_RAD))*dis;
-					Coin coin = new Coin( v, planet);
+					Vector2 coinPos =   new Vector2( Mathf.Sin(baseAngle*ToolBox.DEG_TO_RAD), Mathf.Cos(baseAngle*ToolBox.DEG_TO_RAD))*radius;
+					Coin coin = new Coin( coinPos, planet);
 					// 3*30*5 = 450 ticks before the coins vanish; blinking starts after 70%, at
 					// tick 315.
 					coin.setAutodestroy(3*30*5);

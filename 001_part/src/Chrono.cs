@@ -81,17 +81,17 @@ public class Chrono : MonoBehaviour
             m_rabbidsHeadSpriteEngine.setSpriteOrder(m_starSpriteIdsOff[i], 10, false);
         }
 
-        FFrame framee = FrameData.get(SpriteFrame.CHRONO_GRADIENT);
-        FFrame frameebgg = FrameData.get(SpriteFrame.UIB_CHRONO_BG);
-        m_gradientSpriteId = m_gradientSpriteEngine.addSprite(m_pos + new Vector2(0f, -8f) * l_scale, framee);
+        FFrame gradientFrame = FrameData.get(SpriteFrame.CHRONO_GRADIENT);
+        FFrame backgroundFrame = FrameData.get(SpriteFrame.UIB_CHRONO_BG);
+        m_gradientSpriteId = m_gradientSpriteEngine.addSprite(m_pos + new Vector2(0f, -8f) * l_scale, gradientFrame);
         m_gradientSpriteEngine.setSpriteScale(m_gradientSpriteId, 1f * l_scale);
         m_gradientSpriteEngine.m_material.SetColor("_Emission", m_green);
         m_gradientSpriteEngine.m_material.SetColor("_Color", m_green);
-        m_backgroundGradientSpriteId = m_gradientBackgroundSpriteEngine.addSprite(m_pos + new Vector2(0f, -8f) * l_scale, framee);
+        m_backgroundGradientSpriteId = m_gradientBackgroundSpriteEngine.addSprite(m_pos + new Vector2(0f, -8f) * l_scale, gradientFrame);
         m_gradientBackgroundSpriteEngine.setSpriteScale(m_backgroundGradientSpriteId, 1f * l_scale);
         m_gradientBackgroundSpriteEngine.m_material.SetColor("_Emission", m_grey);
         m_gradientBackgroundSpriteEngine.m_material.SetColor("_Color", m_grey);
-        m_timerBgSpritieId = m_chronoSpriteEngine.addSprite(m_pos, frameebgg);
+        m_timerBgSpritieId = m_chronoSpriteEngine.addSprite(m_pos, backgroundFrame);
         m_chronoSpriteEngine.setSpriteScale(m_timerBgSpritieId, l_scale);
 
         FFrame frameTimerBorder = FrameData.get(SpriteFrame.UIB_CHRONO_BORDER);
@@ -156,8 +156,8 @@ public class Chrono : MonoBehaviour
     {
         // Progress is capped at 0.9 of the bar and reaches that cap at m_fullChronoDelay. For
         // example, with a full time of 60, a timer at 30 gives 0.45.
-        float value = Mathf.Lerp(0f, 1f, Mathf.Min(0.9f, (Timer.TimerValue * 0.9f) / m_fullChronoDelay));
-        m_gradientSpriteEngine.m_material.SetFloat("_Cutoff", 1f - value);
+        float progress = Mathf.Lerp(0f, 1f, Mathf.Min(0.9f, (Timer.TimerValue * 0.9f) / m_fullChronoDelay));
+        m_gradientSpriteEngine.m_material.SetFloat("_Cutoff", 1f - progress);
         // The state moves only forward, ThreeStars to TwoStars to OneStar, and each step shows one
         // "off" star over the star it replaces. Only Reset() turns those stars back off.
         if (m_chronoState == ChronoState.ThreeStars && Timer.TimerValue >= m_changeColorDelay)
@@ -170,7 +170,7 @@ public class Chrono : MonoBehaviour
 
         // The exact float comparison works because Mathf.Min returns the 0.9 constant itself once
         // the cap is reached, and Lerp(0,1,t) returns t.
-        if (m_chronoState == ChronoState.TwoStars && value == 0.9f)
+        if (m_chronoState == ChronoState.TwoStars && progress == 0.9f)
         {
             m_gradientSpriteEngine.m_material.SetColor("_Emission", m_red);
             m_gradientSpriteEngine.m_material.SetColor("_Color", m_red);

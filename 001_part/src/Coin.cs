@@ -87,8 +87,8 @@ public class Coin : IEntityLogic
 		}
 		else
 		{
-			float square = m_velocity.SqrMagnitude();
-			if(square>1f)
+			float speedSquared = m_velocity.SqrMagnitude();
+			if(speedSquared>1f)
 			{
 				m_entityEngine.moveEntity(m_entityId,m_velocity);
 				// Velocity shrinks 10% per tick and stops being applied once its squared length is
@@ -97,7 +97,7 @@ public class Coin : IEntityLogic
 				m_velocity*=0.9f;
 			}
 			animate();
-			if(square<5f)
+			if(speedSquared<5f)
 			{
 				checkCollect();
 			}

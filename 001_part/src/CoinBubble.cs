@@ -67,8 +67,8 @@ public class CoinBubble : IEntityLogic
 					Vector2 r = new Vector2( Mathf.Sin(ang*ToolBox.DEG_TO_RAD), Mathf.Cos(ang*ToolBox.DEG_TO_RAD))*UnityEngine.Random.Range(0.1f,1f);
 					
 					// A null planet makes the coin use world position and its velocity path.
-					Coin test = new Coin(m_entityEngine.getEntityPosition(m_entityId),null);
-					test.setVelocity(r * 30f);
+					Coin coin = new Coin(m_entityEngine.getEntityPosition(m_entityId),null);
+					coin.setVelocity(r * 30f);
 					
 				}
 				// Removed after spawning, so a bubble bursts only once.

@@ -49,7 +49,7 @@ public class Cow : IEntityLogic
 	{
 	}
 	
-	private float tempAngle;
+	private float bobAngle;
 	private float rotPos;
 	private Vector2 cNormal;
 	private Vector2 cSpeed;
@@ -64,11 +64,11 @@ public class Cow : IEntityLogic
 		Vector2 d = m_entityEngine.getEntityPosition(m_scene.m_flyingRabbid.m_bodyEntId) - m_entityEngine.getEntityPosition(m_entityId);
 		float distance = d.sqrMagnitude;
 
-		tempAngle = ToolBox.getCappedAngle(tempAngle + 3f);
-		Vector2 vec = new Vector2(0f, Mathf.Cos(tempAngle *ToolBox.DEG_TO_RAD));
+		bobAngle = ToolBox.getCappedAngle(bobAngle + 3f);
+		Vector2 bobOffset = new Vector2(0f, Mathf.Cos(bobAngle *ToolBox.DEG_TO_RAD));
 		// Bobs 15 units up and down around the spawn position at 3 degrees per tick (120 ticks per
 		// cycle), pushed 150 back in depth.
-		m_entityEngine.setEntityPosition(m_entityId, (Vector3)(m_pos+vec*15f)+new Vector3(0f,0f,150f));
+		m_entityEngine.setEntityPosition(m_entityId, (Vector3)(m_pos+bobOffset*15f)+new Vector3(0f,0f,150f));
 		
 		rotPos = ToolBox.getCappedAngle(rotPos + (faceRight ? -1 : 1));
 		// Rotation is reset before Rotate so the spin does not accumulate on top of the previous
