@@ -697,55 +697,55 @@ public static class Achievements
     {
         // Only one break is placed: the scan runs down from index length and stops at the first
         // space or newline, which becomes a newline.
-        char[] tmp = str.ToCharArray();
+        char[] chars = str.ToCharArray();
 
         // Strings of length or fewer chars come back unchanged; str must not be null, since
         // ToCharArray is called on it.
-        if(tmp.Length > length)
+        if(chars.Length > length)
         {
             for(int i = length; i > 0; i--)
             {
-                if(tmp[i] == ' ' || tmp[i] == '\n')
+                if(chars[i] == ' ' || chars[i] == '\n')
                 { 
-                    tmp[i] = '\n';
+                    chars[i] = '\n';
                     break;
                 }
             }
         }
 
-        return new string( tmp );
+        return new string( chars );
     }
 
 
 
     public static void sortAchievementList()
     {
-        xboxAchievementItem[] tmp = new xboxAchievementItem[MAX_ACHIEVEMENTS_CAN_SHOW];
+        xboxAchievementItem[] sorted = new xboxAchievementItem[MAX_ACHIEVEMENTS_CAN_SHOW];
 
-        int tmp_count = 0;
+        int sortedCount = 0;
         
         for (int i = 0; i < MAX_ACHIEVEMENTS_CAN_SHOW; i++)
         {
-            if (!AchievementList[i].IS_LOCKED_OFFLINE && tmp_count < MAX_ACHIEVEMENTS_CAN_SHOW)
+            if (!AchievementList[i].IS_LOCKED_OFFLINE && sortedCount < MAX_ACHIEVEMENTS_CAN_SHOW)
             {
-                tmp[tmp_count] = AchievementList[i];
-                tmp_count++;
+                sorted[sortedCount] = AchievementList[i];
+                sortedCount++;
             }
         }
 
         for (int i = 0; i < MAX_ACHIEVEMENTS_CAN_SHOW; i++)
         {            
-            if (AchievementList[i].IS_LOCKED_OFFLINE && tmp_count < MAX_ACHIEVEMENTS_CAN_SHOW)
+            if (AchievementList[i].IS_LOCKED_OFFLINE && sortedCount < MAX_ACHIEVEMENTS_CAN_SHOW)
             {
-                tmp[tmp_count] = AchievementList[i];
-                tmp_count++;
+                sorted[sortedCount] = AchievementList[i];
+                sortedCount++;
             }
         }
 
         // Replaces the list only when all 20 were placed: unlocked first, then locked, each in
         // their old order.
-        if (tmp_count == MAX_ACHIEVEMENTS_CAN_SHOW)
-            AchievementList = tmp;
+        if (sortedCount == MAX_ACHIEVEMENTS_CAN_SHOW)
+            AchievementList = sorted;
     }
 }
 
