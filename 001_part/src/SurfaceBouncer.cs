@@ -59,10 +59,10 @@ public class SurfaceBouncer : IEntityLogic
         {
             m_entityEngine.initEntityLogic(m_entityId, this);
 
-            int rabbidSpriteId = m_entityEngine.createEntitySprite(m_entityId, m_spriteEngine, new Vector2(0f, 15f), FrameData.get(SpriteFrame.DUCKIE));
-            m_spriteEngine.setSpriteOrder(rabbidSpriteId, 100, true);
+            int duckSpriteId = m_entityEngine.createEntitySprite(m_entityId, m_spriteEngine, new Vector2(0f, 15f), FrameData.get(SpriteFrame.DUCKIE));
+            m_spriteEngine.setSpriteOrder(duckSpriteId, 100, true);
 
-            m_spriteEngine.setSpriteScale(rabbidSpriteId, 0.3f);
+            m_spriteEngine.setSpriteScale(duckSpriteId, 0.3f);
 
             m_entityEngine.addEntityUnityPhysicsBody(m_entityId, true, false, true, 1.5f);
             

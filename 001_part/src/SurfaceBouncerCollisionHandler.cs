@@ -18,14 +18,14 @@ public class SurfaceBouncerCollisionHandler : MonoBehaviour
             && bouncer != null && bouncer.m_bounceAgainTimer <= 0)
         {
             //proper surface coords
-            Vector3 rabVector = col.rigidbody.velocity;
-            Vector3 rabUnitVector = rabVector.normalized;
+            Vector3 rabVelocity = col.rigidbody.velocity;
+            Vector3 rabUnitVector = rabVelocity.normalized;
 
             // This is the surface tangent: the normal turned 90 degrees.
-            Vector3 normal = new Vector3(-bouncer.m_normal.y, bouncer.m_normal.x, 0);
+            Vector3 tangent = new Vector3(-bouncer.m_normal.y, bouncer.m_normal.x, 0);
 
             // Keeps only the direction of travel along the surface.
-            Vector3 projection = Vector3.Project(rabUnitVector, normal).normalized;
+            Vector3 projection = Vector3.Project(rabUnitVector, tangent).normalized;
 
             // Halfway between the surface normal and that tangent, so the rabbid is thrown up and
             // onwards along its own path.
