@@ -41,7 +41,7 @@ public class SwipeHelper : UiEntityBase
 		if (this.m_arrowEntId >= 0)
 		{
 			this.m_entityEngine.initEntityLogic(this.m_arrowEntId, this);
-			Vector2 vector = new Vector2(0f, 0f);
+			Vector2 offset = new Vector2(0f, 0f);
 
 			this.m_headSpriteId = this.m_entityEngine.createEntitySprite(this.m_arrowEntId, this.m_spriteEngine, Vector2.zero, FrameData.get(SpriteFrame.SWIPEHELP_ARROW_HEAD));
 			this.m_spriteEngine.setSpriteScale(this.m_headSpriteId, 0.5f);
@@ -49,7 +49,7 @@ public class SwipeHelper : UiEntityBase
 			this.m_bodySpriteId = this.m_entityEngine.createEntitySprite(this.m_arrowEntId, this.m_spriteEngine, new Vector2(-45, 0), FrameData.get(SpriteFrame.SWIPEHELP_ARROW));
 			this.m_spriteEngine.setSpriteScale(this.m_bodySpriteId, 0.5f);
 
-			this.m_entityEngine.setEntityPosition(this.m_arrowEntId, this.m_pos + vector);
+			this.m_entityEngine.setEntityPosition(this.m_arrowEntId, this.m_pos + offset);
 			this.m_entityEngine.setEntityPhysicalScale(this.m_arrowEntId, physicalScale);
 			this.m_entityEngine.setEntityAlpha(this.m_arrowEntId, 0f);
 			this.animTimer = 0;
@@ -74,7 +74,7 @@ public class SwipeHelper : UiEntityBase
 			this.m_entityEngine.addEntityTween(this.m_arrowEntId, TweenProperty.alpha, TweenStyle.linear, new Vector2(1f, 0f), new Vector2(0f, 0f), 0.1f, 0.15f);
 			// Flipping the sign reverses the travel direction for the next sweep.
 			this.animDir *= -1;
-			this.animTimer = 40;
+			this.animTimer = animDelay;
 		}
 		else
 		{

@@ -20,7 +20,7 @@ public class TitleScreenSubmenu : UiEntityBase
 
 	private int m_topId;
 
-	private TitleScreenSubmenu.TitleScreenSubmenuButton[] m_buttons = new TitleScreenSubmenu.TitleScreenSubmenuButton[6];
+	private TitleScreenSubmenu.TitleScreenSubmenuButton[] m_buttons = new TitleScreenSubmenu.TitleScreenSubmenuButton[MAX_BUTTONS];
 
 	public bool IsVisible
 	{
