@@ -57,14 +57,10 @@ public class TimerDisplay : UiEntityBase
 
 	public void refresh()
 	{
-		float scale;
-		string rawString;
-		float yOffset = 0;
-
-		scale = 1.1f;
+		float scale = 1.1f;
 		// The displayed text is rebuilt from Timer.TimerValue on every refresh.
-		rawString = ToolBox.getTimeStringFromSeconds(Timer.TimerValue);
-		yOffset = 5;
+		string rawString = ToolBox.getTimeStringFromSeconds(Timer.TimerValue);
+		float yOffset = 5;
 
 		// A negative m_textSpriteId means no string exists yet, either at start or after the
 		// destroy timer cleared the sprites. The string is then created and attached; otherwise
@@ -86,10 +82,10 @@ public class TimerDisplay : UiEntityBase
 
 	public void animateIn()
 	{
-		Vector2 vector = this.m_pos - new Vector2(0f, 100f) * Main.m_globalSizeScale;
+		Vector2 start = this.m_pos - new Vector2(0f, 100f) * Main.m_globalSizeScale;
 		Vector2 end = this.m_pos;
-		this.m_entityEngine.setEntityPosition(this.m_entityId, vector);
-		this.m_entityEngine.setEntityPosition(this.m_entityId, vector);
+		this.m_entityEngine.setEntityPosition(this.m_entityId, start);
+		this.m_entityEngine.setEntityPosition(this.m_entityId, start);
 
 		// Tweens are removed only if an out-animation was running, so a slide-out does not fight
 		// the new slide-in.
@@ -100,22 +96,22 @@ public class TimerDisplay : UiEntityBase
 
 		this.animatingOut = false;
 		float delay = 0.125f;
-		this.m_entityEngine.addEntityTween(this.m_entityId, TweenProperty.position, TweenStyle.linear, vector, end, 0.25f, delay);
+		this.m_entityEngine.addEntityTween(this.m_entityId, TweenProperty.position, TweenStyle.linear, start, end, 0.25f, delay);
 		this.m_shown = true;
 	}
 
 	public void animateOut(bool instant)
 	{
-		Vector2 value = this.m_pos - new Vector2(0f, 100f) * Main.m_globalSizeScale;
-		Vector2 value2 = this.m_pos;
+		Vector2 end = this.m_pos - new Vector2(0f, 100f) * Main.m_globalSizeScale;
+		Vector2 start = this.m_pos;
 
 		if (instant)
 		{
-			this.m_entityEngine.setEntityPosition(this.m_entityId, value);
+			this.m_entityEngine.setEntityPosition(this.m_entityId, end);
 		}
 		else
 		{
-			this.m_entityEngine.addEntityTween(this.m_entityId, TweenProperty.position, TweenStyle.linear, value2, value, 0.25f, 0f);
+			this.m_entityEngine.addEntityTween(this.m_entityId, TweenProperty.position, TweenStyle.linear, start, end, 0.25f, 0f);
 		}
 
 		this.animatingOut = true;
