@@ -46,8 +46,8 @@ public class TitleScreenFlyingRabbid : IEntityLogic
 
             // Offset the spawn point from pos; the z of 3000 sets the depth used with the
             // background entity engine.
-            Vector3 v = (Vector3)pos + new Vector3(-200, 80, 3000);
-            m_bodyEntId = m_entityEngine.addEntity(EntityType.FlyerRabbid, v); 
+            Vector3 spawnPos = (Vector3)pos + new Vector3(-200, 80, 3000);
+            m_bodyEntId = m_entityEngine.addEntity(EntityType.FlyerRabbid, spawnPos); 
             {
                 var particles = ToolBox.SpawnPoolDynamic("sparks", pos, Quaternion.identity, ToolBox.getUiRoot().transform);
                 particles.transform.position = new Vector3(particles.transform.position.x, particles.transform.position.y, Main.m_gameScene.sfxLayerZ);
@@ -65,7 +65,7 @@ public class TitleScreenFlyingRabbid : IEntityLogic
         if (m_bodyEntId >= 0) {
             var activeAmount =  (PlayerProfile.Instance.FlyingRabbittyUnlock && Global.UseFlyingRabbiddies) ? 1 : 0;
 
-            m_entityEngine.initEntityLogic(m_bodyEntId, this as IEntityLogic);
+            m_entityEngine.initEntityLogic(m_bodyEntId, this);
 
             m_entityEngine.createEntityGameObject(m_bodyEntId, null, 1, "FlyingRabbid", false);
 
