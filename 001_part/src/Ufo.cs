@@ -25,7 +25,7 @@ public class Ufo : IEntityLogic
 
 
 
-    private float tempAngle = 0;
+    private float bobAngle = 0;
 
     private float tiltTarget;
     private float currentTilt;
@@ -81,8 +81,8 @@ public class Ufo : IEntityLogic
 
         float sqrDist = dir.sqrMagnitude;
 
-        tempAngle = ToolBox.getCappedAngle(tempAngle + 3);
-        Vector2 offset = new Vector2(0, Mathf.Cos(tempAngle * Mathf.Deg2Rad));
+        bobAngle = ToolBox.getCappedAngle(bobAngle + 3);
+        Vector2 offset = new Vector2(0, Mathf.Cos(bobAngle * Mathf.Deg2Rad));
 
         // Bobs 15 units up and down around the spawn point, with z pushed back 300.
         m_entityEngine.setEntityPosition(m_entityId, (Vector3)(m_pos + offset * 15) + new Vector3(0f, 0f, 300));
@@ -91,7 +91,7 @@ public class Ufo : IEntityLogic
         // Rotation is rebuilt from identity each frame so the spin and tilt do not add up over
         // time.
         m_transform.Rotate(new Vector3(0, 1f, 0), -rotPos);
-        m_transform.Rotate(new Vector3(0, 0, 1f), currentTilt - (Mathf.Sin(tempAngle * Mathf.Deg2Rad) * 4));
+        m_transform.Rotate(new Vector3(0, 0, 1f), currentTilt - (Mathf.Sin(bobAngle * Mathf.Deg2Rad) * 4));
 
         rotPos = ToolBox.getCappedAngle(rotPos + rotSpeed);
         // Spin speed decays 5% per frame after a hit.
