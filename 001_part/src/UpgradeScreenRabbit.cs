@@ -61,7 +61,7 @@ public class UpgradeScreenRabbit : IEntityLogic
 
             m_hatGameObject = RabbidItems.addHatToGameObject(m_rabbidMesh.transform, 2.76f);
 
-            m_rabbidMesh.transform.rotation = Quaternion.Euler(new Vector3(0f, 230f, 0f));
+            m_rabbidMesh.transform.rotation = m_baseRotation;
 
             m_rabbidMesh.transform.Rotate(new Vector3(1, 0, 0), -15);
 
