@@ -253,12 +253,11 @@ public static class UiNotifications {
 			// even if showing it later fails or returns early.
 			if (nextPopupTimer <= 0) {
 				if (popupQueueItems > 0) {
-					int popupId;
 					int maxId = popupQueue.Length - 1;
 					// The queue is a ring of 10 slots: popupQueuePos is the next write slot, so
 					// the oldest pending entry sits popupQueueItems slots behind it, wrapped into
 					// 0..9. With pos 2 and 4 items, the raw index -2 rolls to slot 8.
-					popupId = ToolBox.getRolledValue(popupQueuePos - popupQueueItems, 0, maxId);
+					int popupId = ToolBox.getRolledValue(popupQueuePos - popupQueueItems, 0, maxId);
 					
 					// The count is reduced before showing, so a popup that showPopupNotification
 					// skips, such as an action already done or an unhandled type, is dropped and
@@ -302,10 +301,10 @@ public static class UiNotifications {
 	}
 
 	public static int addPopupNotification(PopupType type, string title, string text, string button1Text, string button2Text, PopupAction p_action = PopupAction.None, bool p_pauseGame = false, List<int> p_pulseSpriteIds = null, List<FEntityEngine> p_pulseSpriteEngines = null, Popup.CallbackDelegate p_callback = null, float p_boxPositionX = -1, float p_boxPositionY = -1, float p_boxWidth = -1, float p_boxHeight = -1) {
-		int maxId = popupQueue.Length;
+		int queueSize = popupQueue.Length;
 		// A full queue rejects the popup and returns -1; callers must check the index before
 		// writing extra fields such as val or imageFilename.
-		if (popupQueueItems < maxId)
+		if (popupQueueItems < queueSize)
 		{
 			int newId = popupQueuePos;
 			// Popup is written field by field through the array element, so every field is reset
@@ -478,9 +477,8 @@ public static class UiNotifications {
 					float textBoxScale = 0.5f / sizeRatio * Main.m_globalSizeScale;
 					float textBoxMargin = 10 / sizeRatio * Main.m_globalSizeScale;
 
-					// The text box is given the box position here while it is also parented to the
-					// entity; the shown code does not make clear how that position combines with
-					// the entity's.
+					// The text box is given the box position while it is also parented to the
+					// entity.
 					int textSpriteIndex = m_fontEngine.createTextBox(p_popup.text, new Vector3(p_popup.m_boxPositionX, p_popup.m_boxPositionY), textBoxScale, FAlign.CENTER, FAlign.CENTER, p_popup.m_boxWidth / sizeRatio - textBoxMargin * 2);
 					m_entityEngine.addEntitySprite(popupEntityId, textSpriteIndex, m_fontEngine.m_spriteEngine, true);
 				}
