@@ -765,13 +765,11 @@ public extern static void ucpGetCollisionInfo(int bodyId, int collisionPairIndex
 /// </param>
 public static uint getLayerMask(string mask){
 	// Parses the string as base 2, for example "1010" gives 8 + 2 = 10.
-	var st = mask;
 	// Base 2 means any character other than 0 or 1 throws FormatException, and more than 32 digits
 	// throws OverflowException.
-	int fbase = 2;
 	// A 32-digit string starting with 1 parses to a negative int. The cast to uint keeps the same
 	// bits, so the top layer bit still works.
-	return (uint)Convert.ToInt32(st, fbase);
+	return (uint)Convert.ToInt32(mask, 2);
 }
 
 /// <summary>
@@ -788,13 +786,13 @@ public static uint getLayerMask(string mask){
 /// </param>
 public static float ucpGetDistanceBetween(int bodyId1, int bodyId2){
 	// Makes two native reads, one per body. Each struct is filled in place through ref.
-	var ty = new ucpBody();
-	ucpGetBodyValues(bodyId1, ref ty);
-	var ty2 = new ucpBody();
-	ucpGetBodyValues(bodyId2, ref ty2);
+	var body1 = new ucpBody();
+	ucpGetBodyValues(bodyId1, ref body1);
+	var body2 = new ucpBody();
+	ucpGetBodyValues(bodyId2, ref body2);
 
 	// Straight-line distance. Bodies at (0,0) and (3,4) give 5.
-	return (ty2.p - ty.p).magnitude;
+	return (body2.p - body1.p).magnitude;
 }
 
 /// <summary>
@@ -811,13 +809,13 @@ public static float ucpGetDistanceBetween(int bodyId1, int bodyId2){
 /// </param>
 public static Vector2 ucpGetVectorBetween(int bodyId1, int bodyId2){
 	// Same two native reads as ucpGetDistanceBetween.
-	var ty = new ucpBody();
-	ucpGetBodyValues(bodyId1, ref ty);
-	var ty2 = new ucpBody();
-	ucpGetBodyValues(bodyId2, ref ty2);
+	var body1 = new ucpBody();
+	ucpGetBodyValues(bodyId1, ref body1);
+	var body2 = new ucpBody();
+	ucpGetBodyValues(bodyId2, ref body2);
 
 	// Points from body1 toward body2. Swapping the arguments negates the result.
-	return (ty2.p - ty.p);
+	return (body2.p - body1.p);
 }
 
 /// <summary>
@@ -831,8 +829,8 @@ public static Vector2 ucpGetVectorBetween(int bodyId1, int bodyId2){
 /// </param>
 public static Vector2 ucpGetPosition(int bodyId){
 	// Fetches the whole body struct just to return its position.
-	var ty = new ucpBody();
-	ucpGetBodyValues(bodyId, ref ty);
-	return ty.p;
+	var body = new ucpBody();
+	ucpGetBodyValues(bodyId, ref body);
+	return body.p;
 }
 }
