@@ -86,15 +86,15 @@ public static class ToolBox
 	/// <summary>A new copy of the prefab Resources/Pools/poolName, placed and hung under parent.</summary>
 	public static GameObject SpawnPoolDynamic(string poolName, Vector3 position, Quaternion rotation, Transform parent)
 	{
-		GameObject obj = (GameObject)Object.Instantiate(Resources.Load("Pools/" + poolName), position, rotation);
-		obj.transform.parent = parent;
-		return obj;
+		GameObject spawned = (GameObject)Object.Instantiate(Resources.Load("Pools/" + poolName), position, rotation);
+		spawned.transform.parent = parent;
+		return spawned;
 	}
 
 	/// <summary>Starts or stops every particle system of the object and its children.</summary>
-	public static void setParticleSystemsActiveWithChildren(GameObject obj, bool active)
+	public static void setParticleSystemsActiveWithChildren(GameObject root, bool active)
 	{
-		foreach (ParticleSystem particles in obj.GetComponentsInChildren<ParticleSystem>(true))
+		foreach (ParticleSystem particles in root.GetComponentsInChildren<ParticleSystem>(true))
 		{
 			particles.enableEmission = active;
 			if (active)
