@@ -14,7 +14,7 @@ public static class Achievements
     private static FEntityEngine m_entityEngine;
     private static FSpriteEngine m_spriteEngine;
     private static FSpriteEngine m_spriteEngine3;
-    private static FSpriteEngine m_spriteEngine4;
+    private static FSpriteEngine m_shopSpriteEngine;
 
     //--------------------------------- SCROLLER ------------------------------
     private static Vector2 m_scrollerPos;
@@ -62,14 +62,14 @@ public static class Achievements
         m_entityEngine = entityEngine;
         m_spriteEngine = spriteEngine;
         m_spriteEngine3 = spriteEngine3;
-        m_spriteEngine4 = p_shopSpriteEngine;
+        m_shopSpriteEngine = p_shopSpriteEngine;
 
         m_scrollerScale = 0.5f * 1f;
 
         initAchievements();
 
         m_headerBar = new MenuHeaderBar(null, true, m_entityEngine, m_spriteEngine3, Main.m_fontEngineSmall);
-        m_coinCounter = new CoinCounter(new Vector2(Screen.width * 0.5f - 10.0f * Main.m_globalSizeScale, Screen.height * 0.5f - 18.0f * Main.m_globalSizeScale), m_entityEngine, m_spriteEngine, Main.m_fontEngineSmall, 0, m_spriteEngine4);
+        m_coinCounter = new CoinCounter(new Vector2(Screen.width * 0.5f - 10.0f * Main.m_globalSizeScale, Screen.height * 0.5f - 18.0f * Main.m_globalSizeScale), m_entityEngine, m_spriteEngine, Main.m_fontEngineSmall, 0, m_shopSpriteEngine);
 
         //------------------------------ SCROLLER SETUP ---------------------------------------
         FFrame scrollerFrameInfo = FrameData.get(SpriteFrame.SHOP_SCROLLER_BOUNDS);
@@ -111,14 +111,14 @@ public static class Achievements
         if (m_scrollerFrameEntityId >= 0)
         {
             FFrame scrollerFrameInfo = FrameData.get(SpriteFrame.SHOP_SCROLLER_BOUNDS);
-            int scrollerBack = m_entityEngine.createEntitySprite(m_scrollerFrameEntityId, m_spriteEngine4, Vector3.zero, scrollerFrameInfo);
-            m_spriteEngine4.setSpriteScale(scrollerBack, (Main.m_globalSizeScale * m_scrollerScale * SCALING));
-            m_spriteEngine4.setSpriteOrder(scrollerBack, 400, true);
+            int scrollerBack = m_entityEngine.createEntitySprite(m_scrollerFrameEntityId, m_shopSpriteEngine, Vector3.zero, scrollerFrameInfo);
+            m_shopSpriteEngine.setSpriteScale(scrollerBack, (Main.m_globalSizeScale * m_scrollerScale * SCALING));
+            m_shopSpriteEngine.setSpriteOrder(scrollerBack, 400, true);
             if (Main.ProcessingAchievements)
-                m_scrollerKnobSpriteId = m_entityEngine.createEntitySprite(m_scrollerFrameEntityId, m_spriteEngine4, Vector3.zero, FrameData.get(SpriteFrame.SHOP_BLANK));
+                m_scrollerKnobSpriteId = m_entityEngine.createEntitySprite(m_scrollerFrameEntityId, m_shopSpriteEngine, Vector3.zero, FrameData.get(SpriteFrame.SHOP_BLANK));
             else
-                m_scrollerKnobSpriteId = m_entityEngine.createEntitySprite(m_scrollerFrameEntityId, m_spriteEngine4, Vector3.zero, FrameData.get(SpriteFrame.SHOP_SCROLLER_KNOB));
-            m_spriteEngine4.setSpriteScale(m_scrollerKnobSpriteId, Main.m_globalSizeScale * m_scrollerScale);
+                m_scrollerKnobSpriteId = m_entityEngine.createEntitySprite(m_scrollerFrameEntityId, m_shopSpriteEngine, Vector3.zero, FrameData.get(SpriteFrame.SHOP_SCROLLER_KNOB));
+            m_shopSpriteEngine.setSpriteScale(m_scrollerKnobSpriteId, Main.m_globalSizeScale * m_scrollerScale);
 
         }
     }
@@ -157,7 +157,7 @@ public static class Achievements
         float scrollerMaxBounds = -m_scrollerContentHeight + m_scrollerBounds.height * m_scrollerCamScale.y;
         // The knob moves down the track in proportion to camera y over the scroll limit; 0 puts it
         // at the top, the limit at the bottom.
-        m_spriteEngine4.setSpritePosition(m_scrollerKnobSpriteId, new Vector2((Main.m_globalSizeScale * m_scrollerScale * 208) + 30.0f, m_scrollerBounds.y + 45.0f * Main.m_globalSizeScale - scrollerCamPos.y / scrollerMaxBounds * (m_scrollerBounds.height - (40.0f * Main.m_globalSizeScale))), true);
+        m_shopSpriteEngine.setSpritePosition(m_scrollerKnobSpriteId, new Vector2((Main.m_globalSizeScale * m_scrollerScale * 208) + 30.0f, m_scrollerBounds.y + 45.0f * Main.m_globalSizeScale - scrollerCamPos.y / scrollerMaxBounds * (m_scrollerBounds.height - (40.0f * Main.m_globalSizeScale))), true);
     }
 
     public static void createScrollerButtons(int num, Vector2 pos)
@@ -306,7 +306,7 @@ public static class Achievements
 				//-------------- UPDATE KNOB POSITIO BASED ON CAMERA -------------	
                 if (m_scrollerKnobSpriteId > 0 && m_scrollerContentHeight > 0f)
                 {
-                    m_spriteEngine4.setSpritePosition(m_scrollerKnobSpriteId, new Vector2((Main.m_globalSizeScale * m_scrollerScale * 208) + 30.0f, m_scrollerBounds.y + 45.0f * Main.m_globalSizeScale - scrollerCamPos.y / scrollerMinBounds * (m_scrollerBounds.height - (40.0f * Main.m_globalSizeScale))), true);
+                    m_shopSpriteEngine.setSpritePosition(m_scrollerKnobSpriteId, new Vector2((Main.m_globalSizeScale * m_scrollerScale * 208) + 30.0f, m_scrollerBounds.y + 45.0f * Main.m_globalSizeScale - scrollerCamPos.y / scrollerMinBounds * (m_scrollerBounds.height - (40.0f * Main.m_globalSizeScale))), true);
                 }
             }
         }
